@@ -1,0 +1,620 @@
+using GlControl;
+using CyveNia.Properties;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Drawing;
+using System.Linq;
+using System.Timers;
+using System.Windows.Forms;
+
+namespace CyveNia
+{
+    public partial class MonKqFrm : Form
+    {
+        /// <summary>
+        /// This flag stays true while init fills the combos, so their change events do not load
+        /// data early.
+        /// </summary>
+        private bool initYn = true;
+        private const int DayStartCol = 3;
+        private HashSet<string> FieldDict;
+        private DataView dv;
+        private DataTable MonKq_tb;
+        private List<string> nyLst;
+        private List<string> GridFields;
+        private int currentYear;
+        private int currentMonth;
+        private int MaxDays;
+        private int ShowIndex;
+        private bool KqlbChangeYn;
+        private bool DataChangeYn;
+        private System.Timers.Timer SumTimer;
+        private bool SumStopYn;
+
+        public MonKqFrm()
+        {
+            this.InitializeComponent();
+        }
+        private void ResultFrm_Load(object sender, EventArgs e)
+        {
+            this.init();
+        }
+        private void init()
+        {
+            this.Icon = Resources._3333;
+            KqClass.FillDwCombox((ComboBox)this.Dw_toolStripComboBox.ComboBox);
+            this.FillNyCombox();
+            this.FillKqLbCombox();
+            this.Show_comboBox.SelectedIndex = 0;
+            // This is cleared before the first LoadData call, which would otherwise return at
+            // once.
+            this.initYn = false;
+            this.initSumTimer();
+            this.LoadData();
+        }
+        private void initGrid()
+        {
+            this.GridFields = new List<string>();
+            int[] widthList1 = new int[4] { 80, 80, 80, 50 };
+            string[] colList1 = new string[4] { "dw", "bh", "xm", "cqDays" };
+            string[] headList1 = new string[4] { "部门", "员工编号", "姓名", "出勤天数" };
+            GridColumnInputType[] inputTypeList1 = new GridColumnInputType[4] { GridColumnInputType.TextColumm, GridColumnInputType.TextColumm, GridColumnInputType.TextColumm, default(GridColumnInputType) };
+            int[] widthList2 = new int[8] { 80, 80, 80, 80, 50, 50, 50, 50 };
+            string[] colList2 = new string[7] { "dw", "bh", "xm", "cqTimeSum", "JiaBanMinute", "chiDaoMinute", "zaoTuiMinute" };
+            string[] headList2 = new string[7] { "部门", "员工编号", "姓名", "出勤时间", "加班时间", "迟到时间", "早退时间" };
+            GridColumnInputType[] inputTypeList2 = new GridColumnInputType[7] { GridColumnInputType.TextColumm, GridColumnInputType.TextColumm, GridColumnInputType.TextColumm, GridColumnInputType.Decimal, GridColumnInputType.Decimal, GridColumnInputType.Decimal, GridColumnInputType.Decimal };
+            int[] widthList3 = new int[5] { 80, 80, 80, 80, 50 };
+            string[] colList3 = new string[4] { "dw", "bh", "xm", "cqDays" };
+            string[] headList3 = new string[4] { "部门", "员工编号", "姓名", "出勤天数" };
+            GridColumnInputType[] inputTypeList3 = new GridColumnInputType[4] { GridColumnInputType.TextColumm, GridColumnInputType.TextColumm, GridColumnInputType.TextColumm, default(GridColumnInputType) };
+            this.exGrid1.SuspendLayout();
+            this.exGrid1.Columns.Clear();
+            this.exGrid1.ExColPros.Clear();
+            if (this.ShowIndex == 0)
+            {
+                for (int index = 0; index < colList1.Length; ++index)
+                    FunctionsClass.AddCol(colList1[index], headList1[index], widthList1[index], inputTypeList1[index], (List<string>)this.GridFields, this.exGrid1);
+            }
+            else if (this.ShowIndex == 1)
+            {
+                for (int index = 0; index < colList2.Length; ++index)
+                    FunctionsClass.AddCol(colList2[index], headList2[index], widthList2[index], inputTypeList2[index], (List<string>)this.GridFields, this.exGrid1);
+            }
+            else
+            {
+                for (int index = 0; index < colList3.Length; ++index)
+                    FunctionsClass.AddCol(colList3[index], headList3[index], widthList3[index], inputTypeList3[index], (List<string>)this.GridFields, this.exGrid1);
+            }
+            if (this.ShowIndex < 2)
+            {
+                Dictionary<short, string> kqXiangMuDict = DataClass.GetKqXiangMuDict();
+                // Day columns come after the fixed columns, and a name is added to GridFields for
+                // each one. This keeps GridFields[i] matched to grid column i, which the
+                // virtual-mode handlers use.
+                for (int index = 1; index <= this.MaxDays; ++index)
+                {
+                    DataGridViewColumn gridViewColumn = (DataGridViewColumn)null;
+                    exGrid.exColPropertyClass exColPropertyClass = new exGrid.exColPropertyClass();
+                    if (this.ShowIndex == 0)
+                    {
+                        gridViewColumn = (DataGridViewColumn)new DataGridViewComboBoxColumn();
+                        exColPropertyClass.ColumnInputType = GridColumnInputType.comboCol;
+                        DataClass.SetComboCol((DataGridViewComboBoxColumn)gridViewColumn, exColPropertyClass, kqXiangMuDict);
+                        gridViewColumn.DataPropertyName = "dayLb" + index.ToString();
+                    }
+                    else
+                    {
+                        gridViewColumn = (DataGridViewColumn)new DataGridViewTextBoxColumn();
+                        gridViewColumn.DataPropertyName = "dayTimes" + index.ToString();
+                        exColPropertyClass.ColumnInputType = GridColumnInputType.Decimal;
+                        exColPropertyClass.ColMaxLength = 8;
+                    }
+                    gridViewColumn.ReadOnly = false;
+                    gridViewColumn.Name = "Day" + index.ToString();
+                    this.GridFields.Add(gridViewColumn.DataPropertyName);
+                    DateTime dateTime = new DateTime(this.currentYear, this.currentMonth, index);
+                    DayOfWeek dayOfWeek = dateTime.DayOfWeek;
+                    string week = kqInit.WeekDict[dayOfWeek];
+                    gridViewColumn.HeaderText = index.ToString() + "\r\n\r\n" + week;
+                    // Weekend days are shown in blue, both in the header and in the cells.
+                    if (dayOfWeek == DayOfWeek.Saturday || dayOfWeek == DayOfWeek.Sunday)
+                    {
+                        gridViewColumn.HeaderCell.Style.ForeColor = Color.Blue;
+                        gridViewColumn.DefaultCellStyle.ForeColor = Color.Blue;
+                    }
+                    gridViewColumn.Width = 35;
+                    gridViewColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
+                    this.exGrid1.Columns.Add(gridViewColumn);
+                    this.exGrid1.ExColPros.Add(exColPropertyClass);
+                }
+                KqClass.SetHolidayCol(this.currentYear, this.currentMonth, this.exGrid1);
+            }
+            if (this.ShowIndex == 2)
+            {
+                // Summary columns are named kq plus the type code, matching the columns
+                // LoadMonData adds to the table.
+                foreach (KeyValuePair<short, KqXiangMuStruct> keyValuePair in kqInit.KqXiangMuDict)
+                {
+                    string colName = "kq" + keyValuePair.Key.ToString();
+                    FunctionsClass.AddCol(colName, keyValuePair.Value.kqName, 40, GridColumnInputType.intCol, (List<string>)this.GridFields, this.exGrid1);
+                }
+                FunctionsClass.AddCol("kq0", "空白", 40, GridColumnInputType.intCol, (List<string>)this.GridFields, this.exGrid1);
+            }
+            this.exGrid1.ResumeLayout();
+        }
+        private void FillKqLbCombox()
+        {
+            Dictionary<short, string> xiangMuDict = DataClass.GetKqXiangMuDict();
+            BindingSource bindingSource = new BindingSource();
+            bindingSource.DataSource = (object)xiangMuDict;
+            ComboBox comboBox = this.KqLb_ToolStripComboBox.ComboBox;
+            comboBox.DataSource = (object)bindingSource;
+            comboBox.ValueMember = "Key";
+            comboBox.DisplayMember = "Value";
+        }
+        private void MakeCqTimeSum()
+        {
+            foreach (DataRowView dv in this.dv)
+                this.MakeOneCqTime(dv);
+        }
+        private void MakeOneCqTime(DataRowView drv)
+        {
+            int num1 = 0;
+            for (int index = 1; index <= 31; ++index)
+            {
+                string str = "dayTimes" + index.ToString();
+                decimal num2 = DataClass.GetDecimalValue(drv[str]);
+                // Minutes are rounded to tenths of an hour and then back to minutes, so the total
+                // matches the hours shown in the grid. For example, 95 minutes becomes 1.583, then
+                // 1.6 hours, then 96 minutes.
+                decimal num3 = Math.Round(num2 / 60M, 1, MidpointRounding.AwayFromZero);
+                decimal num4 = Math.Round(num3 * 60M, 0, MidpointRounding.AwayFromZero);
+                num1 += (int)DataClass.GetIntValue((object)num4);
+            }
+            drv["cqTimeSum"] = (object)num1;
+        }
+        private void MakeAllCqDays()
+        {
+            foreach (DataRowView dv in this.dv)
+                this.MakeOneCqDays(dv);
+        }
+        private void MakeOneCqDays(DataRowView drv)
+        {
+            int num1 = 0;
+            for (int index = 1; index <= 31; ++index)
+            {
+                string str = "dayLb" + index.ToString();
+                short shortValue = DataClass.GetShortValue(drv[str]);
+                KqXiangMuStruct kqXiangMuStruct;
+                if (kqInit.KqXiangMuDict.TryGetValue(shortValue, out kqXiangMuStruct) && (int)kqXiangMuStruct.cqLb == 1)
+                    ++num1;
+            }
+            drv["cqDays"] = (object)num1;
+        }
+        private void ReportAllCq()
+        {
+            foreach (DataRowView dv in this.dv)
+                this.ReportOneCq(dv);
+            // The counts now match the day types, so the next switch to the summary view can skip
+            // recounting.
+            this.KqlbChangeYn = false;
+        }
+        private void ReportOneCq(DataRowView drv)
+        {
+            foreach (KeyValuePair<short, KqXiangMuStruct> keyValuePair in kqInit.KqXiangMuDict)
+            {
+                string column1 = "kq" + keyValuePair.Key.ToString();
+                // Existing counts are reset first, so repeated calls recount instead of adding on
+                // top of old totals.
+                if (drv[column1] != DBNull.Value)
+                    drv[column1] = (object)0;
+            }
+            if (drv["kq0"] != DBNull.Value)
+                drv["kq0"] = (object)0;
+            for (int index = 1; index <= this.MaxDays; ++index)
+            {
+                string column1 = "dayLb" + index.ToString();
+                short shortValue1 = DataClass.GetShortValue(drv[column1]);
+                // Each day adds one to the column named after its type code, so a day with code 0
+                // is counted in kq0, the blank column.
+                string column2 = "kq" + shortValue1.ToString();
+                int intValue = DataClass.GetIntValue(drv[column2]);
+                int num = intValue + 1;
+                drv[column2] = (object)num;
+            }
+        }
+        private void FillNyCombox()
+        {
+            this.nyLst = new List<string>();
+            string strSql = "Select theYear,theMon From MonKq Group By theYear,theMon Order By theYear,theMon";
+            DataTable dataTable = DbHelp.FillTable(strSql);
+            foreach (DataRowView defaultView in dataTable.DefaultView)
+            {
+                int intValue = DataClass.GetIntValue(defaultView["theMon"]);
+                // The month is zero-padded to two digits so every entry is exactly six characters,
+                // which LoadData relies on when it cuts the text.
+                this.nyLst.Add(defaultView["theYear"].ToString() + intValue.ToString("D2"));
+            }
+            this.NyComboBox.Items.AddRange((object[])this.nyLst.ToArray());
+            if (this.NyComboBox.Items.Count <= 0)
+                return;
+            this.NyComboBox.SelectedIndex = 0;
+        }
+        private void LoadData()
+        {
+            if (this.initYn)
+                return;
+            if (this.DataChangeYn && MessageBox.Show("是否保存？", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == DialogResult.Yes)
+                this.SaveData();
+            // The row count is cleared before dv is replaced, so the virtual grid does not ask for
+            // rows from a view of a different size.
+            this.exGrid1.RowCount = 0;
+            // NyComboBox text is always the "yyyyMM" form that FillNyCombox builds, so the year
+            // and month come from fixed positions. For example, "202403" gives year 2024 and month
+            // 3.
+            this.currentYear = DataClass.GetIntValue(this.NyComboBox.Text.Substring(0, 4));
+            this.currentMonth = DataClass.GetIntValue(this.NyComboBox.Text.Substring(4, 2));
+            this.MaxDays = DateTime.DaysInMonth(this.currentYear, this.currentMonth);
+            this.LoadMonData();
+            // The summary counts are recomputed only when a type has been edited since the last
+            // count.
+            if (this.ShowIndex == 2 && this.KqlbChangeYn)
+                this.ReportAllCq();
+            this.initGrid();
+            // A freshly loaded DataView has no filter, so the selected department is applied
+            // again.
+            if (string.IsNullOrEmpty(this.dv.RowFilter) && this.Dw_toolStripComboBox.ComboBox.SelectedIndex > 0)
+                this.DwFilterData();
+            this.exGrid1.RowCount = this.dv.Count;
+            this.Info_toolStripStatusLabel.Text = "共" + this.dv.Count.ToString() + "人";
+        }
+        private void DwFilterData()
+        {
+            // Department changes can arrive while the combo is filled in init, before any data has
+            // been loaded.
+            if (this.dv == null)
+                return;
+            this.exGrid1.RowCount = 0;
+            if (this.Dw_toolStripComboBox.ComboBox.SelectedIndex > 0)
+            {
+                // Department filtering uses dwId, which is one of the joined columns.
+                int num = (int)DataClass.GetIntValue(this.Dw_toolStripComboBox.ComboBox.SelectedValue);
+                this.dv.RowFilter = "dwId=" + num.ToString();
+            }
+            else
+                this.dv.RowFilter = "";
+            this.exGrid1.RowCount = this.dv.Count;
+            this.Info_toolStripStatusLabel.Text = "共" + this.dv.Count.ToString() + "人";
+        }
+        private void LoadMonData()
+        {
+            string strSql = "Select d.dwName As dw ,k.* From (Select w.kqbh As bh,w.xm,w.dwId,m.* From MonKq As m Inner Join workers As w On m.workerId=w.id Where theYear={0} And theMon={1}) As k Left Join dwInfo As d On (k.dwId=d.id) Order By k.dwId,k.xm";
+            string str = string.Format(strSql, (object)this.currentYear, (object)this.currentMonth);
+            this.MonKq_tb = DbHelp.FillTable(str);
+            this.dv = this.MonKq_tb.DefaultView;
+            if (this.FieldDict == null)
+            {
+                this.FieldDict = new HashSet<string>();
+                // Columns 0 to 3 (dw, bh, xm, dwId) come from the joins, so only the MonKq columns
+                // from index 4 on are saved. This set is built before the kq summary columns are
+                // added, so those columns are never written back.
+                for (int index = 4; index < this.MonKq_tb.Columns.Count; ++index)
+                    this.FieldDict.Add(this.MonKq_tb.Columns[index].ColumnName);
+            }
+            DataColumn column1 = (DataColumn)null;
+            // The per-type count columns exist only in memory and are rebuilt each time a month is
+            // loaded.
+            foreach (KeyValuePair<short, KqXiangMuStruct> keyValuePair in kqInit.KqXiangMuDict)
+            {
+                column1 = new DataColumn("kq" + keyValuePair.Key.ToString(), typeof(int));
+                this.MonKq_tb.Columns.Add(column1);
+            }
+            DataColumn column2 = new DataColumn("kq0", typeof(int));
+            this.MonKq_tb.Columns.Add(column2);
+            this.ReportAllCq();
+        }
+        private void SetSelectCellsKqLb()
+        {
+            if (this.KqLb_ToolStripComboBox.SelectedIndex <= -1 || this.exGrid1.GetCellCount(DataGridViewElementStates.Selected) <= 0)
+                return;
+            short shortValue = DataClass.GetShortValue(this.KqLb_ToolStripComboBox.ComboBox.SelectedValue);
+            foreach (DataGridViewCell selectedCell in this.exGrid1.SelectedCells)
+            {
+                // Only empty cells in the day columns are filled, so types already entered are
+                // never overwritten.
+                if (selectedCell.ColumnIndex >= 3 && DataClass.GetShortValue(selectedCell.Value) == (short)0)
+                    selectedCell.Value = (object)shortValue;
+            }
+        }
+        private void SaveData()
+        {
+            // Clearing the current cell ends any pending edit, so its value is pushed into the
+            // table before saving.
+            this.exGrid1.CurrentCell = (DataGridViewCell)null;
+            DataClass.SaveData(this.MonKq_tb, "MonKq", "id", this.FieldDict);
+            this.exGrid1.RowCount = this.dv.Count;
+            this.exGrid1.Refresh();
+            this.DataChangeYn = false;
+        }
+        private void Delete()
+        {
+            if (this.exGrid1.SelectedRows.Count == 0)
+                return;
+            this.exGrid1.Enabled = false;
+            DataClass.DeleteRows(this.MonKq_tb, this.exGrid1, null);
+            this.exGrid1.Enabled = true;
+        }
+        private void initSumTimer()
+        {
+            this.SumTimer = new System.Timers.Timer();
+            // The timer fires once, 200 ms after the last selection change, and runs on a
+            // thread-pool thread. This is why CalcCellsKqDay is told it is off the UI thread.
+            this.SumTimer.AutoReset = false;
+            this.SumTimer.Interval = 200.0;
+            this.SumTimer.Elapsed += new ElapsedEventHandler(this.SumTimer_Elapsed);
+        }
+        private void SumTimer_Elapsed(object source, ElapsedEventArgs e)
+        {
+            this.CalcCellsKqDay(true);
+        }
+        private void exGrid1_CurrentCellChanged(object sender, EventArgs e)
+        {
+            // Each selection change stops the pending timer and sets SumStopYn, which makes a
+            // background sum already in progress give up.
+            this.SumTimer.Enabled = false;
+            this.SumStopYn = true;
+            // No sum is made while the current cell is in a fixed column. In the type view the
+            // days start after column 3 (cqDays), and in the other views they start at column 3.
+            if ((this.ShowIndex != 0 || this.exGrid1.CurrentCellAddress.X <= 3) && ((this.ShowIndex != 1 || this.exGrid1.CurrentCellAddress.X < 3) && (this.ShowIndex != 2 || this.exGrid1.CurrentCellAddress.X <= 2)))
+                return;
+            // Large selections of more than 50 cells are summed later on the timer, so the grid
+            // stays responsive while the user is still selecting.
+            if (this.exGrid1.GetCellCount(DataGridViewElementStates.Selected) > 50)
+            {
+                this.SumStopYn = false;
+                this.SumTimer.Enabled = true;
+            }
+            else
+                this.CalcCellsKqDay(false);
+        }
+        private void CalcCellsKqDay(bool otherThreadYn)
+        {
+            bool flag = true;
+            decimal num1 = 0M;
+            Dictionary<short, IntStringClass> dictionary = new Dictionary<short, IntStringClass>();
+            try
+            {
+                foreach (DataGridViewCell dataGridViewCell in this.exGrid1.SelectedCells)
+                {
+                    int rowIndex = dataGridViewCell.RowIndex;
+                    int columnIndex = dataGridViewCell.ColumnIndex;
+                    // A newer selection change has made this background sum obsolete.
+                    if (this.SumStopYn && otherThreadYn)
+                    {
+                        flag = false;
+                        break;
+                    }
+                    // A selection that reaches into the name or department columns is not summed
+                    // at all.
+                    if (this.ShowIndex == 0 && columnIndex <= 3 || this.ShowIndex == 1 && columnIndex < 3)
+                    {
+                        flag = false;
+                        break;
+                    }
+                    if (this.ShowIndex == 0)
+                    {
+                        short dayLb = 0;
+                        if (this.dv[rowIndex][this.GridFields[columnIndex]] != DBNull.Value)
+                            dayLb = Convert.ToInt16(this.dv[rowIndex][this.GridFields[columnIndex]]);
+                        if (!dictionary.ContainsKey(dayLb))
+                        {
+                            // A type's first occurrence counts as 1. A code missing from
+                            // KqXiangMuDict is labelled with the default name, and code 0 is
+                            // labelled as blank.
+                            IntStringClass intStringClass = new IntStringClass(1, "其他");
+                            if (dayLb == (short)0)
+                            {
+                                intStringClass.Value = "空白";
+                            }
+                            else
+                            {
+                                KqXiangMuStruct kqXiangMuStruct;
+                                if (kqInit.KqXiangMuDict.TryGetValue(dayLb, out kqXiangMuStruct))
+                                    intStringClass.Value = kqXiangMuStruct.kqName;
+                            }
+                            dictionary.Add(dayLb, intStringClass);
+                        }
+                        else
+                            ++dictionary[dayLb].Code;
+                    }
+                    else if (this.ShowIndex >= 1)
+                        num1 += DataClass.GetDecimalValue(dataGridViewCell.Value);
+                }
+            }
+            catch
+            {
+                flag = false;
+            }
+            if (flag)
+            {
+                string txt = "";
+                if (this.ShowIndex == 0)
+                {
+                    txt = "出勤情况：";
+                    List<short> list = Enumerable.ToList<short>((IEnumerable<short>)dictionary.Keys);
+                    // Known types are listed in code order, and the blank count is appended last.
+                    list.Sort();
+                    foreach (short num2 in list)
+                    {
+                        if (num2 > (short)0)
+                            txt = txt + dictionary[num2].Value + ":" + dictionary[num2].Code.ToString() + " 天,";
+                    }
+                    if (list.Count > 0 && list[0] == (short)0)
+                        txt = txt + dictionary[(short)0].Value + ":" + dictionary[(short)0].Code.ToString() + " 天,";
+                    // This removes the trailing comma after the last entry.
+                    txt = txt.Substring(0, txt.Length - 1);
+                }
+                else if (this.ShowIndex == 1)
+                {
+                    txt = "共出勤: " + num1.ToString() + " 小时";
+                }
+                else if (this.ShowIndex == 2)
+                {
+                    txt = "共计: " + num1.ToString() + " 天";
+                }
+                if (otherThreadYn)
+                {
+                    // Elapsed runs off the UI thread, so the label can only be updated through
+                    // Invoke.
+                    this.Main_statusStrip.Invoke((Action)(() => this.Count_toolStripStatusLabel.Text = txt));
+                }
+                else
+                {
+                    this.Count_toolStripStatusLabel.Text = txt;
+                }
+            }
+        }
+        private void NyComboBox_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            this.LoadData();
+        }
+        private void exGrid1_CellValueNeeded(object sender, DataGridViewCellValueEventArgs e)
+        {
+            if (e.RowIndex < 0 || e.ColumnIndex < 0)
+                return;
+            if (this.ShowIndex == 0)
+            {
+                e.Value = (object)this.dv[e.RowIndex][this.GridFields[e.ColumnIndex]];
+            }
+            else if (this.ShowIndex == 1)
+            {
+                if (e.ColumnIndex >= 3 && this.dv[e.RowIndex][this.GridFields[e.ColumnIndex]] != DBNull.Value)
+                {
+                    decimal num1 = DataClass.GetDecimalValue(this.dv[e.RowIndex][this.GridFields[e.ColumnIndex]]);
+                    // Stored minutes are shown as hours with one decimal, so 90 becomes 1.5. A
+                    // value that rounds to zero or less leaves the cell blank.
+                    decimal num2 = Math.Round(num1 / 60M, 1, MidpointRounding.AwayFromZero);
+                    if (num2 > 0M)
+                    {
+                        e.Value = (object)num2;
+                        return;
+                    }
+                }
+                else
+                {
+                    e.Value = (object)this.dv[e.RowIndex][this.GridFields[e.ColumnIndex]];
+                    return;
+                }
+            }
+            else
+                e.Value = (object)this.dv[e.RowIndex][this.GridFields[e.ColumnIndex]];
+        }
+        private void exGrid1_CellValuePushed(object sender, DataGridViewCellValueEventArgs e)
+        {
+            if (e.ColumnIndex < 3)
+                return;
+            if (this.ShowIndex == 0)
+            {
+                // Changing a day type updates that row's attendance days and marks the summary
+                // counts as stale.
+                this.dv[e.RowIndex][this.GridFields[e.ColumnIndex]] = (object)DataClass.GetIntValue(e.Value);
+                this.MakeOneCqDays(this.dv[e.RowIndex]);
+                this.exGrid1.InvalidateCell((DataGridViewCell)this.exGrid1["cqDays", e.RowIndex]);
+                this.KqlbChangeYn = true;
+            }
+            else
+            {
+                if (this.ShowIndex != 1)
+                    return;
+                decimal num1 = DataClass.GetDecimalValue(e.Value);
+                // Hours typed by the user are stored as whole minutes. For example, 1.5 is stored
+                // as 90 and 0.25 is stored as 15.
+                decimal num2 = Math.Round(num1 * 60M, 0, MidpointRounding.AwayFromZero);
+                this.dv[e.RowIndex][this.GridFields[e.ColumnIndex]] = (object)DataClass.GetDecimalValue((object)num2);
+                this.MakeOneCqTime(this.dv[e.RowIndex]);
+                this.exGrid1.InvalidateCell((DataGridViewCell)this.exGrid1["cqTimeSum", e.RowIndex]);
+            }
+        }
+        private void exGrid1_DataError(object sender, DataGridViewDataErrorEventArgs e)
+        {
+            Console.WriteLine("colIndex:{0},ex:{1}", (object)e.ColumnIndex, (object)e.Exception.Message);
+            e.Cancel = true;
+        }
+        private void Show_comboBox_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            this.exGrid1.RowCount = 0;
+            this.ShowIndex = this.Show_comboBox.SelectedIndex;
+            this.WriteSelectCells_ToolStripButton.Enabled = this.ShowIndex == 0;
+            // During init only the view index is recorded, because LoadData builds the grid once
+            // the form is ready.
+            if (this.initYn)
+                return;
+            if (this.ShowIndex == 2 && this.KqlbChangeYn)
+                this.ReportAllCq();
+            this.initGrid();
+            this.exGrid1.RowCount = this.dv.Count;
+        }
+        private void exGrid1_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
+        {
+            if (this.ShowIndex != 0 || e.ColumnIndex <= 3 || this.dv[e.RowIndex][this.GridFields[e.ColumnIndex]] == DBNull.Value)
+                return;
+            short num = Convert.ToInt16(this.dv[e.RowIndex][this.GridFields[e.ColumnIndex]]);
+            if (num == (short)0)
+                return;
+            Color kqColor = kqInit.KqXiangMuDict[num].kqColor;
+            // A colour of zero means no colour has been set for the type, so the default colour is
+            // kept.
+            if (kqColor != Color.FromArgb(0))
+            {
+                e.CellStyle.ForeColor = kqColor;
+                e.FormattingApplied = true;
+            }
+        }
+        private void WriteSelectCells_ToolStripButton_Click(object sender, EventArgs e)
+        {
+            this.SetSelectCellsKqLb();
+        }
+        private void Dw_toolStripComboBox_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            this.DwFilterData();
+        }
+        private void Mon_ResultFrm_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            this.MonKq_tb.Dispose();
+            this.SumTimer.Close();
+            this.SumTimer.Dispose();
+        }
+        private void SaveData_toolStripButton_Click(object sender, EventArgs e)
+        {
+            this.SaveData();
+        }
+        private void DeletetoolStripButton_Click(object sender, EventArgs e)
+        {
+            DataClass.DeleteRows(this.MonKq_tb, this.exGrid1, null);
+        }
+        private void Exit_toolStripButton_Click(object sender, EventArgs e)
+        {
+            this.Close();
+        }
+        private void MonKqFrm_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            // The user is asked about saving only when DataChangeYn is set, and answering No
+            // closes the form without saving.
+            if (!this.DataChangeYn || MessageBox.Show("是否保存？", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) != DialogResult.Yes)
+                return;
+            this.SaveData();
+        }
+        private void Find_toolStripButton_Click(object sender, EventArgs e)
+        {
+            this.exGrid1.ExFindColValues = new Dictionary<string, string>();
+            this.exGrid1.ExFindColValues.Add("xm", "姓名");
+            this.exGrid1.exFind();
+        }
+        private void ExportData_ToolStripButton_Click(object sender, EventArgs e)
+        {
+            this.exGrid1.ExportToExcel();
+        }
+    }
+}
