@@ -79,8 +79,8 @@ namespace CyveNia
         public void ToKqData()
         {
             DateTime t1 = DateTime.Now;
-            // bc is switched only when a record's shift id differs, so consecutive records of the
-            // same shift reuse the lookup and its break-list flag.
+            // bc is the shift of the day being collected: it is switched when a new day starts,
+            // after the previous day has been processed with its own shift.
             BanCiStruct bc = DefaultBc;//默认班次
             bool NoWorkTimeYn = (bc.NoWorkingTimeLst != null && bc.NoWorkingTimeLst.Count > 0);
             int dt = 0;
@@ -90,11 +90,6 @@ namespace CyveNia
             for (int i = 0; i < count; i++)
             {
                 KqOriginalDataClass data = OriginalDataLst[i];
-                if (data.bcId != bc.id)
-                {
-                    bc = GetBanCi(data.bcId);
-                    NoWorkTimeYn = (bc.NoWorkingTimeLst != null && bc.NoWorkingTimeLst.Count > 0);
-                }
                 bool IsNextDayData = false;
                 // A new employee always starts a new day; for day shifts a change of date does
                 // too.
@@ -154,6 +149,11 @@ namespace CyveNia
                     // flush.
                     if (i > 0)
                         OneDayData(oneDayData_List, bc, NoWorkTimeYn);//处理一天的考勤记录
+                    if (data.bcId != bc.id)
+                    {
+                        bc = GetBanCi(data.bcId);
+                        NoWorkTimeYn = (bc.NoWorkingTimeLst != null && bc.NoWorkingTimeLst.Count > 0);
+                    }
                     oneDayData_List.Clear();//清除
                     oneDayData_List.Add(data);
                 }
@@ -648,15 +648,14 @@ namespace CyveNia
         private void SetOriginalDataId()
         {
             string bh = "";
-            int bcId = 0;
+            int bcId = DefaultBanciId;
             int rq = 0;
             for (int i = 0; i < OriginalDataLst.Count; i++)
             {
                 KqOriginalDataClass data = OriginalDataLst[i];
                 // A shift is looked up only when the employee changes, or the date changes when
-                // per-date schedules exist; other records keep DefaultBanciId. When workerBanciYn
-                // is false the schedule is never consulted.
-                bcId = DefaultBanciId;
+                // per-date schedules exist; other records keep the shift of the record before
+                // them. When workerBanciYn is false the schedule is never consulted.
                 if(workerBanciYn)
                 {
                     if(data.bh!=bh)

@@ -83,6 +83,8 @@ namespace CyveNia
             // of the old view.
             exGrid1.RowCount = 0;
             tbl = DbHelp.FillTable(s);
+            // A new row gets FixedYn false, so the (bool) casts on it do not meet DBNull.
+            tbl.Columns["FixedYn"].DefaultValue = false;
             dv = tbl.DefaultView;
         }
         private void Delete()

@@ -251,13 +251,16 @@ namespace CyveNia
             // The row count is cleared before dv is replaced, so the virtual grid does not ask for
             // rows from a view of a different size.
             this.exGrid1.RowCount = 0;
-            // NyComboBox text is always the "yyyyMM" form that FillNyCombox builds, so the year
-            // and month come from fixed positions. For example, "202403" gives year 2024 and month
-            // 3.
-            this.currentYear = DataClass.GetIntValue(this.NyComboBox.Text.Substring(0, 4));
-            this.currentMonth = DataClass.GetIntValue(this.NyComboBox.Text.Substring(4, 2));
+            // NyComboBox text is the "yyyyMM" form that FillNyCombox builds, so the year and month
+            // come from fixed positions. For example, "202403" gives year 2024 and month 3. With no
+            // month saved yet it is empty, and the current month is shown (no rows).
+            string ny = this.NyComboBox.Text == "" ? DateTime.Today.ToString("yyyyMM") : this.NyComboBox.Text;
+            this.currentYear = DataClass.GetIntValue(ny.Substring(0, 4));
+            this.currentMonth = DataClass.GetIntValue(ny.Substring(4, 2));
             this.MaxDays = DateTime.DaysInMonth(this.currentYear, this.currentMonth);
             this.LoadMonData();
+            // Unsaved edits of the previous month are gone once it is reloaded.
+            this.DataChangeYn = false;
             // The summary counts are recomputed only when a type has been edited since the last
             // count.
             if (this.ShowIndex == 2 && this.KqlbChangeYn)
@@ -523,6 +526,7 @@ namespace CyveNia
                 this.MakeOneCqDays(this.dv[e.RowIndex]);
                 this.exGrid1.InvalidateCell((DataGridViewCell)this.exGrid1["cqDays", e.RowIndex]);
                 this.KqlbChangeYn = true;
+                this.DataChangeYn = true;
             }
             else
             {
@@ -535,6 +539,7 @@ namespace CyveNia
                 this.dv[e.RowIndex][this.GridFields[e.ColumnIndex]] = (object)DataClass.GetDecimalValue((object)num2);
                 this.MakeOneCqTime(this.dv[e.RowIndex]);
                 this.exGrid1.InvalidateCell((DataGridViewCell)this.exGrid1["cqTimeSum", e.RowIndex]);
+                this.DataChangeYn = true;
             }
         }
         private void exGrid1_DataError(object sender, DataGridViewDataErrorEventArgs e)

@@ -168,8 +168,10 @@ namespace CyveNia
                 foreach ( DataColumn cl in tb.Columns)
                 {
                     // Keys are lower case, so sheet names match table columns without regard to
-                    // case. Add throws if two column names differ only in case.
-                    existFields.Add(cl.ColumnName.ToLower(), cl.ColumnName.ToLower());
+                    // case; values keep the table's spelling for the column Name, which Mono looks
+                    // up case-sensitively (Columns["WorkingHours"]). Add throws if two column names
+                    // differ only in case.
+                    existFields.Add(cl.ColumnName.ToLower(), cl.ColumnName);
                 } 
                 // 取显示报表的字段和列名,分析出属于exGrid的报表定义格式
                 for (int i = 1; i <= t.ColsCount; i++)
@@ -182,7 +184,7 @@ namespace CyveNia
                     if (col == null)
                         col = new DataGridViewTextBoxColumn();
                     if ( name != null )
-                        col.Name = name;
+                        col.Name = existFields.ContainsKey(name) ? existFields[name] : name;
                     if (name != null && existFields.ContainsKey(name))
                         col.DataPropertyName = name;
                     else
@@ -219,7 +221,7 @@ namespace CyveNia
                         Cell tCell = rpt.Cells(i,j);
                         exGrid1.exHeader.exSetHeaderText(i - 1, j - 1, tCell.Text);
                         // 如果有合并格
-                        if (tCell.Merge.Merge == myEnum.MergeType.MergeYes_Main)
+                        if (tCell.Merge.Merge == xlsPrint.myEnum.MergeType.MergeYes_Main)
                         exGrid1.exHeader.exSetHeaderCellMerge(i - 1, j - 1, tCell.Merge.MergeAcross, tCell.Merge.MergeDown);
                     }
                 }

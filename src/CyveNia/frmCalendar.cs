@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Serialization;
-using xmlData;
+using static CyveNia.xmlData;
 
 
 namespace CyveNia
@@ -479,6 +479,7 @@ namespace CyveNia
         {
             frmHdNames f = new frmHdNames();
             f.ShowDialog();
+            HdNamesDataLst = MainXml.GetHdNamesData();
             FillGrid();
         }
 

@@ -1757,9 +1757,10 @@ namespace GlControl
             {
                 if (grid1.CurrentCell != null)
                 {
-                    // The current column's index is used as the list position, which matches only
-                    // while every column appears in the list in grid order.
-                    comboBox_SelectCol.SelectedIndex = grid1.CurrentCell.ColumnIndex;
+                    // The entry for the current column is selected when it is in the list, else the
+                    // first entry.
+                    int i = new List<string>(_exFindColValues.Keys).IndexOf(grid1.CurrentCell.OwningColumn.Name);
+                    comboBox_SelectCol.SelectedIndex = i < 0 ? 0 : i;
                 }
             }
             private void StartFind()

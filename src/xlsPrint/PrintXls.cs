@@ -263,8 +263,9 @@ namespace xlsPrint
             int vSplitSpacing = Convert.ToInt32(UserFunction.mmToPiexls(Printer.PrintSet.PageSplit.vSplitSpacing)
                                 * Printer.PrintSet.PrintSizeBl);
 
-            // SplitAuto tries both directions. Any direction not computed keeps its previous
-            // value.
+            // SplitAuto tries both directions. A direction not computed counts no extra copies.
+            SplitHPageCount = 0;
+            SplitVPageCount = 0;
             switch (Printer.PrintSet.PageSplit.PageSplit)
             {
                 case PageSplitType.SplitAuto:
@@ -513,6 +514,7 @@ namespace xlsPrint
             // gives "3".
             Printer.pd.DocumentName = Convert.ToString(pp);
 
+            Printer.pd.PrintPage -= new PrintPageEventHandler(pd_PrintPage);
             Printer.pd.PrintPage += new PrintPageEventHandler(pd_PrintPage);
             Printer.pd.Print();
         }
@@ -690,7 +692,7 @@ namespace xlsPrint
             // their right, as in a spreadsheet.
             if (theCell.Style.Alignment.NoWrap
                 && !theCell.Style.Alignment.ShrinkToFit
-                && theCell.DataType == xlDataType.XlText
+                && theCell.DataType == CellDataType.CellString
                 && theCell.Merge.Merge == MergeType.MergeNo)
             {
                 SizeF sizef = MainGhs.MeasureString(theCell.Text, MyFont);
@@ -1025,7 +1027,7 @@ namespace xlsPrint
         {
             DataRowView drv=null;
             DataGridViewRow gRow = null;
-            if (DataLb == MyDataSourceLb.IsDataView)
+            if (DataLb == MyDataSourceLb.Table)
             {
                 // In record-per-copy modes, the 1-based page number is the record index.
                 drv = Dview[page - 1];
@@ -1113,7 +1115,7 @@ namespace xlsPrint
             }
 
             int RecordCount = 0;
-            if (DataLb == MyDataSourceLb.IsDataView)
+            if (DataLb == MyDataSourceLb.Table)
             {
                 RecordCount = Dview.Count;
             }
@@ -1149,7 +1151,7 @@ namespace xlsPrint
                 DataRowView drv = null;
                 DataGridViewRow gRow = null;
 
-                if (DataLb == MyDataSourceLb.IsDataView)
+                if (DataLb == MyDataSourceLb.Table)
                 {
                     drv = Dview[StartRowIndex];
                 }

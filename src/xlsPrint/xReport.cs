@@ -323,10 +323,11 @@ namespace xlsPrint
         {
             PrintSet ufrm = new PrintSet(rpt);
             ufrm.ShowDialog();
-            // Page setup changes are written back to the sheet only when the dialog reports that
-            // they should be saved.
+            // Page setup changes repaginate and are written back to the sheet only when the
+            // dialog reports that they should be saved.
             if (ufrm.saveYn)
             {
+                rpt.SetPages();
                 rpt.oSheet.SavePrintSet();
             }
             ufrm.Dispose();
