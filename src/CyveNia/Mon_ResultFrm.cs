@@ -1024,7 +1024,7 @@ namespace CyveNia
                     }
 
                 }
-                DataView dv = this.MonKq_tb.AsDataView();
+                DataView dv = new DataView(this.MonKq_tb);   // AsDataView is not supported on Mono
                 // With a single month loaded, no filter is needed because every row belongs to it.
                 if (this.nyLst.Count > 1)
                 {
