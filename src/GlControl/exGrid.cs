@@ -778,6 +778,18 @@ namespace GlControl
             base.OnCellEnter(e);
         }
 
+        protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e)
+        {
+            // Mono's combo cell formats its key as is (1, not 办公室), so the grid and the export
+            // take the label from DisplayValues; .NET looks the label up itself.
+            string label;
+            if (e.ColumnIndex >= 0 && e.ColumnIndex < ExColPros.Count && ExColPros[e.ColumnIndex].ColumnInputType == GridColumnInputType.comboCol
+                && ExColPros[e.ColumnIndex].DisplayValues != null && (e.Value is short || e.Value is int)
+                && ExColPros[e.ColumnIndex].DisplayValues.TryGetValue(Convert.ToInt16(e.Value), out label))
+                e.Value = label;
+            base.OnCellFormatting(e);
+        }
+
         protected override void OnUserDeletedRow(DataGridViewRowEventArgs e)
         {
             // Undo entries store row and column numbers, which no longer match once rows shift, so
