@@ -156,6 +156,10 @@ namespace GlControl
             ClipboardCopyMode = DataGridViewClipboardCopyMode.EnableWithAutoHeaderText;
             EnableHeadersVisualStyles = false;
             VirtualMode = true;
+            // The grid has its own binding context. Otherwise, on Mono, the first combo cell edited
+            // creates the form's context, and that change rebinds the grid, which ends the edit and
+            // moves the current cell.
+            BindingContext = new BindingContext();
         }
 
         /// <summary>
@@ -769,6 +773,17 @@ namespace GlControl
             edit.ErrYn = false; 
             Rows[e.RowIndex].ErrorText = "";
             base.OnCellValidated(e);
+        }
+
+        protected override void OnCellValuePushed(DataGridViewCellValueEventArgs e)
+        {
+            // Mono's combo cell pushes the shown text, not the ValueMember key, so the text is
+            // turned back into its key.
+            object key = null;
+            if (e.Value is string && e.ColumnIndex < ExColPros.Count && ExColPros[e.ColumnIndex].ColumnInputType == GridColumnInputType.comboCol
+                && ConverCellValue(e.ColumnIndex, (string)e.Value, ref key))
+                e.Value = key;
+            base.OnCellValuePushed(e);
         }
 
         protected override void OnCellEnter(DataGridViewCellEventArgs e)

@@ -1,0 +1,169 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using GlControl;
+using Xunit;
+
+namespace CyveNia.Tests
+{
+    /// <summary> The jobs of 班次设置, 休假台账, 考勤项目, 查找 and 月度考勤表, each through its screen on a fresh database. </summary>
+    public class ScreenTests
+    {
+        /// <summary> Types text into a grid cell as a user does: enter the cell, edit, leave. </summary>
+        static void Type(DataGridView grid, int row, string col, string text)
+        {
+            grid.CurrentCell = grid[col, row];
+            grid.BeginEdit(true);
+            grid.EditingControl.Text = text;
+            NoDialog(() => grid.EndEdit());
+        }
+
+        /// <summary> Picks the entry shown as text in a combo cell's drop-down, as a user does. </summary>
+        static void Pick(DataGridView grid, int row, string col, string text)
+        {
+            grid.CurrentCell = grid[col, row];
+            grid.BeginEdit(true);
+            var combo = (ComboBox)grid.EditingControl;
+            combo.SelectedIndex = combo.FindStringExact(text);
+            NoDialog(() => grid.EndEdit());
+        }
+
+        /// <summary> Runs action and fails if it opens a dialog (an error list or message), which is closed. </summary>
+        static void NoDialog(Action action)
+        {
+            Assert.Empty(TestEnv.Modal(action, d => d.Close()));
+        }
+
+        static void AddWorker(int id, string xm)
+        {
+            Assert.Null(DataClass.ExecuteNonQuery(string.Format("Insert Into workers (id,xm,dwId,kqBh,banCi,zaiZhi) Values ({0},'{1}',1,'00{0}',1,true)", id, xm)));
+        }
+
+        static void Click(Form f, string button)
+        {
+            TestEnv.Field<ToolStripButton>(f, button).PerformClick();
+            Application.DoEvents();
+        }
+
+        [Fact]
+        public void ShiftEnteredInBanCiSetFrmComputesWorkingHoursAndSaves()
+        {
+            TestEnv.Start();
+            using (var f = new BanCiSetFrm())
+            {
+                f.Show();
+                Application.DoEvents();
+                var grid = TestEnv.Field<exGrid>(f, "exGrid1");
+                Click(f, "AddNewToolStripButton");
+                int r = grid.RowCount - 1;
+                Type(grid, r, "banCiName", "早班");
+                Type(grid, r, "StartTimeA", "08:00");
+                Type(grid, r, "EndTimeA", "12:00");
+                Type(grid, r, "BreakMinutesA", "10");
+                Type(grid, r, "StartTimeB", "13:30");
+                Type(grid, r, "EndTimeB", "17:30");
+                Type(grid, r, "BreakMinutesB", "20");
+                // 240 - 10 + 240 - 20 minutes
+                Assert.Equal("7.5", grid["WorkingHours", r].FormattedValue);
+                NoDialog(() => Click(f, "SaveToolStripButton"));
+                Assert.True(f.SaveDataYn);
+                Assert.Equal(450, DataClass.GetIntValue(DataClass.ExecuteScalar("Select WorkingHours From kqBanCi Where banCiName='早班'")));
+                f.Close();
+            }
+        }
+
+        [Fact]
+        public void LeaveInFrmHolidayLedgerCountsDaysAndSaves()
+        {
+            TestEnv.Start();
+            AddWorker(1, "张三");
+            using (var f = new frmHolidayLedger())
+            {
+                f.Show();
+                Application.DoEvents();
+                var grid = TestEnv.Field<exGrid>(f, "exGrid1");
+                TestEnv.Field<ToolStripComboBox>(f, "Name_toolStripComboBox").SelectedIndex = 0;
+                Click(f, "AddNewToolStripButton");
+                Assert.Equal(1, grid.RowCount);
+                Pick(grid, 0, "XiuJiaLb", "事假");
+                Type(grid, 0, "StartDate", "2024-03-04");
+                Type(grid, 0, "EndDate", "2024-03-06");
+                Assert.Equal(3, DataClass.GetIntValue(grid["days", 0].Value));
+                NoDialog(() => Click(f, "SaveToolStripButton"));
+                var tbl = DbHelp.FillTable("Select workerId,XiuJiaLb,days From HolidayLedger");
+                Assert.Equal(1, tbl.Rows.Count);
+                Assert.Equal(new[] { 1, 6, 3 }, tbl.Rows[0].ItemArray.Select(DataClass.GetIntValue).ToArray());
+                f.Close();
+            }
+        }
+
+        [Fact]
+        public void NewItemInKqXiangMuFrmIsEditedAndSaved()
+        {
+            TestEnv.Start();
+            using (var f = new KqXiangMuFrm())
+            {
+                f.Show();
+                Application.DoEvents();
+                var grid = TestEnv.Field<exGrid>(f, "exGrid1");
+                Click(f, "AddNewToolStripButton");
+                int r = grid.RowCount - 1;
+                Type(grid, r, "Col_kqName", "婚假");
+                Type(grid, r, "Col_ShowTxt", "婚");
+                Type(grid, r, "Col_kqCode", "10");
+                Pick(grid, r, "Col_cqLb", "请假");
+                NoDialog(() => Click(f, "SaveToolStripButton"));
+                var tbl = DbHelp.FillTable("Select ShowTxt,kqCode,cqLb From kqXiangMu Where kqName='婚假'");
+                Assert.Equal(1, tbl.Rows.Count);
+                Assert.Equal("婚", tbl.Rows[0]["ShowTxt"]);
+                Assert.Equal(10, DataClass.GetIntValue(tbl.Rows[0]["kqCode"]));
+                Assert.Equal(2, DataClass.GetIntValue(tbl.Rows[0]["cqLb"]));
+                f.Close();
+            }
+        }
+
+        [Fact]
+        public void FindInWorkerFrmMovesToMatchingNameFromAnotherColumn()
+        {
+            TestEnv.Start();
+            AddWorker(1, "张三");
+            AddWorker(2, "李四");
+            AddWorker(3, "王五");
+            using (var f = new workerFrm())
+            {
+                f.Show();
+                Application.DoEvents();
+                var grid = TestEnv.Field<exGrid>(f, "exGrid1");
+                grid.CurrentCell = grid["Col_kqBh", 0];
+                var seen = TestEnv.Modal(() => Click(f, "Find_toolStripButton"), d =>
+                {
+                    TestEnv.Field<ComboBox>(d, "comboBox_Find").Text = "王五";
+                    TestEnv.Field<Button>(d, "FindButton").PerformClick();
+                    d.Close();
+                });
+                Assert.Equal(new[] { "查找" }, seen);
+                Assert.Equal("王五", grid.CurrentCell.Value);
+                Assert.Equal("Col_xm", grid.CurrentCell.OwningColumn.Name);
+                f.Close();
+            }
+        }
+
+        [Fact]
+        public void MonKqFrmOpensFromMainWindowWithNoMonthSaved()
+        {
+            TestEnv.Start();
+            using (var main = new MainFrm())
+            {
+                main.Show();
+                Application.DoEvents();
+                main.MainMenuStrip.Items.Cast<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.Cast<ToolStripItem>())
+                    .First(i => i.Text == "月度考勤表").PerformClick();
+                Application.DoEvents();
+                var frm = Application.OpenForms.OfType<MonKqFrm>().Single();
+                Assert.Equal("共0人", TestEnv.Field<ToolStripStatusLabel>(frm, "Info_toolStripStatusLabel").Text);
+                frm.Close();
+                main.Close();
+            }
+        }
+    }
+}
