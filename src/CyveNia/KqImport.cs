@@ -189,10 +189,10 @@ namespace CyveNia
                 bc.ZaoTuiOverTimeB = DataClass.GetIntValue(r["ZaoTuiOverTimeB"]);
                 bc.ChiDaoOverTimeB = DataClass.GetIntValue(r["ChiDaoOverTimeB"]);
                 bc.NoWorkingTimeLst = KqClass.GetNoWorkingTimeLst(r["NoWorkingTime"].ToString());
-                // 忽略加班时限、算旷工的最小分钟、是否双休：没有该列时为 0、0、是
-                bc.JiaBanOverTime = tb.Columns.Contains("JiaBanOverTime") ? DataClass.GetIntValue(r["JiaBanOverTime"]) : 0;
-                bc.LeastMinute = tb.Columns.Contains("LeastMinute") ? DataClass.GetIntValue(r["LeastMinute"]) : 0;
-                bc.WeekEndYn = !tb.Columns.Contains("WeekEndYn") || r["WeekEndYn"] == DBNull.Value || (bool)r["WeekEndYn"];
+                // 忽略加班时限、算旷工的最小分钟、是否双休(未填时为是)
+                bc.JiaBanOverTime = DataClass.GetIntValue(r["JiaBanOverTime"]);
+                bc.LeastMinute = DataClass.GetIntValue(r["LeastMinute"]);
+                bc.WeekEndYn = r["WeekEndYn"] == DBNull.Value || (bool)r["WeekEndYn"];
                 dict[bc.id] = bc;
             }
             return dict;
