@@ -92,11 +92,11 @@ namespace CyveNia
             DateTime ret = FunctionsClass.MinDate ;
             try
             {
-                // This is the reverse of the mapping above. In a leap year, months after the leap
-                // position shift up by one, so a leap month itself can never be requested.
+                // This is the reverse of the mapping above. In a leap year, months from the leap
+                // position on shift up by one, so a leap month itself can never be requested.
                 // Out-of-range input is swallowed and gives MinDate.
                 int leap = ChineseCalendar.GetLeapMonth(year);
-                if (month > leap && leap > 0)
+                if (month >= leap && leap > 0)
                 {
                     month++;
                 }

@@ -60,6 +60,7 @@ namespace CyveNia
             this.calendarGrid.DefaultCellStyle = dataGridViewCellStyle1;
             this.calendarGrid.Location = new System.Drawing.Point(4, 36);
             this.calendarGrid.Name = "calendarGrid";
+            this.calendarGrid.AllowUserToAddRows = false;
             this.calendarGrid.ReadOnly = true;
             this.calendarGrid.RowTemplate.Height = 40;
             this.calendarGrid.Size = new System.Drawing.Size(1052, 482);

@@ -7,13 +7,13 @@ namespace CyveNia.Tests
 {
     public class CalendarTests
     {
-        /// <summary> Opens the work calendar on 2024, as the main window's 工作日历 does. </summary>
-        static frmCalendar OpenCalendar2024()
+        /// <summary> Opens the work calendar on a year, as the main window's 工作日历 does. </summary>
+        static frmCalendar OpenCalendar(string year)
         {
             var cal = new frmCalendar();
             cal.Show();
             Application.DoEvents();
-            TestEnv.Field<ToolStripComboBox>(cal, "YearToolStripComboBox").SelectedItem = "2024";
+            TestEnv.Field<ToolStripComboBox>(cal, "YearToolStripComboBox").SelectedItem = year;
             Application.DoEvents();
             return cal;
         }
@@ -22,7 +22,7 @@ namespace CyveNia.Tests
         public void HolidaysAutoFilledEditedAndSavedAreMarkedInTheCalendar()
         {
             TestEnv.Start();
-            using (var cal = OpenCalendar2024())
+            using (var cal = OpenCalendar("2024"))
             {
                 int rows = 0;
                 string edited = null;
@@ -69,7 +69,7 @@ namespace CyveNia.Tests
         public void FestivalNameIsRejectedForAnImpossibleDateAndShownOnceValid()
         {
             TestEnv.Start();
-            using (var cal = OpenCalendar2024())
+            using (var cal = OpenCalendar("2024"))
             {
                 bool savedBad = true;
                 var seen = TestEnv.Modal(() => cal.HdNamesSet_toolStripButton.PerformClick(), f =>
@@ -111,6 +111,26 @@ namespace CyveNia.Tests
                 grid.CurrentCell = grid[2, 2];
                 Application.DoEvents();
                 Assert.EndsWith("公司日", TestEnv.Field<ToolStripStatusLabel>(cal, "toolStripStatusLabel_Info").Text);
+                cal.Close();
+            }
+        }
+
+        [Fact]
+        public void DecemberAndLunarFestivalsOfALeapMonthYearShowOnTheirDays()
+        {
+            TestEnv.Start();
+            using (var cal = OpenCalendar("2025"))
+            {
+                var grid = TestEnv.Field<DataGridView>(cal, "calendarGrid");
+                var info = TestEnv.Field<ToolStripStatusLabel>(cal, "toolStripStatusLabel_Info");
+                Assert.Equal("四", grid[24, 11].Value);
+                grid.CurrentCell = grid[24, 11];
+                Application.DoEvents();
+                Assert.EndsWith("圣诞节", info.Text);
+                // 2025 has 闰六月: 七夕 (七月初七) is 29 August.
+                grid.CurrentCell = grid[28, 7];
+                Application.DoEvents();
+                Assert.EndsWith("七夕节", info.Text);
                 cal.Close();
             }
         }
