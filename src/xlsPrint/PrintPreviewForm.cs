@@ -161,7 +161,7 @@ namespace xlsPrint{
             if (psf.saveYn) {
                 xlsRpt.SetPages();
                 if (xlsRpt.PageCount > 0) {
-                    xlsRpt.CurrentPage = 1;
+                    CurrentPage = 1;
                 }
                 this.SetSize();
                 this.SetPageCombo();
@@ -359,6 +359,7 @@ namespace xlsPrint{
             this.Print_ToolStripButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.Print_ToolStripButton.Name = "Print_ToolStripButton";
             this.Print_ToolStripButton.Size = new System.Drawing.Size(23, 20);
+            this.Print_ToolStripButton.Text = "打印";
             this.Print_ToolStripButton.ToolTipText = "直接打印";
             this.Print_ToolStripButton.Click += new System.EventHandler(this.Print_ToolStripButton_Click);
             // 

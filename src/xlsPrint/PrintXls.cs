@@ -121,6 +121,8 @@ namespace xlsPrint
         /// </summary>
         public int PageCount = 1;
 
+        private int CopyCount = 1; //份数，即分割成多份前的页数
+
         public int PageRowCount
         {
             get
@@ -171,7 +173,8 @@ namespace xlsPrint
             }
 
             // With zero records PageCount stays 0 and no split is computed. Otherwise the result
-            // is forced to at least 1.
+            // is forced to at least 1. CopyCount keeps the number of copies before the division.
+            CopyCount = PageCount;
             if (PageCount > 0)
             {
                 PageSplit();
@@ -427,9 +430,9 @@ namespace xlsPrint
                     int sx = 0;
                     for (int h = 1; h <= SplitHPageCount + 1; h++)
                     {
-                        // Slots past the record count stay blank. The x offset only advances when
+                        // Slots past the copy count stay blank. The x offset only advances when
                         // a copy is drawn.
-                        if (page <= RecordCount)
+                        if (page <= CopyCount)
                         {
                             //主页脚紧随表格底部
                             int VclipHeigth = (Printer.PrintSet.ReportSet.ReportLb == MyReportLb.SingleRecord
@@ -1005,7 +1008,7 @@ namespace xlsPrint
             // Page number and page total placeholders are refreshed before any text replacement.
             // ReplaceTextDict must not be null.
             ReplaceTextDict["{页码}"] = Convert.ToString(page);
-            ReplaceTextDict["{总页数}"] = Convert.ToString(PageCount);
+            ReplaceTextDict["{总页数}"] = Convert.ToString(CopyCount);
 
             switch (Printer.PrintSet.ReportSet.ReportLb)
             {
@@ -1097,9 +1100,9 @@ namespace xlsPrint
         {
             ReplaceOtherText();
 
-            // Sum values appear only on the last page. Elsewhere the sum row height becomes 0, so
+            // Sum values appear only on the last copy. Elsewhere the sum row height becomes 0, so
             // it is neither drawn nor bordered.
-            if (page == PageCount)
+            if (page == CopyCount)
             {
                 //最后一页
                 ReplaceSumDataCell();
@@ -1194,7 +1197,7 @@ namespace xlsPrint
                 {
                     string txt = "";
                     // The brackets are stripped and the name lowercased, because FieldNames is
-                    // looked up by lowercase key.
+                    // looked up by lowercase key. The token ds is replaced as written in the cell.
                     txt = ds.Substring(1, ds.Length - 2);
                     txt = txt.ToLower();
 
@@ -1204,11 +1207,11 @@ namespace xlsPrint
 
                         if (drv != null)
                         {
-                            CellTxt = CellTxt.Replace("[" + txt + "]", drv[fdName].ToString());
+                            CellTxt = CellTxt.Replace(ds, drv[fdName].ToString());
                         }
                         else if (GridRow != null)
                         {
-                            CellTxt = CellTxt.Replace("[" + txt + "]", GridRow.Cells[fdName].FormattedValue.ToString());
+                            CellTxt = CellTxt.Replace(ds, GridRow.Cells[fdName].FormattedValue.ToString());
                         }
                     }
                     else if (txt == "行号")
@@ -1236,8 +1239,8 @@ namespace xlsPrint
                 foreach (string ds in fds)
                 {
                     string txt = "";
-                    // Strips the three-character prefix and the closing bracket. Example:
-                    // "[1.qty]" becomes "qty".
+                    // Strips the three-character prefix and the closing bracket for the lookup, e.g.
+                    // "[1.Qty]" gives "qty". The token ds is replaced as written in the cell.
                     txt = ds.Substring(3, ds.Length - 4);
                     txt = txt.ToLower();
 
@@ -1245,16 +1248,16 @@ namespace xlsPrint
                     {
                         if (drv != null)
                         {
-                            CellTxt = CellTxt.Replace(ds.Substring(0, 3) + txt + "]", drv[txt].ToString());
+                            CellTxt = CellTxt.Replace(ds, drv[txt].ToString());
                         }
                         else
                         {
-                            CellTxt = CellTxt.Replace(ds.Substring(0, 3) + txt + "]", "");
+                            CellTxt = CellTxt.Replace(ds, "");
                         }
                     }
                     else if (txt == "行号")
                     {
-                        CellTxt = CellTxt.Replace("[" + txt + "]", rowIndex.ToString());
+                        CellTxt = CellTxt.Replace(ds, rowIndex.ToString());
                     }
                 }
             }

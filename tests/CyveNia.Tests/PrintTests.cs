@@ -17,12 +17,12 @@ namespace CyveNia.Tests
     {
         const int Rows = 70;
 
-        /// <summary> A report over Rows workers, opened on a copy of the template (OpenXml may write the template back). </summary>
-        static xReport OpenReport()
+        /// <summary> A report over Rows workers, opened on a copy of the template (OpenXml may write the template back), edited by edit and with the name column called xm. </summary>
+        static xReport OpenReport(Func<string, string> edit = null, string xm = "xm")
         {
             DataTable tbl = new DataTable("kq");
             tbl.Columns.Add("gh");
-            tbl.Columns.Add("xm");
+            tbl.Columns.Add(xm);
             tbl.Columns.Add("bm");
             tbl.Columns.Add("ts", typeof(int));
             for (int i = 1; i <= Rows; i++)
@@ -30,7 +30,8 @@ namespace CyveNia.Tests
             string dir = Path.Combine(Path.GetTempPath(), "cyvenia-print-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             string xml = Path.Combine(dir, "PrintReport.xml");
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrintReport.xml"), xml);
+            string text = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrintReport.xml"));
+            File.WriteAllText(xml, edit == null ? text : edit(text));
             var rpt = new xReport(tbl.DefaultView, null);
             rpt.SumFieldValues["ts"] = "1505";
             Assert.True(rpt.OpenXml(xml));
@@ -68,6 +69,34 @@ namespace CyveNia.Tests
             Assert.Equal("1505", s.Cells(9, 5).Text);
             Assert.True(s.RowHeights(9) > 0);
             Assert.Equal("第3页 共3页", s.Cells(10, 1).Text);
+        }
+
+        [Fact]
+        public void FieldWithCapitalsIsFilled()
+        {
+            var s = DrawPage(OpenReport(x => x.Replace("[xm]", "[Name]"), "Name"), 1);
+            Assert.Equal("员工1", s.Cells(3, 3).Text);
+        }
+
+        [Fact]
+        public void SplitListReportNumbersCopiesAndPutsSumOnLastCopy()
+        {
+            // Narrow columns and 手工水平 put two list pages across a sheet: 3 copies on 2 sheets
+            xReport rpt = OpenReport(x => Regex.Replace(x, "<Column ss:Width=\"\\d+\"/>", "<Column ss:Width=\"36\"/>")
+                                          .Replace("<mySet:PageSplit>0", "<mySet:PageSplit>2"));
+            Assert.Equal(2, rpt.MainRpt.PageCount);
+
+            var s = DrawPage(rpt, 1);                    // copy 2 is the last drawn on sheet 1
+            Assert.Equal("员工33", s.Cells(3, 3).Text);
+            Assert.Equal(0f, s.RowHeights(35));
+            Assert.Equal("第2页 共3页", s.Cells(36, 1).Text);
+
+            s = DrawPage(rpt, 2);                        // copy 3 is the last copy, and no 4th is drawn
+            Assert.Equal("员工65", s.Cells(3, 3).Text);
+            Assert.Equal("1505", s.Cells(9, 5).Text);
+            Assert.True(s.RowHeights(9) > 0);
+            Assert.Equal("第3页 共3页", s.Cells(10, 1).Text);
+            Assert.DoesNotContain(Enumerable.Range(1, s.RowsCount).SelectMany(r => Enumerable.Range(1, s.ColsCount).Select(c => s.Cells(r, c).Text)), t => t.Contains("["));
         }
 
         [Fact]
