@@ -74,6 +74,7 @@ namespace CyveNia
             for (int i = 0; i < AddNum; i++)
             {
                 DataRowView vRow = tbl.DefaultView.AddNew();
+                vRow.EndEdit();
             }
             exGrid1.RowCount += AddNum;
         }

@@ -167,9 +167,9 @@ namespace CyveNia
             if (FieldColLst[e.ColumnIndex] == "ShowTxt")
             {
                 // The color field holds an ARGB int, and it sets the fore colour of the ShowTxt
-                // cell.
+                // cell; 0 (none) keeps the default, since on Mono it would draw the text unseen.
                 int color = DataClass.GetIntValue(dv[e.RowIndex]["color"]);
-                exGrid1[e.ColumnIndex, e.RowIndex].Style.ForeColor = System.Drawing.Color.FromArgb(color);
+                exGrid1[e.ColumnIndex, e.RowIndex].Style.ForeColor = color == 0 ? System.Drawing.Color.Empty : System.Drawing.Color.FromArgb(color);
             }        
         }
 

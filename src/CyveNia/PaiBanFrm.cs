@@ -211,7 +211,10 @@ namespace CyveNia
             idDict = new HashSet<int>();
             foreach (DataRowView drv in dv)
             {
-                idDict.Add(DataClass.GetIntValue(drv["id"]));
+                idDict.Add(DataClass.GetIntValue(drv["workerId"]));
+                // A worker with no own shift takes their department's default, as in AppendWorkers.
+                if (DataClass.GetIntValue(drv["banCi"]) == 0)
+                    drv["banCi"] = DwBcDict[DataClass.GetIntValue(drv["dwId"])];
             }
         }
 
@@ -423,7 +426,8 @@ namespace CyveNia
 
         private void DelToolStripButton_Click(object sender, EventArgs e)
         {
-            DataClass.DeleteRows(tbl, exGrid1, idDict);
+            DataClass.DeleteRows(tbl, exGrid1);
+            FillIdDict();
             DataChangeYn = true;
         }
 

@@ -475,9 +475,9 @@ namespace CyveNia
       private void SaveData()
       {
  
-         if (!CheckData()) return;
-         // Clearing the current cell commits any pending edit before the table is written.
+         // Clearing the current cell commits any pending edit before the check and the save.
          exGrid1.CurrentCell = null;
+         if (!CheckData()) return;
          DataClass.SaveData(tbl, "HolidayLedger", "id", SaveFieldDict);
          exGrid1.RowCount = dv.Count;
          exGrid1.Refresh();

@@ -93,7 +93,13 @@ namespace CyveNia.Tests
                 var tbl = DbHelp.FillTable("Select workerId,XiuJiaLb,days From HolidayLedger");
                 Assert.Equal(1, tbl.Rows.Count);
                 Assert.Equal(new[] { 1, 6, 3 }, tbl.Rows[0].ItemArray.Select(DataClass.GetIntValue).ToArray());
-                f.Close();
+                // An end date before the start, saved while still in the cell, is reported and not saved.
+                grid.CurrentCell = grid["EndDate", 0];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = "2024-03-01";
+                Assert.Equal(new[] { "错误信息" }, TestEnv.Modal(() => Click(f, "SaveToolStripButton"), d => d.Close()));
+                Assert.Equal(3, DataClass.GetIntValue(DataClass.ExecuteScalar("Select days From HolidayLedger")));
+                TestEnv.Modal(f.Close, d => d.Close());
             }
         }
 
