@@ -9,10 +9,11 @@ using OleDbCommand = App::System.Data.OleDb.OleDbCommand;
 
 namespace CyveNia.Tests
 {
-    /// <summary> The jobs of 成批导入 and 考勤排班, each through its screen on a fresh database. </summary>
+    /// <summary> The jobs of 成批导入, 考勤排班, 多月考勤汇总 and 个人考勤历史, each through its screen on a fresh database. </summary>
     public class JobTests
     {
         const string Worker = "Insert Into workers (id,xm,dwId,kqBh,banCi,zaiZhi) Values (?,?,1,?,1,true)";
+        const string Month = "Insert Into MonKq (id,workerId,theYear,theMon,cqDays,dayLb1,dayLb2) Values (?,?,2024,?,?,?,?)";
 
         static void Sql(string sql, params object[] values)
         {
@@ -25,6 +26,15 @@ namespace CyveNia.Tests
         static void Click(Form f, string button)
         {
             TestEnv.Field<ToolStripButton>(f, button).PerformClick();
+        }
+
+        /// <summary> Opens a job from the main window's menu, as a user does. </summary>
+        static T Open<T>(MainFrm main, string item) where T : Form
+        {
+            main.MainMenuStrip.Items.Cast<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.Cast<ToolStripItem>())
+                .First(i => i.Text == item).PerformClick();
+            Application.DoEvents();
+            return Application.OpenForms.OfType<T>().Single();
         }
 
         /// <summary> 新增人员 row by row, then each row's "department,name,number" typed in. </summary>
@@ -89,6 +99,59 @@ namespace CyveNia.Tests
                 Click(f, "AppenToolStripButton");
                 Assert.Equal(new object[] { "李四", "王五", "张三" }, Enumerable.Range(0, grid.RowCount).Select(r => grid["xm", r].Value));
                 TestEnv.Modal(f.Close, d => d.Close());
+            }
+        }
+
+        [Fact]
+        public void YearKqFrmSumsEachWorkersMonthsInTheChosenRange()
+        {
+            TestEnv.Start();
+            Sql(Worker, 1, "张三", "001");
+            Sql(Worker, 2, "李四", "002");
+            Sql(Month, 1, 1, 2, 20, 1, 6);
+            Sql(Month, 2, 1, 3, 21, 1, 1);
+            Sql(Month, 3, 2, 3, 22, 2, 1);
+            Sql(Month, 4, 2, 4, 19, 1, 1);
+            using (var main = new MainFrm())
+            {
+                main.Show();
+                var f = Open<YearKqFrm>(main, "多月考勤汇总");
+                TestEnv.Field<ToolStripComboBox>(f, "QsNyComboBox").SelectedIndex = 0;
+                TestEnv.Field<ToolStripComboBox>(f, "ZzNyComboBox").SelectedIndex = 1;
+                Click(f, "LoadData_toolStripButton");
+                var grid = TestEnv.Field<exGrid>(f, "exGrid1");
+                // February 2024 has 29 days and March 31; the days not written are blank (kq0).
+                var cols = new[] { "xm", "cqDays", "kq1", "kq2", "kq6", "kq0" };
+                Assert.Equal(2, grid.RowCount);
+                Assert.Equal(new[] { "张三", "41", "3", "", "1", "56" }, cols.Select(c => grid[c, 0].FormattedValue));
+                Assert.Equal(new[] { "李四", "22", "1", "1", "", "29" }, cols.Select(c => grid[c, 1].FormattedValue));
+                f.Close();
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void KqHistroyFrmListsTheChosenWorkersMonthsWithDayCodes()
+        {
+            TestEnv.Start();
+            Sql(Worker, 1, "张三", "001");
+            Sql(Worker, 2, "李四", "002");
+            Sql(Month, 1, 1, 2, 20, 1, 1);
+            Sql(Month, 2, 2, 2, 21, 6, 1);
+            Sql(Month, 3, 2, 3, 22, 2, 9);
+            using (var main = new MainFrm())
+            {
+                main.Show();
+                var f = Open<kqHistroyFrm>(main, "个人考勤历史");
+                var list = TestEnv.Field<exGrid>(f, "exGrid_List");
+                var grid = TestEnv.Field<exGrid>(f, "exGrid1");
+                list.CurrentCell = list[0, 1];
+                Assert.Equal("李四", list[1, 1].Value);
+                // Year, month, days attended, then the codes of days 1 and 2 as their short texts.
+                Assert.Equal(new[] { "2024", "2", "21", "事", "√", "2024", "3", "22", "迟", "法" },
+                    Enumerable.Range(0, grid.RowCount).SelectMany(r => Enumerable.Range(0, 5).Select(c => grid[c, r].FormattedValue)));
+                f.Close();
+                main.Close();
             }
         }
     }
