@@ -1,0 +1,158 @@
+extern alias App;
+using System;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using GlControl;
+using Xunit;
+using OleDbCommand = App::System.Data.OleDb.OleDbCommand;
+
+namespace CyveNia.Tests
+{
+    /// <summary> The jobs of 成批导入, 考勤排班, 多月考勤汇总 and 个人考勤历史, each through its screen on a fresh database. </summary>
+    public class JobTests
+    {
+        const string Worker = "Insert Into workers (id,xm,dwId,kqBh,banCi,zaiZhi) Values (?,?,1,?,1,true)";
+        const string Month = "Insert Into MonKq (id,workerId,theYear,theMon,cqDays,dayLb1,dayLb2) Values (?,?,2024,?,?,?,?)";
+
+        static void Sql(string sql, params object[] values)
+        {
+            var cmd = new OleDbCommand(sql, kqInit.conn);
+            foreach (object v in values)
+                cmd.Parameters.AddWithValue("?", v);
+            cmd.ExecuteNonQuery();
+        }
+
+        static void Click(Form f, string button)
+        {
+            TestEnv.Field<ToolStripButton>(f, button).PerformClick();
+        }
+
+        /// <summary> Opens a job from the main window's menu, as a user does. </summary>
+        static T Open<T>(MainFrm main, string item) where T : Form
+        {
+            main.MainMenuStrip.Items.Cast<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.Cast<ToolStripItem>())
+                .First(i => i.Text == item).PerformClick();
+            Application.DoEvents();
+            return Application.OpenForms.OfType<T>().Single();
+        }
+
+        /// <summary> 新增人员 row by row, then each row's "department,name,number" typed in. </summary>
+        static void AddRows(Form f, exGrid grid, params string[] rows)
+        {
+            foreach (string row in rows)
+            {
+                Click(f, "AddNewToolStripButton");
+                string[] v = row.Split(',');
+                for (int c = 0; c < 3; c++)
+                    grid[c, grid.RowCount - 1].Value = v[c];
+            }
+        }
+
+        [Fact]
+        public void BatchAppendFrmSavesNewDepartmentAndWorkersAndRejectsEmptyNameOrKnownNumber()
+        {
+            TestEnv.Start();
+            using (var f = new batchAppendFrm())
+            {
+                f.Show();
+                var grid = TestEnv.Field<exGrid>(f, "exGrid1");
+                AddRows(f, grid, "车间,张三,101", "车间,李四,102");
+                var seen = TestEnv.Modal(() => Click(f, "SaveToolStripButton"), d =>
+                {
+                    if (d is errListForm) d.AcceptButton.PerformClick(); else d.Close();
+                });
+                Assert.Equal(new[] { "是否保存以下部门?", "提示" }, seen);
+                var tbl = DbHelp.FillTable("Select w.xm,w.zaiZhi From workers As w Inner Join dwInfo As d On w.dwId=d.id Where d.dwName='车间' Order By w.kqBh");
+                Assert.Equal(new object[] { "张三", true, "李四", true }, tbl.Rows.Cast<DataRow>().SelectMany(r => r.ItemArray));
+                // An empty name, then a number already saved in the last row: each is reported and nothing is saved.
+                AddRows(f, grid, "车间,,103", "车间,王五,104");
+                Assert.Equal(new[] { "错误信息" }, TestEnv.Modal(() => Click(f, "SaveToolStripButton"), d => d.Close()));
+                grid["xm", 0].Value = "赵六";
+                grid["kqBh", 1].Value = "101";
+                Assert.Equal(new[] { "错误信息" }, TestEnv.Modal(() => Click(f, "SaveToolStripButton"), d => d.Close()));
+                Assert.Equal(2, DataClass.GetIntValue(DataClass.ExecuteScalar("Select Count(*) From workers")));
+                TestEnv.Modal(f.Close, d => d.Close());
+            }
+        }
+
+        [Fact]
+        public void PaiBanFrmAppendsNoOneAlreadyListedOnSavedMonth()
+        {
+            TestEnv.Start();
+            Sql(Worker, 1, "王五", "001");
+            Sql(Worker, 2, "李四", "002");
+            Sql(Worker, 3, "张三", "003");
+            using (var f = new PaiBanFrm())
+            {
+                f.Show();
+                var grid = TestEnv.Field<exGrid>(f, "exGrid1");
+                Click(f, "AppenToolStripButton");
+                Click(f, "SaveToolStripButton");
+                // The saved month is read again and one person deleted: only that person comes back.
+                var month = TestEnv.Field<ToolStripComboBox>(f, "MonthToolStripComboBox");
+                int m = month.SelectedIndex;
+                month.SelectedIndex = (m + 1) % 12;
+                month.SelectedIndex = m;
+                grid.Rows[0].Selected = true;
+                Click(f, "DelToolStripButton");
+                Click(f, "AppenToolStripButton");
+                Assert.Equal(new object[] { "李四", "王五", "张三" }, Enumerable.Range(0, grid.RowCount).Select(r => grid["xm", r].Value));
+                TestEnv.Modal(f.Close, d => d.Close());
+            }
+        }
+
+        [Fact]
+        public void YearKqFrmSumsEachWorkersMonthsInTheChosenRange()
+        {
+            TestEnv.Start();
+            Sql(Worker, 1, "张三", "001");
+            Sql(Worker, 2, "李四", "002");
+            Sql(Month, 1, 1, 2, 20, 1, 6);
+            Sql(Month, 2, 1, 3, 21, 1, 1);
+            Sql(Month, 3, 2, 3, 22, 2, 1);
+            Sql(Month, 4, 2, 4, 19, 1, 1);
+            using (var main = new MainFrm())
+            {
+                main.Show();
+                var f = Open<YearKqFrm>(main, "多月考勤汇总");
+                TestEnv.Field<ToolStripComboBox>(f, "QsNyComboBox").SelectedIndex = 0;
+                TestEnv.Field<ToolStripComboBox>(f, "ZzNyComboBox").SelectedIndex = 1;
+                Click(f, "LoadData_toolStripButton");
+                var grid = TestEnv.Field<exGrid>(f, "exGrid1");
+                // February 2024 has 29 days and March 31; the days not written are blank (kq0).
+                var cols = new[] { "xm", "cqDays", "kq1", "kq2", "kq6", "kq0" };
+                Assert.Equal(2, grid.RowCount);
+                Assert.Equal(new[] { "张三", "41", "3", "", "1", "56" }, cols.Select(c => grid[c, 0].FormattedValue));
+                Assert.Equal(new[] { "李四", "22", "1", "1", "", "29" }, cols.Select(c => grid[c, 1].FormattedValue));
+                f.Close();
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void KqHistroyFrmListsTheChosenWorkersMonthsWithDayCodes()
+        {
+            TestEnv.Start();
+            Sql(Worker, 1, "张三", "001");
+            Sql(Worker, 2, "李四", "002");
+            Sql(Month, 1, 1, 2, 20, 1, 1);
+            Sql(Month, 2, 2, 2, 21, 6, 1);
+            Sql(Month, 3, 2, 3, 22, 2, 9);
+            using (var main = new MainFrm())
+            {
+                main.Show();
+                var f = Open<kqHistroyFrm>(main, "个人考勤历史");
+                var list = TestEnv.Field<exGrid>(f, "exGrid_List");
+                var grid = TestEnv.Field<exGrid>(f, "exGrid1");
+                list.CurrentCell = list[0, 1];
+                Assert.Equal("李四", list[1, 1].Value);
+                // Year, month, days attended, then the codes of days 1 and 2 as their short texts.
+                Assert.Equal(new[] { "2024", "2", "21", "事", "√", "2024", "3", "22", "迟", "法" },
+                    Enumerable.Range(0, grid.RowCount).SelectMany(r => Enumerable.Range(0, 5).Select(c => grid[c, r].FormattedValue)));
+                f.Close();
+                main.Close();
+            }
+        }
+    }
+}
