@@ -609,6 +609,9 @@ namespace GlControl
                         if (PasteYn)
                         {
                             exGridPaste();
+                            // Mono's grid has already begun editing the cell on this key and
+                            // handed the edit box the whole clipboard, so that edit is dropped.
+                            CancelEdit();
                         }
                         break;
                     case Keys.Z:
@@ -784,6 +787,39 @@ namespace GlControl
                 && ConverCellValue(e.ColumnIndex, (string)e.Value, ref key))
                 e.Value = key;
             base.OnCellValuePushed(e);
+        }
+
+        protected override void OnColumnAdded(DataGridViewColumnEventArgs e)
+        {
+            // Combo columns get exComboCell, which edits and commits a cell that holds a key on
+            // Mono; the properties the template already has are kept.
+            DataGridViewComboBoxColumn c = e.Column as DataGridViewComboBoxColumn;
+            if (c != null)
+                c.CellTemplate = new exComboCell { DataSource = c.DataSource, DisplayMember = c.DisplayMember, ValueMember = c.ValueMember, DisplayStyle = c.DisplayStyle };
+            base.OnColumnAdded(e);
+        }
+
+        private class exComboCell : DataGridViewComboBoxCell
+        {
+            public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
+            {
+                // Mono gives a column's list only to the cells made after it is set, and starts the
+                // edit at the list's first, empty entry, which leaving the cell would store.
+                DataGridViewComboBoxCell t = (DataGridViewComboBoxCell)OwningColumn.CellTemplate;
+                DataSource = t.DataSource;
+                DisplayMember = t.DisplayMember;
+                ValueMember = t.ValueMember;
+                base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+                DataGridView.EditingControl.Text = (string)initialFormattedValue;
+            }
+
+            public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle, TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
+            {
+                // Mono parses the picked label with the converter of the key the cell holds
+                // (Int16Converter), which throws. The label is kept, and OnCellValuePushed turns
+                // it into its key.
+                return formattedValue;
+            }
         }
 
         protected override void OnCellEnter(DataGridViewCellEventArgs e)
