@@ -1,11 +1,9 @@
-extern alias App;
 using System;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using GlControl;
 using Xunit;
-using OleDbCommand = App::System.Data.OleDb.OleDbCommand;
 
 namespace CyveNia.Tests
 {
@@ -15,26 +13,9 @@ namespace CyveNia.Tests
         const string Worker = "Insert Into workers (id,xm,dwId,kqBh,banCi,zaiZhi) Values (?,?,1,?,1,true)";
         const string Month = "Insert Into MonKq (id,workerId,theYear,theMon,cqDays,dayLb1,dayLb2) Values (?,?,2024,?,?,?,?)";
 
-        static void Sql(string sql, params object[] values)
-        {
-            var cmd = new OleDbCommand(sql, kqInit.conn);
-            foreach (object v in values)
-                cmd.Parameters.AddWithValue("?", v);
-            cmd.ExecuteNonQuery();
-        }
-
         static void Click(Form f, string button)
         {
             TestEnv.Field<ToolStripButton>(f, button).PerformClick();
-        }
-
-        /// <summary> Opens a job from the main window's menu, as a user does. </summary>
-        static T Open<T>(MainFrm main, string item) where T : Form
-        {
-            main.MainMenuStrip.Items.Cast<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.Cast<ToolStripItem>())
-                .First(i => i.Text == item).PerformClick();
-            Application.DoEvents();
-            return Application.OpenForms.OfType<T>().Single();
         }
 
         /// <summary> 新增人员 row by row, then each row's "department,name,number" typed in. </summary>
@@ -80,9 +61,9 @@ namespace CyveNia.Tests
         public void PaiBanFrmAppendsNoOneAlreadyListedOnSavedMonth()
         {
             TestEnv.Start();
-            Sql(Worker, 1, "王五", "001");
-            Sql(Worker, 2, "李四", "002");
-            Sql(Worker, 3, "张三", "003");
+            TestEnv.Sql(Worker, 1, "王五", "001");
+            TestEnv.Sql(Worker, 2, "李四", "002");
+            TestEnv.Sql(Worker, 3, "张三", "003");
             using (var f = new PaiBanFrm())
             {
                 f.Show();
@@ -106,16 +87,16 @@ namespace CyveNia.Tests
         public void YearKqFrmSumsEachWorkersMonthsInTheChosenRange()
         {
             TestEnv.Start();
-            Sql(Worker, 1, "张三", "001");
-            Sql(Worker, 2, "李四", "002");
-            Sql(Month, 1, 1, 2, 20, 1, 6);
-            Sql(Month, 2, 1, 3, 21, 1, 1);
-            Sql(Month, 3, 2, 3, 22, 2, 1);
-            Sql(Month, 4, 2, 4, 19, 1, 1);
+            TestEnv.Sql(Worker, 1, "张三", "001");
+            TestEnv.Sql(Worker, 2, "李四", "002");
+            TestEnv.Sql(Month, 1, 1, 2, 20, 1, 6);
+            TestEnv.Sql(Month, 2, 1, 3, 21, 1, 1);
+            TestEnv.Sql(Month, 3, 2, 3, 22, 2, 1);
+            TestEnv.Sql(Month, 4, 2, 4, 19, 1, 1);
             using (var main = new MainFrm())
             {
                 main.Show();
-                var f = Open<YearKqFrm>(main, "多月考勤汇总");
+                var f = TestEnv.Open<YearKqFrm>(main, "多月考勤汇总");
                 TestEnv.Field<ToolStripComboBox>(f, "QsNyComboBox").SelectedIndex = 0;
                 TestEnv.Field<ToolStripComboBox>(f, "ZzNyComboBox").SelectedIndex = 1;
                 Click(f, "LoadData_toolStripButton");
@@ -134,15 +115,15 @@ namespace CyveNia.Tests
         public void KqHistroyFrmListsTheChosenWorkersMonthsWithDayCodes()
         {
             TestEnv.Start();
-            Sql(Worker, 1, "张三", "001");
-            Sql(Worker, 2, "李四", "002");
-            Sql(Month, 1, 1, 2, 20, 1, 1);
-            Sql(Month, 2, 2, 2, 21, 6, 1);
-            Sql(Month, 3, 2, 3, 22, 2, 9);
+            TestEnv.Sql(Worker, 1, "张三", "001");
+            TestEnv.Sql(Worker, 2, "李四", "002");
+            TestEnv.Sql(Month, 1, 1, 2, 20, 1, 1);
+            TestEnv.Sql(Month, 2, 2, 2, 21, 6, 1);
+            TestEnv.Sql(Month, 3, 2, 3, 22, 2, 9);
             using (var main = new MainFrm())
             {
                 main.Show();
-                var f = Open<kqHistroyFrm>(main, "个人考勤历史");
+                var f = TestEnv.Open<kqHistroyFrm>(main, "个人考勤历史");
                 var list = TestEnv.Field<exGrid>(f, "exGrid_List");
                 var grid = TestEnv.Field<exGrid>(f, "exGrid1");
                 list.CurrentCell = list[0, 1];

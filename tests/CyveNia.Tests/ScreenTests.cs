@@ -162,10 +162,7 @@ namespace CyveNia.Tests
             {
                 main.Show();
                 Application.DoEvents();
-                main.MainMenuStrip.Items.Cast<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.Cast<ToolStripItem>())
-                    .First(i => i.Text == "月度考勤表").PerformClick();
-                Application.DoEvents();
-                var frm = Application.OpenForms.OfType<MonKqFrm>().Single();
+                var frm = TestEnv.Open<MonKqFrm>(main, "月度考勤表");
                 Assert.Equal("共0人", TestEnv.Field<ToolStripStatusLabel>(frm, "Info_toolStripStatusLabel").Text);
                 frm.Close();
                 main.Close();
@@ -178,15 +175,12 @@ namespace CyveNia.Tests
             TestEnv.Start();
             AddWorker(1, "张三");
             // 2024-05 is saved with day 1 of 张三 as 正常出勤 (√, code 1).
-            Assert.Null(DataClass.ExecuteNonQuery("Insert Into MonKq (id,workerId,theYear,theMon,dayLb1) Values (1,1,2024,5,1)"));
+            TestEnv.Sql("Insert Into MonKq (id,workerId,theYear,theMon,dayLb1) Values (?,?,?,?,?)", 1, 1, 2024, 5, 1);
             using (var main = new MainFrm())
             {
                 main.Show();
                 Application.DoEvents();
-                main.MainMenuStrip.Items.Cast<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.Cast<ToolStripItem>())
-                    .First(i => i.Text == "月度考勤表").PerformClick();
-                Application.DoEvents();
-                var frm = Application.OpenForms.OfType<MonKqFrm>().Single();
+                var frm = TestEnv.Open<MonKqFrm>(main, "月度考勤表");
                 Pick(TestEnv.Field<exGrid>(frm, "exGrid1"), 0, "Day1", "病");
                 NoDialog(() => Click(frm, "SaveData_toolStripButton"));
                 Assert.Equal(7, DataClass.GetIntValue(DataClass.ExecuteScalar("Select dayLb1 From MonKq Where id=1")));

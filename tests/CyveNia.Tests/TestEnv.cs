@@ -1,8 +1,10 @@
+extern alias App;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using OleDbCommand = App::System.Data.OleDb.OleDbCommand;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -53,6 +55,24 @@ namespace CyveNia.Tests
             try { action(); }
             finally { timer.Stop(); timer.Dispose(); }
             return seen;
+        }
+
+        /// <summary> Runs SQL with its values as ? parameters on the program's connection. </summary>
+        public static void Sql(string sql, params object[] values)
+        {
+            var cmd = new OleDbCommand(sql, kqInit.conn);
+            foreach (object v in values)
+                cmd.Parameters.AddWithValue("?", v);
+            cmd.ExecuteNonQuery();
+        }
+
+        /// <summary> Opens a job from the main window's menu, as a user does. </summary>
+        public static T Open<T>(MainFrm main, string item) where T : Form
+        {
+            main.MainMenuStrip.Items.Cast<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.Cast<ToolStripItem>())
+                .First(i => i.Text == item).PerformClick();
+            Application.DoEvents();
+            return Application.OpenForms.OfType<T>().Single();
         }
 
         /// <summary> Finds a control or tool strip item of a form by its field name. </summary>
