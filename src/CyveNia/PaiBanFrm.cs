@@ -194,6 +194,10 @@ namespace CyveNia
 			tbl = DbHelp.FillTable(strSql);
 
 			dv = tbl.DefaultView;
+			// A worker with no own shift takes their department's default, as in AppendWorkers.
+			foreach (DataRowView drv in dv)
+				if (DataClass.GetIntValue(drv["banCi"]) == 0)
+					drv["banCi"] = DwBcDict[DataClass.GetIntValue(drv["dwId"])];
 			exGrid1.RowCount = dv.Count;
 
 			FillIdDict();
@@ -212,9 +216,6 @@ namespace CyveNia
             foreach (DataRowView drv in dv)
             {
                 idDict.Add(DataClass.GetIntValue(drv["workerId"]));
-                // A worker with no own shift takes their department's default, as in AppendWorkers.
-                if (DataClass.GetIntValue(drv["banCi"]) == 0)
-                    drv["banCi"] = DwBcDict[DataClass.GetIntValue(drv["dwId"])];
             }
         }
 
