@@ -195,9 +195,11 @@ namespace CyveNia
 
 			dv = tbl.DefaultView;
 			// A worker with no own shift takes their department's default, as in AppendWorkers.
+			// banCi is not saved, so the rows stay unchanged and a save does not rewrite them.
 			foreach (DataRowView drv in dv)
 				if (DataClass.GetIntValue(drv["banCi"]) == 0)
 					drv["banCi"] = DwBcDict[DataClass.GetIntValue(drv["dwId"])];
+			tbl.AcceptChanges();
 			exGrid1.RowCount = dv.Count;
 
 			FillIdDict();
