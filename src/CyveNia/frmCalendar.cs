@@ -470,6 +470,7 @@ namespace CyveNia
         {
             frmHoliday f = new frmHoliday();
             f.ShowDialog();
+            f.Dispose();
             // The grid is rebuilt whatever the dialog result, so holiday data is read again.
             FillGrid();
         }
@@ -479,6 +480,7 @@ namespace CyveNia
         {
             frmHdNames f = new frmHdNames();
             f.ShowDialog();
+            f.Dispose();
             HdNamesDataLst = MainXml.GetHdNamesData();
             FillGrid();
         }
@@ -486,12 +488,16 @@ namespace CyveNia
         /// <summary>键按下事件 = 方向右键</summary>
         private void calendarGrid_KeyDown(object sender, KeyEventArgs e)
         {
-            // Pressing Right on day 31 moves to day 1 of the next month. Shift and Control are
-            // excluded so that extending the selection keeps its default behaviour, and the last
-            // month does not wrap.
+            // Pressing Right on day 31 moves to day 1 of the next month, and the key is handled so
+            // the grid does not move on from there. Shift and Control are excluded so that
+            // extending the selection keeps its default behaviour, and the last month does not wrap.
             if (e.KeyCode == Keys.Right && !e.Shift && !e.Control && this.calendarGrid.CurrentCell != null && this.calendarGrid.CurrentCell.ColumnIndex == this.calendarGrid.Columns.Count - 1 && this.calendarGrid.CurrentCell.RowIndex < this.calendarGrid.Rows.Count - 1)
             {
-                this.calendarGrid.CurrentCell = this.calendarGrid[0, this.calendarGrid.CurrentCell.RowIndex + 1];
+                // For Mono: its grid moves right even on a handled key, so the move to day 1 is
+                // made after the key (from day 31 the grid's own move goes nowhere).
+                DataGridViewCell next = this.calendarGrid[0, this.calendarGrid.CurrentCell.RowIndex + 1];
+                this.BeginInvoke((MethodInvoker)delegate { this.calendarGrid.CurrentCell = next; });
+                e.Handled = true;
             }
         }
 

@@ -134,5 +134,20 @@ namespace CyveNia.Tests
                 cal.Close();
             }
         }
+
+        [Fact]
+        public void RightOnTheLastDayOfAMonthGoesToTheFirstOfTheNext()
+        {
+            TestEnv.Start();
+            using (var cal = OpenCalendar("2024"))
+            {
+                var grid = TestEnv.Field<DataGridView>(cal, "calendarGrid");
+                grid.CurrentCell = grid[30, 0];
+                typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { new KeyEventArgs(Keys.Right) });
+                Application.DoEvents();
+                Assert.Equal(new Point(0, 1), grid.CurrentCellAddress);
+                cal.Close();
+            }
+        }
     }
 }
