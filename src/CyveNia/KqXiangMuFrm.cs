@@ -123,11 +123,11 @@ namespace CyveNia
         }
         void SaveData()
         {
+            // Clearing CurrentCell ends any open edit, so its value is pushed into dv before the
+            // check and the save.
+            exGrid1.CurrentCell = null;
             if (CheckData())
             {
-                // Clearing CurrentCell ends any open edit, so its value is pushed into dv before
-                // saving.
-                exGrid1.CurrentCell = null;
                 DataClass.SaveData(tbl, "kqXiangMu", "id", null);
                 // Deleted or added rows can change the count, so it is reset after the save.
                 exGrid1.RowCount = dv.Count;

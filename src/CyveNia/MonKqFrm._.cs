@@ -598,6 +598,7 @@ namespace CyveNia
         private void DeletetoolStripButton_Click(object sender, EventArgs e)
         {
             DataClass.DeleteRows(this.MonKq_tb, this.exGrid1, null);
+            this.DataChangeYn = true;
         }
         private void Exit_toolStripButton_Click(object sender, EventArgs e)
         {

@@ -182,6 +182,10 @@ namespace CyveNia
              
              if (initYn)
                 return;
+			// Unsaved edits of the shown month are offered for saving before another is read.
+			if (DataChangeYn && MessageBox.Show("是否保存？", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == DialogResult.Yes)
+				SaveData();
+			DataChangeYn = false;
 			// Clearing the row count first keeps the virtual grid from asking for rows of the old
 			// view while tbl is replaced.
 			exGrid1.RowCount = 0;
@@ -254,6 +258,7 @@ namespace CyveNia
                     dataRow["theMon"] = currentMonth;
                     tbl.Rows.Add(dataRow);
                     idDict.Add(workerId);
+                    DataChangeYn = true;
                 }
 
 
@@ -266,8 +271,8 @@ namespace CyveNia
 
         /// <summary>
         /// Fills only empty cells on workdays and keeps any shift already entered. It then recounts
-        /// each row and repaints it, because these writes go to the view and not through
-        /// CellValuePushed.
+        /// each row, repaints it and marks the data changed, because these writes go to the view and
+        /// not through CellValuePushed.
         /// </summary>
         void AutoPaiBan()
         {
@@ -285,6 +290,7 @@ namespace CyveNia
                 CalcPaibanDays(row);
                exGrid1.InvalidateRow(row);
             }
+            DataChangeYn = true;
         }
 
 
@@ -453,8 +459,8 @@ namespace CyveNia
 
         private void PaiBanFrm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // The prompt appears only if something was edited, deleted or appended through the
-            // tracked paths since the last save.
+            // The prompt appears only if something was edited, deleted, appended or auto-filled
+            // through the tracked paths since the last save.
             if (DataChangeYn && MessageBox.Show("是否保存？", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == DialogResult.Yes)
             {
                 SaveData();

@@ -403,7 +403,8 @@ namespace CyveNia
       /// <summary>
       /// Does nothing until init has finished, so the year and department combos firing
       /// SelectedIndexChanged while they are being filled does not trigger queries. Unsaved changes
-      /// are offered for saving before the table is cleared and reloaded.
+      /// are offered for saving before the table is cleared and reloaded; if the check fails they
+      /// stay on screen and nothing is reloaded.
       /// </summary>
       private void ShowData()
       {
@@ -411,6 +412,7 @@ namespace CyveNia
          if (DataChangeYn && MessageBox.Show("是否保存？", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == DialogResult.Yes)
          {
             SaveData();
+            if (DataChangeYn) return;
          }
          exGrid1.RowCount = 0;
          string sqlStr = "Select w.xm,w.dwId,w.kqBh,h.* From HolidayLedger As h Inner Join workers As w On h.workerId=w.id ";
@@ -803,16 +805,21 @@ namespace CyveNia
       private void exGrid1_DataError(object sender, DataGridViewDataErrorEventArgs e)
       {
          Console.WriteLine("错误:{0}", e.Exception.Message);
+         // A typed value the column does not take is reported; it is not stored.
+         if ((e.Context & DataGridViewDataErrorContexts.Commit) != 0)
+            MessageBox.Show(e.Exception.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
       }
 
       /// <summary>
-      /// Offers to save pending edits before the window closes. Answering No discards them.
+      /// Offers to save pending edits before the window closes. Answering No discards them; if
+      /// the check fails the window stays open.
       /// </summary>
       private void frmHolidayLedger_FormClosing(object sender, FormClosingEventArgs e)
       {
          if (DataChangeYn && MessageBox.Show("是否保存？", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == DialogResult.Yes)
          {
             SaveData();
+            e.Cancel = DataChangeYn;
          }
       }
 

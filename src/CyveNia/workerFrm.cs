@@ -173,11 +173,11 @@ namespace CyveNia
         /// </summary>
         void SaveData()
         {
+            // The current cell is cleared before the check and the save so a pending edit is
+            // pushed into dv, checked and not lost.
+            exGrid1.CurrentCell = null;
             if (CheckData())
             {
-                // The current cell is cleared before saving so a pending edit is pushed into dv
-                // and not lost.
-                exGrid1.CurrentCell = null;
                 DataClass.SaveData(tbl, "workers", "id", null);
                 // Deleted rows leave dv during the save, so RowCount is set from dv again.
                 exGrid1.RowCount = dv.Count;
@@ -244,18 +244,25 @@ namespace CyveNia
 
         private void Dw_toolStripComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
+            // Unsaved edits are offered for saving first; if the check fails they stay on screen.
+            if (DataChangeYn && MessageBox.Show("是否保存？", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == DialogResult.Yes)
+            {
+                SaveData();
+                if (DataChangeYn) return;
+            }
             LoadData();
+            DataChangeYn = false;
         }
 
         private void workerFrm_FormClosing(object sender, FormClosingEventArgs e)
         {
             if (DataChangeYn)
             {
-                // Choosing No closes without saving, and closing also goes on when the save check
-                // fails.
+                // Choosing No closes without saving; when the save check fails the form stays open.
                 if (MessageBox.Show("是否保存？", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == DialogResult.Yes)
                 {
                     SaveData();
+                    e.Cancel = DataChangeYn;
                 }
             }
         }

@@ -84,6 +84,33 @@ namespace CyveNia.Tests
         }
 
         [Fact]
+        public void PaiBanFrmAsksToSaveAppendedWorkersAndAutoFilledDays()
+        {
+            TestEnv.Start();
+            TestEnv.Sql(Worker, 1, "张三", "001");
+            Action<Form> yes = d => d.DialogResult = DialogResult.Yes;
+            using (var f = new PaiBanFrm())
+            {
+                f.Show();
+                Click(f, "AppenToolStripButton");
+                Assert.Equal(new[] { "提示" }, TestEnv.Modal(f.Close, yes));
+            }
+            Assert.Equal(1, DataClass.GetIntValue(DataClass.ExecuteScalar("Select Count(*) From kqPaiBan")));
+            using (var f = new PaiBanFrm())
+            {
+                f.Show();
+                var month = TestEnv.Field<ToolStripComboBox>(f, "MonthToolStripComboBox");
+                int m = month.SelectedIndex + 1, y = DataClass.GetIntValue(TestEnv.Field<ToolStripComboBox>(f, "YearToolStripComboBox").Text);
+                Click(f, "AutoWriteToolStripButton");
+                // Another month is chosen: the filled weekdays are saved first.
+                Assert.Equal(new[] { "提示" }, TestEnv.Modal(() => month.SelectedIndex = m % 12, yes));
+                int weekdays = Enumerable.Range(1, DateTime.DaysInMonth(y, m)).Count(d => (int)new DateTime(y, m, d).DayOfWeek % 6 != 0);
+                Assert.Equal(weekdays, DataClass.GetIntValue(DataClass.ExecuteScalar("Select PaiBanCqDays From kqPaiBan")));
+                Assert.Empty(TestEnv.Modal(f.Close, d => d.Close()));
+            }
+        }
+
+        [Fact]
         public void YearKqFrmSumsEachWorkersMonthsInTheChosenRange()
         {
             TestEnv.Start();

@@ -45,6 +45,12 @@ namespace CyveNia.Tests
             Application.DoEvents();
         }
 
+        /// <summary> Answers Yes to "是否保存？" and closes the error list. </summary>
+        static void Yes(Form d)
+        {
+            if (d is errListForm) d.Close(); else d.DialogResult = DialogResult.Yes;
+        }
+
         [Fact]
         public void ShiftEnteredInBanCiSetFrmComputesWorkingHoursAndSaves()
         {
@@ -99,6 +105,11 @@ namespace CyveNia.Tests
                 grid.EditingControl.Text = "2024-03-01";
                 Assert.Equal(new[] { "错误信息" }, TestEnv.Modal(() => Click(f, "SaveToolStripButton"), d => d.Close()));
                 Assert.Equal(3, DataClass.GetIntValue(DataClass.ExecuteScalar("Select days From HolidayLedger")));
+                // Yes to saving on a department change or on closing meets the same check: the edit and the window stay.
+                Assert.Equal(new[] { "提示", "错误信息" }, TestEnv.Modal(() => TestEnv.Field<ToolStripComboBox>(f, "Dw_toolStripComboBox").SelectedIndex = 1, Yes));
+                Assert.Equal(new DateTime(2024, 3, 1), grid["EndDate", 0].Value);
+                Assert.Equal(new[] { "提示", "错误信息" }, TestEnv.Modal(f.Close, Yes));
+                Assert.True(f.Visible);
                 TestEnv.Modal(f.Close, d => d.Close());
             }
         }
@@ -124,6 +135,12 @@ namespace CyveNia.Tests
                 Assert.Equal("婚", tbl.Rows[0]["ShowTxt"]);
                 Assert.Equal(10, DataClass.GetIntValue(tbl.Rows[0]["kqCode"]));
                 Assert.Equal(2, DataClass.GetIntValue(tbl.Rows[0]["cqLb"]));
+                // A name already used, saved while still in the cell, is reported and not saved.
+                grid.CurrentCell = grid["Col_kqName", r];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = (string)grid["Col_kqName", 0].Value;
+                Assert.Equal(new[] { "错误信息" }, TestEnv.Modal(() => Click(f, "SaveToolStripButton"), d => d.Close()));
+                Assert.Equal(1, DataClass.GetIntValue(DataClass.ExecuteScalar("Select Count(*) From kqXiangMu Where kqName='婚假'")));
                 f.Close();
             }
         }
@@ -151,6 +168,33 @@ namespace CyveNia.Tests
                 Assert.Equal("王五", grid.CurrentCell.Value);
                 Assert.Equal("Col_xm", grid.CurrentCell.OwningColumn.Name);
                 f.Close();
+            }
+        }
+
+        [Fact]
+        public void NumberTypedInWorkerFrmIsCheckedAndKeptWhenTheSaveFails()
+        {
+            TestEnv.Start();
+            AddWorker(1, "张三");
+            AddWorker(2, "李四");
+            using (var f = new workerFrm())
+            {
+                f.Show();
+                Application.DoEvents();
+                var grid = TestEnv.Field<exGrid>(f, "exGrid1");
+                // The other worker's number, saved while still in the cell, is reported and not saved.
+                string bh = (string)grid["Col_kqBh", 0].Value;
+                grid.CurrentCell = grid["Col_kqBh", 1];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = bh;
+                Assert.Equal(new[] { "错误信息" }, TestEnv.Modal(() => Click(f, "SaveToolStripButton"), d => d.Close()));
+                Assert.Equal(new object[] { "001", "002" }, DbHelp.FillTable("Select kqBh From workers Order By kqBh").Rows.Cast<System.Data.DataRow>().Select(row => row[0]));
+                // A department change asks first; Yes to saving there or on closing meets the same check: the edit and the window stay.
+                Assert.Equal(new[] { "提示", "错误信息" }, TestEnv.Modal(() => TestEnv.Field<ToolStripComboBox>(f, "Dw_toolStripComboBox").SelectedIndex = 1, Yes));
+                Assert.Equal(bh, grid["Col_kqBh", 1].Value);
+                Assert.Equal(new[] { "提示", "错误信息" }, TestEnv.Modal(f.Close, Yes));
+                Assert.True(f.Visible);
+                TestEnv.Modal(f.Close, d => d.Close());
             }
         }
 
@@ -184,7 +228,11 @@ namespace CyveNia.Tests
                 Pick(TestEnv.Field<exGrid>(frm, "exGrid1"), 0, "Day1", "病");
                 NoDialog(() => Click(frm, "SaveData_toolStripButton"));
                 Assert.Equal(7, DataClass.GetIntValue(DataClass.ExecuteScalar("Select dayLb1 From MonKq Where id=1")));
-                frm.Close();
+                // A deleted row is unsaved too: closing asks.
+                var grid = TestEnv.Field<exGrid>(frm, "exGrid1");
+                grid.Rows[0].Selected = true;
+                Click(frm, "DeletetoolStripButton");
+                Assert.Equal(new[] { "提示" }, TestEnv.Modal(frm.Close, d => d.Close()));
                 main.Close();
             }
         }
