@@ -218,8 +218,11 @@ namespace CyveNia
                 string column1 = "dayLb" + index.ToString();
                 short shortValue1 = DataClass.GetShortValue(drv[column1]);
                 // Each day adds one to the column named after its type code, so a day with code 0
-                // is counted in kq0, the blank column.
+                // is counted in kq0, the blank column. A code no longer among the types has no
+                // column and is not counted.
                 string column2 = "kq" + shortValue1.ToString();
+                if (!this.MonKq_tb.Columns.Contains(column2))
+                    continue;
                 int intValue = DataClass.GetIntValue(drv[column2]);
                 int num = intValue + 1;
                 drv[column2] = (object)num;
@@ -352,8 +355,10 @@ namespace CyveNia
         private void initSumTimer()
         {
             this.SumTimer = new System.Timers.Timer();
-            // The timer fires once, 200 ms after the last selection change, and runs on a
-            // thread-pool thread. This is why CalcCellsKqDay is told it is off the UI thread.
+            // The timer fires once, 200 ms after the last selection change. Its Elapsed is raised
+            // on the UI thread through the form, so the grid is read there; CalcCellsKqDay is
+            // still told it is a timed sum, which a newer selection may stop.
+            this.SumTimer.SynchronizingObject = this;
             this.SumTimer.AutoReset = false;
             this.SumTimer.Interval = 200.0;
             this.SumTimer.Elapsed += new ElapsedEventHandler(this.SumTimer_Elapsed);
@@ -365,7 +370,7 @@ namespace CyveNia
         private void exGrid1_CurrentCellChanged(object sender, EventArgs e)
         {
             // Each selection change stops the pending timer and sets SumStopYn, which makes a
-            // background sum already in progress give up.
+            // delayed sum give up.
             this.SumTimer.Enabled = false;
             this.SumStopYn = true;
             // No sum is made while the current cell is in a fixed column. In the type view the
@@ -393,7 +398,7 @@ namespace CyveNia
                 {
                     int rowIndex = dataGridViewCell.RowIndex;
                     int columnIndex = dataGridViewCell.ColumnIndex;
-                    // A newer selection change has made this background sum obsolete.
+                    // A newer selection change has made this delayed sum obsolete.
                     if (this.SumStopYn && otherThreadYn)
                     {
                         flag = false;
@@ -469,8 +474,8 @@ namespace CyveNia
                 }
                 if (otherThreadYn)
                 {
-                    // Elapsed runs off the UI thread, so the label can only be updated through
-                    // Invoke.
+                    // A timed sum updates the label through Invoke, which on the UI thread runs at
+                    // once.
                     this.Main_statusStrip.Invoke((Action)(() => this.Count_toolStripStatusLabel.Text = txt));
                 }
                 else
@@ -568,12 +573,12 @@ namespace CyveNia
             short num = Convert.ToInt16(this.dv[e.RowIndex][this.GridFields[e.ColumnIndex]]);
             if (num == (short)0)
                 return;
-            Color kqColor = kqInit.KqXiangMuDict[num].kqColor;
+            KqXiangMuStruct kqXiangMuStruct;
             // A colour of zero means no colour has been set for the type, so the default colour is
-            // kept.
-            if (kqColor != Color.FromArgb(0))
+            // kept, as it is for a code no longer among the types.
+            if (kqInit.KqXiangMuDict.TryGetValue(num, out kqXiangMuStruct) && kqXiangMuStruct.kqColor != Color.FromArgb(0))
             {
-                e.CellStyle.ForeColor = kqColor;
+                e.CellStyle.ForeColor = kqXiangMuStruct.kqColor;
                 e.FormattingApplied = true;
             }
         }

@@ -271,9 +271,13 @@ namespace CyveNia
             {
                 dayCol = "dayLb" + i.ToString();
                 kqXm = DataClass.GetShortValue(oRow[dayCol]);
-                // If a day's code has no matching "kq" column in KqTb, setting the value will
-                // fail, because only configured codes and 0 have columns.
+                // Only configured codes and 0 have a "kq" column in KqTb; a code no longer among
+                // the types is not counted.
                 kqColName = "kq"+kqXm.ToString();
+                if (!KqTb.Columns.Contains(kqColName))
+                {
+                    continue;
+                }
                 colValue = DataClass.GetIntValue(row[kqColName]);
                 colValue++;
                 row[kqColName] = colValue;
@@ -308,6 +312,8 @@ namespace CyveNia
         {
             
             SumTimer = new System.Timers.Timer();
+            // Elapsed is raised on the UI thread through the form, so the grid is read there.
+            SumTimer.SynchronizingObject = this;
             SumTimer.AutoReset = false;//只用作延时,只响应一次
             SumTimer.Interval = 200;
             SumTimer.Elapsed += new ElapsedEventHandler(SumTimer_Elapsed);
@@ -322,8 +328,8 @@ namespace CyveNia
 
         private void exGrid1_CurrentCellChanged(object sender, EventArgs e)
         {
-            // Any pending delayed sum is cancelled, and SumStopYn tells a sum already running on
-            // the timer thread to stop and leave the label unchanged.
+            // Any pending delayed sum is cancelled, and SumStopYn tells a delayed sum to stop and
+            // leave the label unchanged.
             SumTimer.Enabled = false;
             SumStopYn = true;
             if (exGrid1.CurrentCellAddress.X > DayStartCol)
@@ -331,8 +337,8 @@ namespace CyveNia
                 if (exGrid1.GetCellCount(DataGridViewElementStates.Selected) > 50)
                 {
                     SumStopYn = false;
-                    // The timer raises Elapsed on a thread-pool thread, which is why
-                    // CalcCellsKqDay is called with true there.
+                    // The timer calls CalcCellsKqDay with true, so a newer selection can stop
+                    // that delayed sum.
                     SumTimer.Enabled = true;
                     return;
                 }
@@ -366,8 +372,7 @@ namespace CyveNia
             }
             catch
             {
-                // Reading the selected cells from the timer thread can throw if the selection or
-                // the grid changes meanwhile. In that case the label is simply left unchanged.
+                // If reading the selected cells throws, the label is simply left unchanged.
                 calcYn = false;
             }
             if (calcYn)
@@ -380,8 +385,8 @@ namespace CyveNia
 
                 if (otherThreadYn)
                 {
-                    // The status label belongs to the UI thread, so when the sum comes from the
-                    // timer thread the update is marshalled through Invoke.
+                    // A timed sum updates the label through Invoke, which on the UI thread runs
+                    // at once.
                     Main_statusStrip.Invoke(action);
                 }
                 else

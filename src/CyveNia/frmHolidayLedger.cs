@@ -628,20 +628,21 @@ namespace CyveNia
       void initSumTimer()
       {
          SumTimer = new System.Timers.Timer();
+         // Elapsed is raised on the UI thread through the form, so the grid is read there.
+         SumTimer.SynchronizingObject = this;
          SumTimer.AutoReset = false;
          SumTimer.Interval = 200;  // 间隔200ms
          SumTimer.Elapsed += new ElapsedEventHandler(SumTimer_Elapsed); // 到达时间的时候执行事件；
       }
       void SumTimer_Elapsed(object source, System.Timers.ElapsedEventArgs e)
       {
-         // 避免在主线程统计
+         // 延时统计
          CalcHdDay(true);
       }
       #region 统计行 
       /// <summary>
       /// Any move of the current cell first stops the pending timer and sets SumStopYn. A
-      /// background sum that is still looping then sees the flag and quits without writing a stale
-      /// total.
+      /// delayed sum then sees the flag and quits without writing a stale total.
       /// </summary>
       private void exGrid1_CurrentCellChanged(object sender, EventArgs e)
       {

@@ -162,8 +162,8 @@ namespace CyveNia
             exGrid1.RowCount = 0;
             KqTb.Rows.Clear();
             DbHelp.FillTableData(mxsql, KqTb);
-            // Counts are computed over dv, so only rows passing the current year filter get
-            // counters. Rows hidden at load time keep empty counts if the filter is later removed.
+            // Counts are computed over every row, also those the current year filter hides, so
+            // they are there when the filter is later removed.
             ReportAllCq();
             exGrid1.RowCount = dv.Count;
             Info_toolStripStatusLabel.Text = "共有：" + dv.Count + "条考勤记录";
@@ -253,6 +253,8 @@ namespace CyveNia
         private void initSumTimer()
         {
             SumTimer = new System.Timers.Timer();
+            // Elapsed is raised on the UI thread through the form, so the grid is read there.
+            SumTimer.SynchronizingObject = this;
             SumTimer.AutoReset = false;
             SumTimer.Interval = 200;
             SumTimer.Elapsed += new System.Timers.ElapsedEventHandler(SumTimer_Elapsed);
@@ -272,9 +274,8 @@ namespace CyveNia
         }
 
         /// <summary>
-        /// Cancels any pending timed sum and raises the stop flag so a background sum already
-        /// running abandons its pass. The flag is only cleared again just before the timer is
-        /// re-armed.
+        /// Cancels any pending timed sum and raises the stop flag so a timed sum abandons its
+        /// pass. The flag is only cleared again just before the timer is re-armed.
         /// </summary>
         private void exGrid1_CurrentCellChanged(object sender, EventArgs e)
         {
@@ -288,9 +289,8 @@ namespace CyveNia
                 || ShowIndex == 2 && exGrid1.CurrentCellAddress.X > 2
                 )
             {
-                // Above 50 selected cells the sum runs on the timer thread after 200 ms, so
-                // dragging across many cells does not stall the UI. Smaller selections are summed
-                // at once on the UI thread.
+                // Above 50 selected cells the sum runs on the timer after 200 ms, so dragging
+                // across many cells does not stall the UI. Smaller selections are summed at once.
                 if (exGrid1.GetCellCount(DataGridViewElementStates.Selected) > 50)
                 {
                     SumStopYn = false;
@@ -319,8 +319,7 @@ namespace CyveNia
                 {
                     rIndex = cell.RowIndex;
                     cIndex = cell.ColumnIndex;
-                    // The stop flag only aborts the timer-thread pass. A call on the UI thread
-                    // always finishes.
+                    // The stop flag only aborts the timed pass. A direct call always finishes.
                     if (SumStopYn)
                     {
                         if (otherThreadYn)
@@ -329,10 +328,10 @@ namespace CyveNia
                             break;
                         }
                     }
-                    // Any selected cell in the year or month columns cancels the whole result, so
-                    // no status text is written for that selection.
-                    if (ShowIndex == 0 && cIndex < 2
-                        || ShowIndex == 1 && cIndex < 1
+                    // Any selected cell in the year or month columns, or the day count of mode 0,
+                    // cancels the whole result, so no status text is written for that selection.
+                    if (ShowIndex == 0 && cIndex <= 2
+                        || ShowIndex >= 1 && cIndex < 2
                         )
                     {
                         runYn = false;
@@ -463,11 +462,12 @@ namespace CyveNia
                 if (dv[e.RowIndex][GridFields[e.ColumnIndex]] != DBNull.Value)
                 {
                     short kqValue = Convert.ToInt16(dv[e.RowIndex][GridFields[e.ColumnIndex]]);
-                    if (kqValue != 0)
+                    KqXiangMuStruct kqStruct;
+                    // A code no longer in KqXiangMuDict keeps the default colour. An all-zero
+                    // colour means no custom colour.
+                    if (kqValue != 0 && kqInit.KqXiangMuDict.TryGetValue(kqValue, out kqStruct))
                     {
-                        // Every non-zero code in the data must be a key in KqXiangMuDict, or this
-                        // indexer throws. An all-zero colour means no custom colour.
-                        Color cr = kqInit.KqXiangMuDict[kqValue].kqColor;
+                        Color cr = kqStruct.kqColor;
                         if (cr != Color.FromArgb(0))
                         {
                             e.CellStyle.ForeColor = cr;
@@ -481,7 +481,7 @@ namespace CyveNia
         //统计出勤日
         private void ReportAllCq()
         {
-            foreach (DataRowView tmpdrv in dv)
+            foreach (DataRowView tmpdrv in new DataView(KqTb))
             {
                 ReportOneCq(tmpdrv);
             }
@@ -508,8 +508,12 @@ namespace CyveNia
                 tbCol = "dayLb" + ii.ToString();
                 kqCode = DataClass.GetShortValue(drv[tbCol]);
                 kqCol = "kq" + kqCode.ToString();
-                // A day code with no matching "kq" column would throw here. Only the codes in
-                // KqXiangMuDict plus kq0 have columns.
+                // Only the codes in KqXiangMuDict plus kq0 have columns; a code no longer among
+                // the types is not counted.
+                if (!KqTb.Columns.Contains(kqCol))
+                {
+                    continue;
+                }
                 kqValue = DataClass.GetIntValue(drv[kqCol]);
                 kqValue += 1;
                 drv[kqCol] = kqValue;

@@ -162,5 +162,74 @@ namespace CyveNia.Tests
                 main.Close();
             }
         }
+
+        static void Key(Control c, Keys k)
+        {
+            typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(c, new object[] { new KeyEventArgs(k) });
+        }
+
+        [Fact]
+        public void KqHistroyFrmTotalsCountEveryYearAndSumOnlyTheCountColumns()
+        {
+            TestEnv.Start();
+            TestEnv.Sql(Worker, 1, "张三", "001");
+            TestEnv.Sql(Worker, 2, "李四", "002");
+            const string month = "Insert Into MonKq (id,workerId,theYear,theMon,cqDays,dayLb1,dayLb2) Values (?,2,?,?,2,1,1)";
+            TestEnv.Sql(month, 1, 2023, 12);
+            TestEnv.Sql(month, 2, 2024, 1);
+            using (var f = new kqHistroyFrm())
+            {
+                f.Show();
+                Application.DoEvents();
+                var grid = TestEnv.Field<exGrid>(f, "exGrid1");
+                // 李四 is chosen while only 2024 is shown; all years and the totals view are shown after.
+                TestEnv.Field<ToolStripComboBox>(f, "YearComboBox").SelectedItem = "2024";
+                var list = TestEnv.Field<exGrid>(f, "exGrid_List");
+                list.CurrentCell = list[0, 1];
+                TestEnv.Field<ToolStripComboBox>(f, "YearComboBox").SelectedIndex = 0;
+                TestEnv.Field<ToolStripComboBox>(f, "Show_comboBox").SelectedIndex = 2;
+                Assert.Equal(new[] { "2023", "12", "2", "29" }, new[] { "theYear", "theMon", "kq1", "kq0" }.Select(c => grid[c, 0].FormattedValue));
+                // Two count cells are summed; widened to the month column, the sum is not made.
+                var info = TestEnv.Field<ToolStripStatusLabel>(f, "Count_toolStripStatusLabel");
+                grid.CurrentCell = grid[2, 0];
+                Key(grid, Keys.Right | Keys.Shift);
+                string sum = info.Text;
+                Assert.StartsWith("共计: ", sum);
+                grid.CurrentCell = grid[1, 0];
+                Key(grid, Keys.Right | Keys.Shift);
+                Key(grid, Keys.Right | Keys.Shift);
+                Assert.Equal(3, grid.SelectedCells.Count);
+                Assert.Equal(sum, info.Text);
+                f.Close();
+            }
+        }
+
+        [Fact]
+        public void DayCodeNoLongerAnItemIsLeftOutOfTheMonthlyYearlyAndHistoryCounts()
+        {
+            TestEnv.Start();
+            TestEnv.Sql(Worker, 1, "张三", "001");
+            TestEnv.Sql(Month, 1, 1, 3, 1, 1, 99);
+            using (var mon = new MonKqFrm())
+            using (var year = new YearKqFrm())
+            using (var hist = new kqHistroyFrm())
+            {
+                mon.Show();
+                TestEnv.Field<ToolStripComboBox>(mon, "Show_comboBox").SelectedIndex = 2;
+                year.Show();
+                TestEnv.Field<ToolStripComboBox>(year, "QsNyComboBox").SelectedIndex = 0;
+                TestEnv.Field<ToolStripComboBox>(year, "ZzNyComboBox").SelectedIndex = 0;
+                Click(year, "LoadData_toolStripButton");
+                hist.Show();
+                TestEnv.Field<ToolStripComboBox>(hist, "Show_comboBox").SelectedIndex = 2;
+                // March 2024: day 1 正常出勤, day 2 the unknown code, 29 days blank.
+                foreach (Form f in new Form[] { mon, year, hist })
+                {
+                    var grid = TestEnv.Field<exGrid>(f, "exGrid1");
+                    Assert.Equal(new[] { "1", "29" }, new[] { "kq1", "kq0" }.Select(c => grid[c, 0].FormattedValue));
+                    f.Close();
+                }
+            }
+        }
     }
 }
