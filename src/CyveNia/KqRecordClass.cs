@@ -127,11 +127,12 @@ namespace CyveNia
                     }
                     if (IsNextDayData == false)
                     {
-                        DateTime dt1 = data.kqDate.AddDays(-1);
+                        DateTime dt1 = oneDayData_List[0].kqDate;
                         dt1 = new DateTime(dt1.Year, dt1.Month, dt1.Day, bc.StartTimeA.Hour, bc.StartTimeA.Minute, 0);
                         TimeSpan ts2 = data.kqDate - dt1;
-                        // Measured from the shift start on the previous calendar day. For a 20:00
-                        // start, a punch at 15:00 is 19 hours later and begins a new day.
+                        // Measured from the shift start on the date of the day's first punch, the
+                        // clock-in. For a 20:00 start, a punch at 15:00 the next day is 19 hours
+                        // later and begins a new day.
                         if (ts2.TotalHours > 3 * 6)//距前一天上班时间超过18小时算新的一天
                         {
                             IsNextDayData = true;
@@ -167,8 +168,8 @@ namespace CyveNia
             if (count > 0)
                 OneDayData(oneDayData_List, bc, NoWorkTimeYn);
             TimeSpan t2 = DateTime.Now - t1;
-            // Milliseconds is only the millisecond part of the elapsed time, not its total.
-            Console.WriteLine("usetime:{0}", t2.Milliseconds);
+            // The whole elapsed time, in milliseconds.
+            Console.WriteLine("usetime:{0}", t2.TotalMilliseconds);
         }
 
         /// <summary>
@@ -360,6 +361,9 @@ namespace CyveNia
             {
                 // InDateA holds an int minute value here, set from GetDateTimeValue in OneDayData.
                 int t = dt - (int)nRow["InDateA"];
+                // On an overnight shift the clock-out after midnight has the smaller minute value.
+                if (t < 0)
+                    t += 1440;
                 // A gap of MinMinute or less means the last punch is a repeat of the clock-in, so
                 // the clock-out is recorded as missing.
                 if (t > MinMinute)
@@ -541,10 +545,11 @@ namespace CyveNia
                 return;
             }
             // Within MinMinute after EndTimeA: an ordinary clock-out, unless a clock-out is
-            // already recorded well before the end.
+            // already recorded well before the end. OutDateA is unset also when the first punch
+            // became the second clock-in (zt 3).
             if(dt>bc.EndTimeA.MinuteValue && (dt-bc.EndTimeA.MinuteValue<=MinMinute))
             {
-                if (zt == 1)
+                if (zt == 1 || nRow["OutDateA"] == DBNull.Value)
                 {
                     nRow["OutDateA"] = dt;
                     zt = 2;
@@ -552,8 +557,7 @@ namespace CyveNia
                 }
                 else
                 {
-                    // zt is not 1 here, but OutDateA may be unset if zt reached 3 through InDateB,
-                    // so this cast can meet DBNull.
+                    // OutDateA is set here, so the cast finds an int.
                     int t1 = (int)nRow["OutDateA"];
                     if (bc.EndTimeA.MinuteValue - t1 > MinMinute)
                     {
@@ -655,8 +659,8 @@ namespace CyveNia
                 KqOriginalDataClass data = OriginalDataLst[i];
                 // A shift is looked up only when the employee changes, or the date changes when
                 // per-date schedules exist; other records keep the shift of the record before
-                // them. When workerBanciYn is false the schedule is never consulted.
-                if(workerBanciYn)
+                // them. Without employee shifts or schedules every record keeps DefaultBanciId.
+                if(workerBanciYn || bhDateBanciYn)
                 {
                     if(data.bh!=bh)
                     {
@@ -730,23 +734,21 @@ namespace CyveNia
         /// </summary>
         private void GetPaiBanData()
         {
-            // The year is taken only from the first record; months are the min and max over all
-            // records. The loop stops early once the range already spans 1 to 12.
-            int Year = OriginalDataLst[0].kqDate.Year;
+            // Months are counted as Year*12+Month-1, the min and max over all records, so records
+            // that span a year end load the schedule of each year they cover.
             int MaxMonth = 0;
-            int MinMonth = OriginalDataLst[0].kqDate.Month;
+            int MinMonth = OriginalDataLst[0].kqDate.Year * 12 + OriginalDataLst[0].kqDate.Month - 1;
             for(int i=0;i<OriginalDataLst.Count;i++)
             {
-                int t = OriginalDataLst[i].kqDate.Month;
+                int t = OriginalDataLst[i].kqDate.Year * 12 + OriginalDataLst[i].kqDate.Month - 1;
                 MaxMonth = t > MaxMonth ? t : MaxMonth;
                 MinMonth = t < MinMonth ? t : MinMonth;
-                if(MaxMonth==12 && MinMonth == 1)
-                {
-                    break;
-                }
             }
 
-            bhDateBanciDict = KqClass.GetPaiBanBanCi(Year, MaxMonth, MinMonth);
+            bhDateBanciDict = new Dictionary<string, int>();
+            for (int Year = MinMonth / 12; Year <= MaxMonth / 12; Year++)
+                foreach (KeyValuePair<string, int> kv in KqClass.GetPaiBanBanCi(Year, Math.Min(MaxMonth - Year * 12, 11) + 1, Math.Max(MinMonth - Year * 12, 0) + 1))
+                    bhDateBanciDict[kv.Key] = kv.Value;
         }
     }
 }

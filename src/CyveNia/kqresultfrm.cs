@@ -158,11 +158,16 @@ namespace CyveNia
         {
             HldDict = new Dictionary<int, string>();
             LegalHldDict = new Dictionary<int, string>();
-            // Only the year of the first row in the sorted view is used to load holidays, so a
-            // table spanning two years gets holiday marks for one year only. An empty table fails
-            // here.
-            DateTime d1 = KqClass.GetDateTimeFromRq(DataClass.GetIntValue(dv[0]["rq"]));
-            List<xmlData.HolidayData> hdlst = KqClass.GetHdlst(d1.Year);
+            // Holidays are loaded for every year the rows fall in, so a table spanning the year
+            // end gets the marks of both years; an empty table loads none.
+            List<xmlData.HolidayData> hdlst = new List<xmlData.HolidayData>();
+            HashSet<int> years = new HashSet<int>();
+            foreach (DataRowView r in dv)
+            {
+                DateTime d1 = KqClass.GetDateTimeFromRq(DataClass.GetIntValue(r["rq"]));
+                if (years.Add(d1.Year))
+                    hdlst.AddRange(KqClass.GetHdlst(d1.Year));
+            }
             foreach (xmlData.HolidayData hd in hdlst)
             {
                 int minRq = KqClass.GetRq(hd.HolidayStartDate);

@@ -105,6 +105,56 @@ namespace CyveNia.Tests
             }
         }
 
+        /// <summary> Punches across the new year, on an overnight shift and on a two-period shift with a short break. </summary>
+        [Fact]
+        public void PunchesAcrossTheYearEndOvernightAndAfterAShortBreak()
+        {
+            string dir = TestEnv.Start();
+            DataClass.ExecuteNonQuery("Insert Into workers (id,xm,dwId,kqBh,banCi,zaiZhi) Values (1,'张三',1,'001',0,1)");
+            DataClass.ExecuteNonQuery("Insert Into workers (id,xm,dwId,kqBh,banCi,zaiZhi) Values (2,'李四',1,'002',3,1)");
+            DataClass.ExecuteNonQuery("Insert Into workers (id,xm,dwId,kqBh,banCi,zaiZhi) Values (3,'王五',1,'003',4,1)");
+            string cols = "Insert Into kqBanCi (id,banCiName,StartTimeA,EndTimeA,StartTimeB,EndTimeB,BreakMinutesA,BreakMinutesB,WorkingHours,ZaoTuiOverTimeA,ChiDaoOverTimeA,ZaoTuiOverTimeB,ChiDaoOverTimeB,NoWorkingTime,JiaBanOverTime,LeastMinute,WeekEndYn) Values ";
+            DataClass.ExecuteNonQuery(cols + "(2,'晚班','1899-12-30 09:00:00','1899-12-30 18:00:00',null,null,60,0,480,5,5,5,5,'',30,120,1)");
+            DataClass.ExecuteNonQuery(cols + "(3,'夜班','1899-12-30 20:00:00','1899-12-30 06:00:00',null,null,0,0,600,5,5,5,5,'',30,120,1)");
+            DataClass.ExecuteNonQuery(cols + "(4,'短休班','1899-12-30 08:00:00','1899-12-30 12:00:00','1899-12-30 12:15:00','1899-12-30 17:00:00',0,0,465,5,5,5,5,'',30,120,1)");
+            // 张三 works 晚班 09:00-18:00 by the schedule of December and of January.
+            for (int m = 0; m < 2; m++)
+                DataClass.ExecuteNonQuery("Insert Into kqPaiBan (id,workerId,dwId,theYear,theMon," + string.Join(",", Enumerable.Range(1, 31).Select(d => "day" + d)) + ") Values (" + (m + 1) + ",1,1," + (m == 0 ? "2024,12," : "2025,1,") + string.Join(",", Enumerable.Repeat("2", 31)) + ")");
+            xmlData.MainXml.SaveHolidayData(2025, new List<xmlData.HolidayData> { new xmlData.HolidayData { Name = "元旦",
+                HolidayStartDate = new DateTime(2025, 1, 1), HolidayEndDate = new DateTime(2025, 1, 1), LegalStartDate = new DateTime(2025, 1, 1), LegalEndDate = new DateTime(2025, 1, 1) } });
+            string file = Book(Path.Combine(dir, "考勤.xls"), "考勤汇总",
+                new[] { "工号", "姓名", "部门", "日期", "时间" },
+                new[] { "001", "张三", "办公室", "2024-12-31", "09:01 18:02" },
+                new[] { "001", "张三", "办公室", "2025-01-01", "09:03 18:01" },
+                new[] { "002", "李四", "办公室", "2024-12-30", "19:55 20:03" },
+                new[] { "002", "李四", "办公室", "2024-12-31", "06:02" },
+                new[] { "003", "王五", "办公室", "2024-12-30", "12:06 12:09" });
+
+            KqRecordClass krc = KqImport.ImportFile(file);
+            Func<string, DataRow[]> rows = bh => krc.mainTb.Rows.Cast<DataRow>().Where(r => (string)r["bh"] == bh).ToArray();
+            DataRow newYear = rows("001").Single(r => (int)r["rq"] == KqClass.GetRq(new DateTime(2025, 1, 1)));
+            Assert.Equal((short)1, newYear["kqlb"]);
+            Assert.Equal(607, Assert.Single(rows("002"))["TotalMinute"]);
+            Assert.Equal(727, Assert.Single(rows("003"))["InDateB"]);
+
+            using (var kr = new kqResultFrm { tbl = krc.mainTb, bhDateBanciDict = krc.bhDateBanciDict })
+            {
+                kr.Show();
+                Application.DoEvents();
+                Assert.StartsWith("元旦-法定节假日加班", newYear["memo"].ToString());
+                kr.Close();
+            }
+            using (var kr = new kqResultFrm { tbl = krc.mainTb.Clone(), bhDateBanciDict = krc.bhDateBanciDict })
+            {
+                kr.Show();
+                Application.DoEvents();
+                var grid = TestEnv.Field<GlControl.exGrid>(kr, "exGrid1");
+                Assert.Equal(17, grid.ColumnCount);
+                Assert.Equal(0, grid.RowCount);
+                kr.Close();
+            }
+        }
+
         [Fact]
         public void FileWithoutPunchesIsReportedAndImportsNothing()
         {
