@@ -688,12 +688,12 @@ namespace CyveNia
         }
 
         /// <summary>
-        /// Returns only leave records whose StartDate falls in the given year and month. The key is
-        /// the worker's kqbh, so SetHolidayKq can filter by employee.
+        /// Returns the leave records that start in or before the given year and month and end in or
+        /// after it. The key is the worker's kqbh, so SetHolidayKq can filter by employee.
         /// </summary>
         private DataTable GetHolidayData(int theYear, int theMon)
         {
-            string sql = "Select w.kqbh,h.XiuJiaLb,h.StartDate,h.EndDate From HolidayLedger As h Inner Join workers As w On h.workerId=w.id Where Year(StartDate)={0} And Month(StartDate)={1}";
+            string sql = "Select w.kqbh,h.XiuJiaLb,h.StartDate,h.EndDate From HolidayLedger As h Inner Join workers As w On h.workerId=w.id Where Year(StartDate)*100+Month(StartDate)<={0}*100+{1} And Year(EndDate)*100+Month(EndDate)>={0}*100+{1}";
             sql = string.Format(sql, theYear, theMon);
             DataTable tb = DbHelp.FillTable(sql);
             return tb;
@@ -903,7 +903,7 @@ namespace CyveNia
         /// <summary>
         /// Applies the department filter and, when more than one month is loaded, the month filter.
         /// It then rebuilds the grid. Tallies are redone when the month changes, or when categories
-        /// were edited and the totals view is shown.
+        /// were edited or the department changed and the totals view is shown.
         /// </summary>
         private void LoadData()
         {
@@ -1192,7 +1192,7 @@ namespace CyveNia
                         }
                     }
                     // A selection that touches a fixed column gives no total.
-                    if (ShowIndex == 0 && iCol < DayStartCol || ShowIndex == 1 && iCol < DayStartCol - 1)
+                    if (ShowIndex == 0 && iCol <= DayStartCol || ShowIndex == 1 && iCol < DayStartCol - 1)
                     {
                         calcYn = false;
                         break;
@@ -1420,6 +1420,9 @@ namespace CyveNia
 
         private void Dw_toolStripComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
+            // A month change tallied only the rows of the department then shown, so the totals
+            // view recounts the rows this filter shows.
+            KqlbChangeYn = true;
             LoadData();
         }
 

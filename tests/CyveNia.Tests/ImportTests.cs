@@ -44,13 +44,15 @@ namespace CyveNia.Tests
             DataClass.ExecuteNonQuery("Insert Into kqPaiBan (id,workerId,dwId,theYear,theMon," + string.Join(",", Enumerable.Range(1, 30).Select(d => "day" + d)) + ") Values (1,2,1,2024,6," + string.Join(",", Enumerable.Repeat("2", 30)) + ")");
             xmlData.MainXml.SaveHolidayData(2024, new List<xmlData.HolidayData> { new xmlData.HolidayData { Name = "端午节",
                 HolidayStartDate = new DateTime(2024, 6, 8), HolidayEndDate = new DateTime(2024, 6, 10), LegalStartDate = new DateTime(2024, 6, 10), LegalEndDate = new DateTime(2024, 6, 10) } });
+            // 张三's leave starts in May and goes on into June.
+            DataClass.ExecuteNonQuery("Insert Into HolidayLedger (id,workerId,XiuJiaLb,StartDate,EndDate,days) Values (1,1,6,'2024-05-31 00:00:00','2024-06-05 00:00:00',6)");
             string file = Book(Path.Combine(dir, "考勤.xls"), "考勤汇总",
                 new[] { "工号", "姓名", "部门", "日期", "时间" },
                 new[] { "001", "张三", "办公室", "2024-05-30", "08:12 17:01" },
                 new[] { "001", "张三", "办公室", "2024-05-31", "07:58" },
                 new[] { "001", "张三", "办公室", "2024-06-03", "07:55 17:05" },
-                new[] { "002", "李四", "办公室", "2024-05-31", "07:50 17:10" },
-                new[] { "002", "李四", "办公室", "2024-06-03", "09:02 18:00" });
+                new[] { "002", "李四", "车间", "2024-05-31", "07:50 17:10" },
+                new[] { "002", "李四", "车间", "2024-06-03", "09:02 18:00" });
 
             KqRecordClass krc = KqImport.ImportFile(file);
             Func<string, int, int, DataRow> day = (bh, m, d) => krc.mainTb.Rows.Cast<DataRow>().Single(r => (string)r["bh"] == bh && (int)r["rq"] == KqClass.GetRq(new DateTime(2024, m, d)));
@@ -70,17 +72,28 @@ namespace CyveNia.Tests
             kr.Show();
             Application.DoEvents();
             Assert.Equal(5, TestEnv.Field<GlControl.exGrid>(kr, "exGrid1").RowCount);
+            object juneNormal = null;
             var seen = TestEnv.Modal(() => TestEnv.Field<ToolStripButton>(kr, "MakeMonKq_toolStripButton").PerformClick(), f =>
             {
                 try
                 {
                     if (f is Mon_ResultFrm)
+                    {
+                        // One department, then June, then all departments: the totals view counts 车间's June too.
+                        var dw = TestEnv.Field<ToolStripComboBox>(f, "Dw_toolStripComboBox");
+                        dw.SelectedItem = "办公室";
+                        TestEnv.Field<ToolStripComboBox>(f, "NyComboBox").SelectedIndex = 1;
+                        dw.SelectedIndex = 0;
+                        TestEnv.Field<ToolStripComboBox>(f, "Show_comboBox").SelectedIndex = 2;
+                        juneNormal = TestEnv.Field<DataTable>(f, "MonKq_tb").Rows.Cast<DataRow>().Single(r => (string)r["bh"] == "002" && (int)r["theMon"] == 6)["kq1"];
                         TestEnv.Field<ToolStripButton>(f, "SaveData_toolStripButton").PerformClick();
+                    }
                 }
                 finally { f.Close(); }
             });
             kr.Close();
             Assert.Equal(new[] { "月度考勤表" }, seen);
+            Assert.Equal(1, Int(juneNormal));
 
             DataRow may = DbHelp.FillTable("Select m.* From MonKq As m Inner Join workers As w On m.workerId=w.id Where w.kqBh='001' And m.theMon=5").Rows[0];
             Assert.Equal(2, Int(may["dayLb30"]));
@@ -101,6 +114,7 @@ namespace CyveNia.Tests
                 Assert.Equal(5, Int(june["dayLb8"]));   // Saturday in the holiday
                 Assert.Equal(9, Int(june["dayLb10"]));  // legal holiday, a Monday
                 Assert.Equal(0, Int(june["dayLb4"]));   // scheduled workday without punches
+                Assert.Equal(6, Int(TestEnv.Field<DataTable>(mk, "MonKq_tb").Rows.Cast<DataRow>().Single(r => (string)r["bh"] == "001")["dayLb4"]));
                 mk.Close();
             }
         }
