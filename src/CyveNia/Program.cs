@@ -11,6 +11,9 @@ namespace CyveNia
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            // kqInit takes data\, gridView\ and SampleExcel\ from the current folder, so the
+            // program's own folder is made current, whatever folder a shortcut starts it in.
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
             kqInit.Init();
             Application.Run(new MainFrm());
             kqInit.CloseConn();

@@ -68,8 +68,8 @@ namespace CyveNia
 
         private static void GetAppPath()
         {
-            // Uses the process's current working directory, not the executable's folder, so a
-            // shortcut or launcher with another working directory changes every derived path.
+            // Uses the process's current working directory, not the executable's folder;
+            // Program.Main makes the executable's folder current before calling Init.
             _MyPath = System.Environment.CurrentDirectory;
             // Guarantees one trailing backslash so the subfolder names can be appended directly,
             // e.g. "C:\kq" becomes "C:\kq\" and data is "C:\kq\data\".
