@@ -120,7 +120,7 @@ namespace CyveNia
         {
             string uptSql = "Update " + tblName + " Set  ";
             string addSql = "Insert Into " + tblName + " (";
-            string delSql = "Delete * From " + tblName + " Where id=";
+            string delSql = "Delete * From " + tblName + " Where " + IdName + "=";
             int colCount;
             List<int> colTypeLst = new List<int>();
             List<string> FieldNames = new List<string>();
@@ -143,7 +143,7 @@ namespace CyveNia
                 if (row.RowState == System.Data.DataRowState.Deleted)
                 {
                     // A deleted row only keeps its Original version, so the id has to be read that
-                    // way. The delete SQL always filters on "id", whatever IdName is.
+                    // way. The delete SQL filters on IdName, as the update does.
                     sql = delSql + row[IdName, System.Data.DataRowVersion.Original].ToString();
                     cmd.CommandText = sql;
                     cmd.ExecuteNonQuery();
@@ -227,8 +227,10 @@ namespace CyveNia
                         f = (row[FieldNames[c]] == DBNull.Value) ? "0" : f ;
                     else if (colTypeLst[c] == 3)
                         f = (row[FieldNames[c]] == DBNull.Value) ? "false" : f;
-                    if (c < colCount - 1)
-                        f = f + ",";
+                    // The comma goes before every field but the first written, so a skipped id
+                    // in last place leaves none behind.
+                    if (s != "")
+                        s += ",";
                     if (!AddYn)
                         f = "[" + FieldNames[c] + "]=" + f;
                     s += f;
@@ -395,10 +397,10 @@ namespace CyveNia
         }
         public static object ExecuteScalar(string sql)
         {
-            OleDbCommand cmd = new OleDbCommand(sql, kqInit.conn);
-            // Neither command is disposed here, and exceptions reach the caller, unlike
-            // ExecuteNonQuery, which returns the message instead.
-            return cmd.ExecuteScalar();
+            // Exceptions reach the caller, unlike ExecuteNonQuery, which returns the message
+            // instead.
+            using (OleDbCommand cmd = new OleDbCommand(sql, kqInit.conn))
+                return cmd.ExecuteScalar();
         }
         /// <summary>
         /// Returns null on success or the exception message on failure.

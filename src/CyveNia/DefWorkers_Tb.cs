@@ -13,6 +13,6 @@ namespace CyveNia
         public const string dwId = "dwId";     // 单位
         public const string kqBh = "kqBh";    // 考勤编号
         public const string banCi = "banCi";    // 班次
-        public const string sfzhm = "sfzhm ";    // 身份证号码
+        public const string sfzhm = "sfzhm";    // 身份证号码
     }
 }

@@ -119,7 +119,8 @@ namespace CyveNia
                 col = new DataGridViewCheckBoxColumn();
             }
             // ==============特殊字段默认显示                   
-            else if (colType == typeof(string) && (specialCols != null) && specialCols.ContainsKey(colName))
+            else if (colType == typeof(string) && (specialCols != null) && specialCols.ContainsKey(colName)
+                && specialCols[colName] == GridColumnInputType.yyyymmColumn)
             {
                 if (specialCols[colName] == GridColumnInputType.yyyymmColumn)
                 {
