@@ -86,10 +86,14 @@ namespace xlsPrint
             if (sheetsNode.Count > 0)
             {//已选择过了
                 // A Report node already stored in the file means a sheet was chosen before, so the
-                // dialog is skipped and the stored name is used. A Report node with no
-                // reportSheetName child throws here.
+                // dialog is skipped and the stored name is used while a worksheet still has it; a
+                // renamed sheet is chosen again. A Report node with no reportSheetName child throws
+                // here.
                 theSheetName=sheetsNode[0].SelectSingleNode("mySet:reportSheetName", Xnm).InnerText;
-                return;
+                foreach (XmlNode wsName in Root.SelectNodes("root:Worksheet/@ss:Name", Xnm))
+                {
+                    if (wsName.InnerText == theSheetName) { return; }
+                }
             }
             //选表
             XmlNodeList sheets = Root.SelectNodes("root:Worksheet/@ss:Name", Xnm);
@@ -99,8 +103,10 @@ namespace xlsPrint
             // dialog appears again on the next open.
             if (theSheetName!="")
             {
-                XmlNode myReportNode = theXmldoc.CreateNode(XmlNodeType.Element, "mySet", "Report", "urn:FastEasyPrint");
-                XmlNode nameNode = theXmldoc.CreateNode(XmlNodeType.Element, "mySet", "reportSheetName", "urn:FastEasyPrint");
+                // A renamed sheet's new name goes into the stored Report node, which keeps its
+                // report settings; appending nodes that are already there only moves them last.
+                XmlNode myReportNode = sheetsNode.Count > 0 ? sheetsNode[0] : theXmldoc.CreateNode(XmlNodeType.Element, "mySet", "Report", "urn:FastEasyPrint");
+                XmlNode nameNode = myReportNode.SelectSingleNode("mySet:reportSheetName", Xnm) ?? theXmldoc.CreateNode(XmlNodeType.Element, "mySet", "reportSheetName", "urn:FastEasyPrint");
                 nameNode.InnerText = theSheetName;
                 myReportNode.AppendChild(nameNode);
 
@@ -159,8 +165,9 @@ namespace xlsPrint
         }
         private void GetPrintSet()          //获取打印机设置,取纸张大小，比例
         {
+            // A worksheet without WorksheetOptions keeps the defaults.
             XmlNode xstOptions = Sheet.SelectSingleNode("x:WorksheetOptions", Xnm);
-            XmlNode xPrint = xstOptions.SelectSingleNode("x:Print", Xnm);
+            XmlNode xPrint = xstOptions == null ? null : xstOptions.SelectSingleNode("x:Print", Xnm);
             if (xPrint != null)
             {
                 XmlNode xpCtrl = xPrint.SelectSingleNode("x:PaperSizeIndex", Xnm);
@@ -187,7 +194,7 @@ namespace xlsPrint
         private void GetPageSet()           //取纸张设置P135
         {
             XmlNode xstOptions = Sheet.SelectSingleNode("x:WorksheetOptions", Xnm);
-            XmlNode xPageSetup = xstOptions.SelectSingleNode("x:PageSetup", Xnm);
+            XmlNode xPageSetup = xstOptions == null ? null : xstOptions.SelectSingleNode("x:PageSetup", Xnm);
             if (xPageSetup != null)
             {
                 XmlNode xLayout = xPageSetup.SelectSingleNode("x:Layout", Xnm);
@@ -309,7 +316,13 @@ namespace xlsPrint
                 reportSetNode.AppendChild(aNode);
             }
             theNode.AppendChild(reportSetNode);
-             XmlDoc.Save(FileName);
+             // As in GetSheet, a failed save (a read-only or locked file) is only reported, and the
+             // defaults stay in effect in memory.
+             try { XmlDoc.Save(FileName); }
+             catch (Exception ep)
+             {
+                 MessageBox.Show(ep.Message.ToString());
+             }
              return theNode.SelectSingleNode("mySet:" + name, Xnm);
         }
         private void GetPageSplit()         //分页设置
@@ -332,7 +345,7 @@ namespace xlsPrint
         private XmlNode GetOtherSet()
         {
             XmlNode xsOptions = Sheet.SelectSingleNode("x:WorksheetOptions", Xnm);
-            XmlNode xDisZero = xsOptions.SelectSingleNode("x:DoNotDisplayZeros", Xnm);
+            XmlNode xDisZero = xsOptions == null ? null : xsOptions.SelectSingleNode("x:DoNotDisplayZeros", Xnm);
             // In this format, only the presence of the DoNotDisplayZeros element matters; it has
             // no value.
             Printer.PrintSet.DisplayZero=xDisZero==null? true:false;
@@ -355,7 +368,9 @@ namespace xlsPrint
         /// </summary>
         public void SavePrintSet()          //保存打印设置
         {
-            XmlNode xstOptions = Sheet.SelectSingleNode("x:WorksheetOptions", Xnm);
+            // WorksheetOptions is created in its own (x) namespace when the worksheet has none.
+            XmlNode xstOptions = Sheet.SelectSingleNode("x:WorksheetOptions", Xnm)
+                                 ?? Sheet.AppendChild(XmlDoc.CreateElement("WorksheetOptions", Xnm.LookupNamespace("x")));
             SavePageSetup(xstOptions);                                      //保存页边距
             // SaveReportSet and SaveSplitSet need the ReportSet and Split nodes that were created
             // when the file was opened; without them they throw.

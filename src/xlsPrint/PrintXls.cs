@@ -338,12 +338,12 @@ namespace xlsPrint
         public void StartDraw(Graphics ghs, int page)
         {
             // Handlers may swap data for this page, so child field names are built after the
-            // event. They are built only while ChildFieldNames is null.
+            // event, with or without a handler. They are built only while ChildFieldNames is null.
             if (BeforePrintPage != null)
             {
                 BeforePrintPage(this, page);
-                GetChildFields();
             }
+            GetChildFields();
 
             // Each copy works on a fresh clone. Filling text and inserting rows must not touch the
             // template, which keeps the placeholders for the next page.
@@ -1134,6 +1134,12 @@ namespace xlsPrint
             if (RecordCount - StartRowIndex < RowCount)
             {
                 RowCount = RecordCount - StartRowIndex;
+            }
+            // The page CalcPages adds for a sum row that does not fit holds no records, so its
+            // data row is hidden like the sum row.
+            if (RowCount <= 0)
+            {
+                sheet.SetRowHeight(Printer.PrintSet.ReportSet.DataRow, 0);
             }
 
             // The template already has one data row, so RowCount - 1 copies are inserted.

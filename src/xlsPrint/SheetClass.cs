@@ -349,13 +349,13 @@ namespace xlsPrint
 						}
 						else
 						{
-							theStyle = GetStyle(cellStyleId);
+							// Each cell merges into its own copy, because cells sharing a StyleID
+							// may lie in rows and columns with other styles.
+							theStyle = GetStyle(cellStyleId).Clone();
 						}
 						//父级
 						if (theStyle.ParentId != null)
 						{
-							// The merge writes into the shared style object, so every cell using
-							// that id sees the inherited values.
 							CompCopyStyle(GetStyle(theStyle.ParentId), theStyle);
 						}
 						CompCopyStyle(rowStyle, theStyle);
@@ -1086,14 +1086,14 @@ namespace xlsPrint
 						break;
 				}
 				// Other custom formats are turned toward .NET syntax: padding codes and quotes are
-				// removed, and mm becomes MM. MM means month in .NET, so every mm, minutes
-				// included, turns into month.
+				// removed, and the months m and mm become M and MM. As in Excel, an m after h or
+				// before s stays m, which means minutes in .NET too.
 				if (!CDoubleFormat)
 				{
 					fmt = fmt.Replace("_ ", "");
 					fmt = fmt.Replace("_)", "");
 					fmt = fmt.Replace("\"", "");
-					fmt = fmt.Replace("mm", "MM");
+					fmt = System.Text.RegularExpressions.Regex.Replace(fmt, @"(?<!h[^a-z]*|m)(?>m+)(?![^a-z]*s)", x => x.Value.ToUpper());
 				}
 			}
 			return fmt;

@@ -29,6 +29,8 @@ namespace xlsPrint.myClass
         /// </summary>
         public Color BackColor = Color.Empty;
         public int DrawStyle;
+        /// <summary> A shallow copy: the struct members are copied, the StringFormat is shared. </summary>
+        public MyCellStyle Clone() { return (MyCellStyle)this.MemberwiseClone(); }
     }
 
 }
