@@ -574,6 +574,7 @@ namespace xlsPrint
                 // The selected item's text is read after the dialog closes, including when it is
                 // closed with the window button. An empty list gives an empty string.
                 string selText = this.sheetList.Text;
+                SelectForm.Dispose();
                 return selText;
             }
         }

@@ -611,8 +611,7 @@ namespace xlsPrint
                 py = sheet.CellTop(r);
                 ghs.DrawLine(p, new PointF(0, py), new PointF(px, py));
             }
-            // py is still 0 when there are no rows, so no bottom line is drawn then.
-            if (py > 0)
+            if (sheet.RowsCount > 0)
             {
                 py = sheet.GridHeight;
                 ghs.DrawLine(p, new PointF(0, py), new PointF(px, py));
@@ -625,11 +624,12 @@ namespace xlsPrint
                 px = sheet.CellLeft(i);
                 ghs.DrawLine(p, new PointF(px, 0), new PointF(px, py));
             }
-            if (px > 0)
+            if (sheet.ColsCount > 0)
             {
                 px = sheet.GridWidth;
                 ghs.DrawLine(p, new PointF(px, 0), new PointF(px, py));
             }
+            p.Dispose();
         }
 
         /// <summary>
@@ -707,7 +707,7 @@ namespace xlsPrint
                     {
                         // Widening stops at the first neighbour that has text or belongs to a
                         // merge, or once the text fits.
-                        for (int j = col + 1; j < sheet.ColsCount; j++)
+                        for (int j = col + 1; j <= sheet.ColsCount; j++)
                         {
                             Cell ce = sheet.Cells(row, j);
                             if (ce.Text != "" || ce.Merge.Merge != MergeType.MergeNo)
@@ -812,6 +812,7 @@ namespace xlsPrint
             {
                 SolidBrush b = new SolidBrush(theCell.Style.BackColor);
                 MainGhs.FillRectangle(b, theCell.cellRect);
+                b.Dispose();
             }
         }
 

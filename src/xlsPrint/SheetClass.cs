@@ -196,6 +196,11 @@ namespace xlsPrint
 				{
 					int.TryParse(XmlFuncClass.GetNodeText(aNode.Attributes["ss:Index"]), out n);
 				}
+				int k = 0;
+				if (aNode.Attributes["ss:Span"] != null)
+				{
+					k = int.Parse(XmlFuncClass.GetNodeText(aNode.Attributes["ss:Span"]));
+				}
 				//处理列宽
 				if (aNode.Attributes["ss:Width"] != null)
 				{
@@ -208,21 +213,20 @@ namespace xlsPrint
 					// A hidden column keeps its slot with width 0, so later column positions do
 					// not shift.
 					if (aNode.Attributes["ss:Hidden"] != null) fValue = 0;
-					int k = 0;
-					if (aNode.Attributes["ss:Span"] != null)
-					{
-						k = int.Parse(XmlFuncClass.GetNodeText(aNode.Attributes["ss:Span"]));
-					}
 					// ss:Span counts the extra columns, so Span=2 at n=3 sets columns 3, 4 and 5
-					// (k+1 entries). The position is not moved past the span.
+					// (k+1 entries).
 					for (int j = 0; j <= k; j++)
 					{
 						myCommon.theColWidths[n - 1 + j] = fValue;
 					}
-					// Only the first column of a span gets the style id, and only when ss:Width is
-					// present.
-					myStyle.ColStyleIds[n - 1] = XmlFuncClass.GetNodeText(aNode.Attributes["ss:StyleID"]);
 				}
+				// Every column of a span gets the style id, with or without ss:Width, and the next
+				// Column without ss:Index follows the span.
+				for (int j = 0; j <= k; j++)
+				{
+					myStyle.ColStyleIds[n - 1 + j] = XmlFuncClass.GetNodeText(aNode.Attributes["ss:StyleID"]);
+				}
+				n += k;
 			}
 		}
 
@@ -255,6 +259,11 @@ namespace xlsPrint
 				{
 					int.TryParse(XmlFuncClass.GetNodeText(aNode.Attributes["ss:Index"]), out n);
 				}
+				int k = 0;
+				if (aNode.Attributes["ss:Span"] != null)
+				{
+					k = int.Parse(XmlFuncClass.GetNodeText(aNode.Attributes["ss:Span"]));
+				}
 				//处理行高
 				if (aNode.Attributes["ss:Height"] != null)
 				{
@@ -265,11 +274,6 @@ namespace xlsPrint
 					fValue += 0;
 					// A hidden row keeps its slot with height 0 so row numbers stay aligned.
 					if (aNode.Attributes["ss:Hidden"] != null) fValue = 0;
-					int k = 0;
-					if (aNode.Attributes["ss:Span"] != null)
-					{
-						k = int.Parse(XmlFuncClass.GetNodeText(aNode.Attributes["ss:Span"]));
-					}
 					for (int j = 0; j <= k; j++)
 					{
 						// As with columns, Span=k writes k+1 heights starting at row n.
@@ -280,6 +284,8 @@ namespace xlsPrint
 				myStyle.RowStyleIds[n - 1] = XmlFuncClass.GetNodeText(aNode.Attributes["ss:StyleID"]);
 				//获取行内的单元格信息
 				SetCells(aNode, n);
+				// The next Row without ss:Index follows the span.
+				n += k;
 			}
 		}
 

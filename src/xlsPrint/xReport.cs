@@ -302,8 +302,8 @@ namespace xlsPrint
         public void Print(int page)
         {
             // The print dialog is offered pages 1 to PageCount; nothing is printed unless the user
-            // confirms.
-            if (MainRpt.PageCount > 0)
+            // confirms. Without an opened template there is nothing to print either.
+            if (MainRpt != null && MainRpt.PageCount > 0)
             {
                 PrintForm ufrm = new PrintForm(true, 1, MainRpt.PageCount, MainRpt.PageCount);
                 ufrm.ShowDialog();
