@@ -348,8 +348,8 @@ namespace GlControl
         public class gridEdit
         {
             /// <summary>
-            /// Value of the cell as last seen by OnCellValidating. A later validation records undo
-            /// only when the cell value differs from this.
+            /// Value of the last cell seen by OnCellValidating. Undo is not decided by it: a
+            /// validation records undo when the committed text differs from the cell's shown value.
             /// </summary>
             public object originalCellValue;
             
@@ -758,9 +758,9 @@ namespace GlControl
             {
                 DataGridViewCell aCell = this[e.ColumnIndex, e.RowIndex];
                 // At this point aCell.Value still holds the pre-commit value. It is pushed only if
-                // it changed since this cell was last validated, so moving through cells without
-                // editing adds no undo entries.
-                if (e.ColumnIndex > -1 && e.RowIndex > -1 && aCell.Value != null && !aCell.Value.Equals(edit.originalCellValue))
+                // the text being committed differs from the cell's shown value, so moving through
+                // cells without editing adds no undo entries.
+                if (e.ColumnIndex > -1 && e.RowIndex > -1 && Convert.ToString(aCell.FormattedValue) != Convert.ToString(e.FormattedValue))
                 {
                     //把原值存放 undoList
                     exAddUndo(e.ColumnIndex, e.RowIndex, aCell.Value);
@@ -1041,8 +1041,7 @@ namespace GlControl
                 }
                 if (CurrentCell != null)
                 {
-                    // Syncs the tracked value with the cleared current cell, so its next
-                    // validation does not record the clear a second time.
+                    // Syncs the tracked value with the cleared current cell.
                     edit.originalCellValue = CurrentCell.Value;
                 }
             }

@@ -116,6 +116,13 @@ namespace CyveNia.Tests
                 int r = grid.RowCount - 1;
                 Type(grid, r, "Col_kqName", "婚假");
                 Type(grid, r, "Col_ShowTxt", "婚");
+                // Ctrl+Z takes back the last edit, also after moving through cells unedited.
+                grid.CurrentCell = grid["Col_kqName", 0];
+                grid.CurrentCell = grid["Col_ShowTxt", 0];
+                grid.exUndo();
+                Assert.Equal("婚假", grid["Col_kqName", r].Value);
+                Assert.Equal("", grid["Col_ShowTxt", r].FormattedValue);
+                Type(grid, r, "Col_ShowTxt", "婚");
                 Type(grid, r, "Col_kqCode", "10");
                 Pick(grid, r, "Col_cqLb", "请假");
                 NoDialog(() => Click(f, "SaveToolStripButton"));
