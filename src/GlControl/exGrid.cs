@@ -3140,10 +3140,10 @@ namespace GlControl
                 for (int col = 0; col < ColumnCount; col++)
                 {
                     string dData = "";
-                    if (this[col, row].Value == DBNull.Value)
+                    if (Convert.ToString(this[col, row].Value) == "")
                     {
-                        // DBNull becomes a SQL null literal and adds no parameter, which keeps the
-                        // later placeholders aligned.
+                        // An empty cell (null, DBNull or "") becomes a SQL null literal and adds no
+                        // parameter, which keeps the later placeholders aligned.
                         dData = "null";
                         newSql = newSql + dData + ",";
                         continue;

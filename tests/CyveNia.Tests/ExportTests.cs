@@ -106,5 +106,30 @@ namespace CyveNia.Tests
             Assert.Equal(3, row.GetCell(6).NumericCellValue);
             Assert.Equal("回家", row.GetCell(7).StringCellValue);
         }
+
+        [Fact]
+        public void FestivalNameWithoutADateExportsItsMonthAndDayEmpty()
+        {
+            string dir = TestEnv.Start();
+            string file = Path.Combine(dir, "常用节日");
+            int r;
+            using (var f = new frmHdNames())
+            {
+                f.Show();
+                Application.DoEvents();
+                f.AddNewToolStripButton.PerformClick();
+                r = f.DataLst.Count;
+                f.exGrid1[0, r - 1].Value = "公司日";
+                var seen = Export(TestEnv.Field<ToolStripMenuItem>(f.exGrid1, "ExportDataToolStripMenuItem").PerformClick, file);
+                Assert.Equal(new[] { "Save As", "提示" }, seen);
+                f.Close();
+            }
+
+            IRow row = ReadSheet(file + ".xls").GetRow(r);
+            Assert.Equal("公司日", row.GetCell(0).StringCellValue);
+            Assert.Null(row.GetCell(1));
+            Assert.Null(row.GetCell(2));
+            Assert.False(row.GetCell(3).BooleanCellValue);
+        }
     }
 }
