@@ -3069,6 +3069,8 @@ namespace GlControl
                 }
                 txt = newText;
                 ColHeaderTexts.Add(txt);
+                // Bracketed, so a name with a space or a reserved word is still a field name.
+                txt = "[" + txt + "]";
                 if (ExColPros[col].ColumnInputType == GridColumnInputType.TextColumm)
                 {
                     pSql = txt + " text(";
@@ -3084,6 +3086,7 @@ namespace GlControl
                 else if (ExColPros[col].ColumnInputType == GridColumnInputType.Double
                     || ExColPros[col].ColumnInputType == GridColumnInputType.Decimal
                     || ExColPros[col].ColumnInputType == GridColumnInputType.Single
+                    || ExColPros[col].ColumnInputType == GridColumnInputType.PercentCol
                     )
                 {
                     pSql = txt + " double";
@@ -3100,7 +3103,8 @@ namespace GlControl
                 {
                     pSql = txt + " bit";
                 }
-                else if (ExColPros[col].ColumnInputType == GridColumnInputType.hhmmColumn)
+                else if (ExColPros[col].ColumnInputType == GridColumnInputType.hhmmColumn
+                    || ExColPros[col].ColumnInputType == GridColumnInputType.yyyymmColumn)
                 {
                     pSql = txt + " text(10)";
                 }
@@ -3127,7 +3131,7 @@ namespace GlControl
             comm.Connection = excelConn;
             foreach (string ta in ColHeaderTexts)
             {
-                inSql = inSql + ta + ",";
+                inSql = inSql + "[" + ta + "],";
             }
             inSql = inSql.Remove(inSql.Length - 1, 1);
             inSql = inSql + ") Values (";
@@ -3150,7 +3154,8 @@ namespace GlControl
                     }
                     if (ExColPros[col].ColumnInputType == GridColumnInputType.TextColumm
                         || ExColPros[col].ColumnInputType == GridColumnInputType.comboCol
-                        || ExColPros[col].ColumnInputType == GridColumnInputType.hhmmColumn)
+                        || ExColPros[col].ColumnInputType == GridColumnInputType.hhmmColumn
+                        || ExColPros[col].ColumnInputType == GridColumnInputType.yyyymmColumn)
                     {
                         dData = "?";
                         // Text-like values use the displayed text, so a combo cell exports its
@@ -3164,7 +3169,8 @@ namespace GlControl
                         dData = GetIntValue(this[col, row].Value).ToString();
                     }
                     else if (ExColPros[col].ColumnInputType == GridColumnInputType.Double
-                        || ExColPros[col].ColumnInputType == GridColumnInputType.Decimal || ExColPros[col].ColumnInputType == GridColumnInputType.Single)
+                        || ExColPros[col].ColumnInputType == GridColumnInputType.Decimal || ExColPros[col].ColumnInputType == GridColumnInputType.Single
+                        || ExColPros[col].ColumnInputType == GridColumnInputType.PercentCol)
                     {
                         dData = GetDecimalValue(this[col, row].Value).ToString();
                     }
