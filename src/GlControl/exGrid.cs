@@ -1239,8 +1239,8 @@ namespace GlControl
                     exGridPasting(this, curCol, curRow, value, ref cancel);
                 }
                 // A cell whose text fails conversion is left unchanged, without an error. The else
-                // branch writes the raw text both when a handler cancels and when PasteCheckYn is
-                // off.
+                // branch writes the raw text when PasteCheckYn is off; a cancelled cell is left
+                // unchanged.
                 if (!cancel && PasteCheckYn)
                 {
                     object outValue = null;
@@ -1249,7 +1249,7 @@ namespace GlControl
                         cell.Value = outValue;
                     }
                 }
-                else
+                else if (!cancel)
                 {
                     cell.Value = value;
                 }
@@ -3320,8 +3320,10 @@ namespace GlControl
                 {
                     // A header click switches to whole-column selection, and a click on a cell
                     // restores the saved mode. Right clicks leave the mode unchanged so the menus
-                    // keep the selection.
-                    SelectionMode = DataGridViewSelectionMode.ColumnHeaderSelect;
+                    // keep the selection. Column selection is refused while a column sorts
+                    // automatically, so such a header click keeps the mode and sorts.
+                    if (!Columns.Cast<DataGridViewColumn>().Any(c => c.SortMode == DataGridViewColumnSortMode.Automatic))
+                        SelectionMode = DataGridViewSelectionMode.ColumnHeaderSelect;
                 }
                 else
                 {
