@@ -1545,9 +1545,9 @@ namespace GlControl
                             e.Graphics.FillRectangle(backColorBrush, cellRect);
                             // Top and left edges are light grey and right and bottom edges use the
                             // grid colour, which gives the header a raised look.
-                            e.Graphics.DrawLine(new Pen(Color.LightGray), cellRect.X, cellRect.Y, cellRect.Right, cellRect.Y); //上边
+                            e.Graphics.DrawLine(Pens.LightGray, cellRect.X, cellRect.Y, cellRect.Right, cellRect.Y); //上边
 
-                            e.Graphics.DrawLine(new Pen(Color.LightGray), cellRect.X, cellRect.Y + 1, cellRect.X, cellRect.Bottom);  //左边
+                            e.Graphics.DrawLine(Pens.LightGray, cellRect.X, cellRect.Y + 1, cellRect.X, cellRect.Bottom);  //左边
                             e.Graphics.DrawLine(gridLinePen, cellRect.Right - 1, cellRect.Y + 1, cellRect.Right - 1,
                                                 cellRect.Bottom); //右边
 
@@ -2107,6 +2107,7 @@ namespace GlControl
                 FrozenColToolStripMenuItem,
                 ColSetToolStripMenuItem,
                 DeleteColStyleToolStripMenuItem,
+                CopyHeaderRowStripMenuItem,
                 Sort_AscToolStripMenuItem,
                 Sort_DescToolStripMenuItem
                 });
@@ -2346,6 +2347,7 @@ namespace GlControl
                     }
                 }
             }
+            form.Dispose();
         }
 
         private void SetAlternatingRowsStyle()
@@ -2363,6 +2365,7 @@ namespace GlControl
                 AlternatingRowsDefaultCellStyle.BackColor = style.背景色;
                 AlternatingRowsDefaultCellStyle.Font = style.字体;
             }
+            form.Dispose();
         }
 
         /// <summary>
@@ -2420,6 +2423,7 @@ namespace GlControl
                     }
                 }
             }
+            form.Dispose();
         }
 
         private void FrozenColToolStripMenuItem_Click(object sender, EventArgs e)
@@ -2699,6 +2703,15 @@ namespace GlControl
             {
                 InitializeComponent();
             }
+
+            protected override void Dispose(bool disposing)
+            {
+                // The property grid's font is made for this form alone, so it goes with the form.
+                Font font = propertyGrid1.Font;
+                base.Dispose(disposing);
+                if (disposing)
+                    font.Dispose();
+            }
             private void InitializeComponent()
             {
                 this.propertyGrid1 = new System.Windows.Forms.PropertyGrid();
@@ -2841,8 +2854,7 @@ namespace GlControl
 
         /// <summary>
         /// Writes a gb2312-encoded tab-separated text file with an .xls name, covering visible
-        /// columns only. Both headers and values go through ReplValue, so every field is cut to 20
-        /// characters.
+        /// columns only. Headers go through ReplValue, so every header is cut to 20 characters.
         /// </summary>
         public void ExportToExcel9999()//导出Excel
         {
@@ -2910,7 +2922,8 @@ namespace GlControl
                     {
                         str1 = row.Cells[name].Value.ToString();
                     }
-                    str1 = ReplValue(null, str1);
+                    // Only tabs and line breaks would break the row; the value is kept otherwise.
+                    str1 = str1.Replace("\t", "").Replace("\r\n", "");
                     if (str != "")
                     {
                         str = str + "\t" + str1;
