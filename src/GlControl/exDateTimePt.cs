@@ -122,8 +122,9 @@ namespace GlControl
         }
 
         /// <summary>
-        /// Blank mask clears the date to MinDate; unparsable text is reverted to the current date
-        /// or to the blank mask; a parsed date only replaces Value when it is later than MinDate.
+        /// Blank mask clears the date to MinDate; unparsable text, or a date past MaxDate, is
+        /// reverted to the current date or to the blank mask; a parsed date only replaces Value
+        /// when it is later than MinDate.
         /// </summary>
         void TxtDate_Validating(object sender, System.ComponentModel.CancelEventArgs e)
         {
@@ -139,7 +140,7 @@ namespace GlControl
             {
                 DateTime tTime;
                 string txt = TxtDate.Text;
-                if (!DateTime.TryParse(txt, out tTime))
+                if (!DateTime.TryParse(txt, out tTime) || tTime > MaxDate)
                 {
                     if (Value != MinDate)
                     {
@@ -243,6 +244,7 @@ namespace GlControl
                     }
                 }
             }
+            base.OnLeave(e);
         }
         protected override void OnValidated(EventArgs e)
         {
@@ -255,7 +257,8 @@ namespace GlControl
         {
             get
             {
-                return FormatValue();
+                // MinDate stands for no date, so it is given as empty text.
+                return Value == MinDate ? "" : FormatValue();
             }
             set
             {
@@ -263,8 +266,8 @@ namespace GlControl
                 {
                     string str = value.ToString();
                     System.DateTime tTime;
-                    // Empty or unparsable strings leave Value unchanged.
-                    if (str != "" && System.DateTime.TryParse(str, out tTime))
+                    // Empty or unparsable strings, or a date past MaxDate, leave Value unchanged.
+                    if (str != "" && System.DateTime.TryParse(str, out tTime) && tTime <= MaxDate)
                     { this.Value = tTime; }
                 }
             }

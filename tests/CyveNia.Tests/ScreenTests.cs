@@ -6,7 +6,7 @@ using Xunit;
 
 namespace CyveNia.Tests
 {
-    /// <summary> The jobs of 班次设置, 休假台账, 考勤项目, 查找 and 月度考勤表, each through its screen on a fresh database. </summary>
+    /// <summary> The jobs of 班次设置, 休假台账, 考勤项目, 查找 and 月度考勤表, each through its screen on a fresh database, and the date picker of the grids. </summary>
     public class ScreenTests
     {
         /// <summary> Types text into a grid cell as a user does: enter the cell, edit, leave. </summary>
@@ -132,6 +132,30 @@ namespace CyveNia.Tests
                 Assert.Equal(10, DataClass.GetIntValue(tbl.Rows[0]["kqCode"]));
                 Assert.Equal(2, DataClass.GetIntValue(tbl.Rows[0]["cqLb"]));
                 f.Close();
+            }
+        }
+
+        [Fact]
+        public void DatePickerKeepsItsDateWhenAYearPastItsMaximumIsTypedAndReportsLeaving()
+        {
+            using (var f = new Form())
+            {
+                var picker = new exDateTimePt { Width = 150 };
+                var other = new TextBox { Top = 40 };
+                f.Controls.AddRange(new Control[] { picker, other });
+                int leaves = 0;
+                picker.Leave += (s, e) => leaves++;
+                f.Show();
+                picker.ExValue = new DateTime(2024, 3, 4);
+                picker.Focus();
+                Application.DoEvents();
+                var box = picker.Controls.OfType<MaskedTextBox>().Single();
+                box.Text = "9999-01-01";
+                other.Focus();
+                Application.DoEvents();
+                Assert.Equal(new DateTime(2024, 3, 4), picker.Value);
+                Assert.Equal("2024-03-04", box.Text);
+                Assert.Equal(1, leaves);
             }
         }
 
