@@ -348,8 +348,8 @@ namespace GlControl
         public class gridEdit
         {
             /// <summary>
-            /// Value of the cell as last seen by OnCellValidating. A later validation records undo
-            /// only when the cell value differs from this.
+            /// Value of the last cell seen by OnCellValidating. Undo is not decided by it: a
+            /// validation records undo when the committed text differs from the cell's shown value.
             /// </summary>
             public object originalCellValue;
             
@@ -758,9 +758,9 @@ namespace GlControl
             {
                 DataGridViewCell aCell = this[e.ColumnIndex, e.RowIndex];
                 // At this point aCell.Value still holds the pre-commit value. It is pushed only if
-                // it changed since this cell was last validated, so moving through cells without
-                // editing adds no undo entries.
-                if (e.ColumnIndex > -1 && e.RowIndex > -1 && aCell.Value != null && !aCell.Value.Equals(edit.originalCellValue))
+                // the text being committed differs from the cell's shown value, so moving through
+                // cells without editing adds no undo entries.
+                if (e.ColumnIndex > -1 && e.RowIndex > -1 && Convert.ToString(aCell.FormattedValue) != Convert.ToString(e.FormattedValue))
                 {
                     //把原值存放 undoList
                     exAddUndo(e.ColumnIndex, e.RowIndex, aCell.Value);
@@ -1041,8 +1041,7 @@ namespace GlControl
                 }
                 if (CurrentCell != null)
                 {
-                    // Syncs the tracked value with the cleared current cell, so its next
-                    // validation does not record the clear a second time.
+                    // Syncs the tracked value with the cleared current cell.
                     edit.originalCellValue = CurrentCell.Value;
                 }
             }
@@ -1240,8 +1239,8 @@ namespace GlControl
                     exGridPasting(this, curCol, curRow, value, ref cancel);
                 }
                 // A cell whose text fails conversion is left unchanged, without an error. The else
-                // branch writes the raw text both when a handler cancels and when PasteCheckYn is
-                // off.
+                // branch writes the raw text when PasteCheckYn is off; a cancelled cell is left
+                // unchanged.
                 if (!cancel && PasteCheckYn)
                 {
                     object outValue = null;
@@ -1250,7 +1249,7 @@ namespace GlControl
                         cell.Value = outValue;
                     }
                 }
-                else
+                else if (!cancel)
                 {
                     cell.Value = value;
                 }
@@ -1546,9 +1545,9 @@ namespace GlControl
                             e.Graphics.FillRectangle(backColorBrush, cellRect);
                             // Top and left edges are light grey and right and bottom edges use the
                             // grid colour, which gives the header a raised look.
-                            e.Graphics.DrawLine(new Pen(Color.LightGray), cellRect.X, cellRect.Y, cellRect.Right, cellRect.Y); //上边
+                            e.Graphics.DrawLine(Pens.LightGray, cellRect.X, cellRect.Y, cellRect.Right, cellRect.Y); //上边
 
-                            e.Graphics.DrawLine(new Pen(Color.LightGray), cellRect.X, cellRect.Y + 1, cellRect.X, cellRect.Bottom);  //左边
+                            e.Graphics.DrawLine(Pens.LightGray, cellRect.X, cellRect.Y + 1, cellRect.X, cellRect.Bottom);  //左边
                             e.Graphics.DrawLine(gridLinePen, cellRect.Right - 1, cellRect.Y + 1, cellRect.Right - 1,
                                                 cellRect.Bottom); //右边
 
@@ -2108,6 +2107,7 @@ namespace GlControl
                 FrozenColToolStripMenuItem,
                 ColSetToolStripMenuItem,
                 DeleteColStyleToolStripMenuItem,
+                CopyHeaderRowStripMenuItem,
                 Sort_AscToolStripMenuItem,
                 Sort_DescToolStripMenuItem
                 });
@@ -2347,6 +2347,7 @@ namespace GlControl
                     }
                 }
             }
+            form.Dispose();
         }
 
         private void SetAlternatingRowsStyle()
@@ -2364,6 +2365,7 @@ namespace GlControl
                 AlternatingRowsDefaultCellStyle.BackColor = style.背景色;
                 AlternatingRowsDefaultCellStyle.Font = style.字体;
             }
+            form.Dispose();
         }
 
         /// <summary>
@@ -2421,6 +2423,7 @@ namespace GlControl
                     }
                 }
             }
+            form.Dispose();
         }
 
         private void FrozenColToolStripMenuItem_Click(object sender, EventArgs e)
@@ -2700,6 +2703,15 @@ namespace GlControl
             {
                 InitializeComponent();
             }
+
+            protected override void Dispose(bool disposing)
+            {
+                // The property grid's font is made for this form alone, so it goes with the form.
+                Font font = propertyGrid1.Font;
+                base.Dispose(disposing);
+                if (disposing)
+                    font.Dispose();
+            }
             private void InitializeComponent()
             {
                 this.propertyGrid1 = new System.Windows.Forms.PropertyGrid();
@@ -2842,8 +2854,7 @@ namespace GlControl
 
         /// <summary>
         /// Writes a gb2312-encoded tab-separated text file with an .xls name, covering visible
-        /// columns only. Both headers and values go through ReplValue, so every field is cut to 20
-        /// characters.
+        /// columns only. Headers go through ReplValue, so every header is cut to 20 characters.
         /// </summary>
         public void ExportToExcel9999()//导出Excel
         {
@@ -2911,7 +2922,8 @@ namespace GlControl
                     {
                         str1 = row.Cells[name].Value.ToString();
                     }
-                    str1 = ReplValue(null, str1);
+                    // Only tabs and line breaks would break the row; the value is kept otherwise.
+                    str1 = str1.Replace("\t", "").Replace("\r\n", "");
                     if (str != "")
                     {
                         str = str + "\t" + str1;
@@ -3070,6 +3082,8 @@ namespace GlControl
                 }
                 txt = newText;
                 ColHeaderTexts.Add(txt);
+                // Bracketed, so a name with a space or a reserved word is still a field name.
+                txt = "[" + txt + "]";
                 if (ExColPros[col].ColumnInputType == GridColumnInputType.TextColumm)
                 {
                     pSql = txt + " text(";
@@ -3085,6 +3099,7 @@ namespace GlControl
                 else if (ExColPros[col].ColumnInputType == GridColumnInputType.Double
                     || ExColPros[col].ColumnInputType == GridColumnInputType.Decimal
                     || ExColPros[col].ColumnInputType == GridColumnInputType.Single
+                    || ExColPros[col].ColumnInputType == GridColumnInputType.PercentCol
                     )
                 {
                     pSql = txt + " double";
@@ -3101,7 +3116,8 @@ namespace GlControl
                 {
                     pSql = txt + " bit";
                 }
-                else if (ExColPros[col].ColumnInputType == GridColumnInputType.hhmmColumn)
+                else if (ExColPros[col].ColumnInputType == GridColumnInputType.hhmmColumn
+                    || ExColPros[col].ColumnInputType == GridColumnInputType.yyyymmColumn)
                 {
                     pSql = txt + " text(10)";
                 }
@@ -3128,7 +3144,7 @@ namespace GlControl
             comm.Connection = excelConn;
             foreach (string ta in ColHeaderTexts)
             {
-                inSql = inSql + ta + ",";
+                inSql = inSql + "[" + ta + "],";
             }
             inSql = inSql.Remove(inSql.Length - 1, 1);
             inSql = inSql + ") Values (";
@@ -3141,17 +3157,18 @@ namespace GlControl
                 for (int col = 0; col < ColumnCount; col++)
                 {
                     string dData = "";
-                    if (this[col, row].Value == DBNull.Value)
+                    if (Convert.ToString(this[col, row].Value) == "")
                     {
-                        // DBNull becomes a SQL null literal and adds no parameter, which keeps the
-                        // later placeholders aligned.
+                        // An empty cell (null, DBNull or "") becomes a SQL null literal and adds no
+                        // parameter, which keeps the later placeholders aligned.
                         dData = "null";
                         newSql = newSql + dData + ",";
                         continue;
                     }
                     if (ExColPros[col].ColumnInputType == GridColumnInputType.TextColumm
                         || ExColPros[col].ColumnInputType == GridColumnInputType.comboCol
-                        || ExColPros[col].ColumnInputType == GridColumnInputType.hhmmColumn)
+                        || ExColPros[col].ColumnInputType == GridColumnInputType.hhmmColumn
+                        || ExColPros[col].ColumnInputType == GridColumnInputType.yyyymmColumn)
                     {
                         dData = "?";
                         // Text-like values use the displayed text, so a combo cell exports its
@@ -3165,7 +3182,8 @@ namespace GlControl
                         dData = GetIntValue(this[col, row].Value).ToString();
                     }
                     else if (ExColPros[col].ColumnInputType == GridColumnInputType.Double
-                        || ExColPros[col].ColumnInputType == GridColumnInputType.Decimal || ExColPros[col].ColumnInputType == GridColumnInputType.Single)
+                        || ExColPros[col].ColumnInputType == GridColumnInputType.Decimal || ExColPros[col].ColumnInputType == GridColumnInputType.Single
+                        || ExColPros[col].ColumnInputType == GridColumnInputType.PercentCol)
                     {
                         dData = GetDecimalValue(this[col, row].Value).ToString();
                     }
@@ -3315,8 +3333,10 @@ namespace GlControl
                 {
                     // A header click switches to whole-column selection, and a click on a cell
                     // restores the saved mode. Right clicks leave the mode unchanged so the menus
-                    // keep the selection.
-                    SelectionMode = DataGridViewSelectionMode.ColumnHeaderSelect;
+                    // keep the selection. Column selection is refused while a column sorts
+                    // automatically, so such a header click keeps the mode and sorts.
+                    if (!Columns.Cast<DataGridViewColumn>().Any(c => c.SortMode == DataGridViewColumnSortMode.Automatic))
+                        SelectionMode = DataGridViewSelectionMode.ColumnHeaderSelect;
                 }
                 else
                 {

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace CyveNia.Tests
 {
-    /// <summary> The jobs of 班次设置, 休假台账, 考勤项目, 查找 and 月度考勤表, each through its screen on a fresh database. </summary>
+    /// <summary> The jobs of 班次设置, 休假台账, 考勤项目, 查找 and 月度考勤表, each through its screen on a fresh database, and the date picker of the grids. </summary>
     public class ScreenTests
     {
         /// <summary> Types text into a grid cell as a user does: enter the cell, edit, leave. </summary>
@@ -127,6 +127,13 @@ namespace CyveNia.Tests
                 int r = grid.RowCount - 1;
                 Type(grid, r, "Col_kqName", "婚假");
                 Type(grid, r, "Col_ShowTxt", "婚");
+                // Ctrl+Z takes back the last edit, also after moving through cells unedited.
+                grid.CurrentCell = grid["Col_kqName", 0];
+                grid.CurrentCell = grid["Col_ShowTxt", 0];
+                grid.exUndo();
+                Assert.Equal("婚假", grid["Col_kqName", r].Value);
+                Assert.Equal("", grid["Col_ShowTxt", r].FormattedValue);
+                Type(grid, r, "Col_ShowTxt", "婚");
                 Type(grid, r, "Col_kqCode", "10");
                 Pick(grid, r, "Col_cqLb", "请假");
                 NoDialog(() => Click(f, "SaveToolStripButton"));
@@ -142,6 +149,30 @@ namespace CyveNia.Tests
                 Assert.Equal(new[] { "错误信息" }, TestEnv.Modal(() => Click(f, "SaveToolStripButton"), d => d.Close()));
                 Assert.Equal(1, DataClass.GetIntValue(DataClass.ExecuteScalar("Select Count(*) From kqXiangMu Where kqName='婚假'")));
                 f.Close();
+            }
+        }
+
+        [Fact]
+        public void DatePickerKeepsItsDateWhenAYearPastItsMaximumIsTypedAndReportsLeaving()
+        {
+            using (var f = new Form())
+            {
+                var picker = new exDateTimePt { Width = 150 };
+                var other = new TextBox { Top = 40 };
+                f.Controls.AddRange(new Control[] { picker, other });
+                int leaves = 0;
+                picker.Leave += (s, e) => leaves++;
+                f.Show();
+                picker.ExValue = new DateTime(2024, 3, 4);
+                picker.Focus();
+                Application.DoEvents();
+                var box = picker.Controls.OfType<MaskedTextBox>().Single();
+                box.Text = "9999-01-01";
+                other.Focus();
+                Application.DoEvents();
+                Assert.Equal(new DateTime(2024, 3, 4), picker.Value);
+                Assert.Equal("2024-03-04", box.Text);
+                Assert.Equal(1, leaves);
             }
         }
 
