@@ -379,12 +379,13 @@ namespace CyveNia
         private void BanCiSetFrm_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Leaving with unsaved changes asks whether to save; if the checks fail, the form
-            // still closes and the changes are lost.
+            // stays open with the changes.
             if (DataChangeYn)
             {
                 if (MessageBox.Show("是否保存？", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Information) == DialogResult.Yes)
                 {
                     SaveData();
+                    e.Cancel = DataChangeYn;
                 }
             }
         }

@@ -885,6 +885,9 @@ namespace CyveNia
                 string fldName = "dayLb" + i.ToString();
                 short kqlb = DataClass.GetShortValue(drv[fldName]);
                 colName = "kq" + kqlb.ToString();
+                // A code no longer among the attendance items has no column and is not counted.
+                if (!drv.Row.Table.Columns.Contains(colName))
+                    continue;
                 int times = DataClass.GetIntValue(drv[colName]);
                 times++;
                 drv[colName] = times;
@@ -1129,11 +1132,13 @@ namespace CyveNia
         }
 
         /// <summary>
-        /// One-shot timer, 200 ms. It runs the tally for large selections on a timer thread.
+        /// One-shot timer, 200 ms. It runs the tally for large selections after a delay.
         /// </summary>
         private void initSumTimer()
         {
             this.SumTimer = new System.Timers.Timer();
+            // Elapsed is raised on the UI thread through the form, so the grid is read there.
+            this.SumTimer.SynchronizingObject = this;
             this.SumTimer.AutoReset = false;
             this.SumTimer.Interval = 200;
             this.SumTimer.Elapsed += new ElapsedEventHandler(SumTimer_Elapsed);
@@ -1152,8 +1157,8 @@ namespace CyveNia
             // pending tally is cancelled first.
             if (ShowIndex == 0 && exGrid1.CurrentCellAddress.X > DayStartCol || ShowIndex == 1 && exGrid1.CurrentCellAddress.X >= DayStartCol || ShowIndex == 2 && exGrid1.CurrentCellAddress.X > DayStartCol - 1)
             {
-                // More than 50 selected cells are counted on the timer thread so the grid stays
-                // responsive. Smaller selections are counted at once.
+                // More than 50 selected cells are counted after the timer's delay, so dragging
+                // across cells stays responsive. Smaller selections are counted at once.
                 if (exGrid1.GetCellCount(DataGridViewElementStates.Selected) > 50)
                 {
                     this.SumStopYn = false;
@@ -1168,7 +1173,7 @@ namespace CyveNia
 
         /// <summary>
         /// Builds the status text for the selected cells. The category view counts days per item,
-        /// and the other views sum cell values. When running on the timer thread, a new cell change
+        /// and the other views sum cell values. When run by the timer, a new cell change
         /// sets SumStopYn and the loop quits without updating. Any exception, such as the selection
         /// changing mid-loop, discards the result.
         /// </summary>
@@ -1280,8 +1285,8 @@ namespace CyveNia
                     {
                         Count_toolStripStatusLabel.Text = txt;
                     };
-                    // Invoke is needed because the status label can only be set from the UI
-                    // thread.
+                    // A timed tally sets the label through Invoke, which on the UI thread runs at
+                    // once.
                     Main_statusStrip.Invoke(action);
                 }
                 else
@@ -1386,9 +1391,11 @@ namespace CyveNia
                 if (e.ColumnIndex > DayStartCol &&  dv[e.RowIndex][GridFields[e.ColumnIndex]] != DBNull.Value)
                 {
                     short kqlb = Convert.ToInt16(dv[e.RowIndex][GridFields[e.ColumnIndex]]);
-                    if (kqlb != 0)
+                    KqXiangMuStruct kqStruct;
+                    // A code no longer among the attendance items keeps the default colour.
+                    if (kqlb != 0 && kqInit.KqXiangMuDict.TryGetValue(kqlb, out kqStruct))
                     {
-                        Color cr = kqInit.KqXiangMuDict[kqlb].kqColor;
+                        Color cr = kqStruct.kqColor;
                         if (cr != Color.FromArgb(0))
                         {
                             e.CellStyle.ForeColor = cr;

@@ -89,6 +89,8 @@ namespace CyveNia
         /// </summary>
         void SaveData()
         {
+            // Clearing the current cell ends any open edit, so its value is checked and saved.
+            exGrid1.CurrentCell = null;
             if (CheckData())
             {
                 GetDwData();
@@ -353,6 +355,8 @@ namespace CyveNia
                 if (MessageBox.Show("是否保存？", "提示", MessageBoxButtons.YesNo , MessageBoxIcon.Information )== DialogResult.Yes)
                 {
                     SaveData();
+                    // A failed check, or departments not confirmed, keeps the form open.
+                    e.Cancel = DataChangeYn;
                 }
             }
             

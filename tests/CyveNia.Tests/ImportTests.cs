@@ -46,6 +46,8 @@ namespace CyveNia.Tests
                 HolidayStartDate = new DateTime(2024, 6, 8), HolidayEndDate = new DateTime(2024, 6, 10), LegalStartDate = new DateTime(2024, 6, 10), LegalEndDate = new DateTime(2024, 6, 10) } });
             // 张三's leave starts in May and goes on into June.
             DataClass.ExecuteNonQuery("Insert Into HolidayLedger (id,workerId,XiuJiaLb,StartDate,EndDate,days) Values (1,1,6,'2024-05-31 00:00:00','2024-06-05 00:00:00',6)");
+            // 李四's leave on June 5 is of an item deleted since (code 99): the totals leave it out.
+            DataClass.ExecuteNonQuery("Insert Into HolidayLedger (id,workerId,XiuJiaLb,StartDate,EndDate,days) Values (2,2,99,'2024-06-05 00:00:00','2024-06-05 00:00:00',1)");
             string file = Book(Path.Combine(dir, "考勤.xls"), "考勤汇总",
                 new[] { "工号", "姓名", "部门", "日期", "时间" },
                 new[] { "001", "张三", "办公室", "2024-05-30", "08:12 17:01" },

@@ -50,9 +50,14 @@ namespace CyveNia.Tests
                 AddRows(f, grid, "车间,,103", "车间,王五,104");
                 Assert.Equal(new[] { "错误信息" }, TestEnv.Modal(() => Click(f, "SaveToolStripButton"), d => d.Close()));
                 grid["xm", 0].Value = "赵六";
-                grid["kqBh", 1].Value = "101";
+                grid.CurrentCell = grid["kqBh", 1];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = "101";
                 Assert.Equal(new[] { "错误信息" }, TestEnv.Modal(() => Click(f, "SaveToolStripButton"), d => d.Close()));
                 Assert.Equal(2, DataClass.GetIntValue(DataClass.ExecuteScalar("Select Count(*) From workers")));
+                // Yes to saving on closing meets the same check: the window stays with the rows.
+                Assert.Equal(new[] { "提示", "错误信息" }, TestEnv.Modal(f.Close, d => { if (d is errListForm) d.Close(); else d.DialogResult = DialogResult.Yes; }));
+                Assert.True(f.Visible);
                 TestEnv.Modal(f.Close, d => d.Close());
             }
         }

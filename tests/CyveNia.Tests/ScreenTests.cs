@@ -74,7 +74,11 @@ namespace CyveNia.Tests
                 NoDialog(() => Click(f, "SaveToolStripButton"));
                 Assert.True(f.SaveDataYn);
                 Assert.Equal(450, DataClass.GetIntValue(DataClass.ExecuteScalar("Select WorkingHours From kqBanCi Where banCiName='早班'")));
-                f.Close();
+                // Yes to saving on closing meets a failed check: the window stays with the edit.
+                Type(grid, r, "NoWorkingTime", "abc");
+                Assert.Equal(new[] { "提示", "错误信息" }, TestEnv.Modal(f.Close, Yes));
+                Assert.True(f.Visible);
+                TestEnv.Modal(f.Close, d => d.Close());
             }
         }
 
