@@ -342,16 +342,11 @@ namespace GlControl
         }
 
         /// <summary>
-        /// Per-grid edit state: the value of the last validated cell, the undo stack, the column
-        /// properties and the error flag used by OnCellValidating.
+        /// Per-grid edit state: the undo stack, the column properties and the error flag used by
+        /// OnCellValidating.
         /// </summary>
         public class gridEdit
         {
-            /// <summary>
-            /// Value of the last cell seen by OnCellValidating. Undo is not decided by it: a
-            /// validation records undo when the committed text differs from the cell's shown value.
-            /// </summary>
-            public object originalCellValue;
             
             /// <summary>
             /// Undo
@@ -765,7 +760,6 @@ namespace GlControl
                     //把原值存放 undoList
                     exAddUndo(e.ColumnIndex, e.RowIndex, aCell.Value);
                 }
-                edit.originalCellValue = aCell.Value;
             }
             base.OnCellValidating(e);
         }
@@ -1038,11 +1032,6 @@ namespace GlControl
                     {
 
                     }
-                }
-                if (CurrentCell != null)
-                {
-                    // Syncs the tracked value with the cleared current cell.
-                    edit.originalCellValue = CurrentCell.Value;
                 }
             }
             return deledRowCount;
