@@ -214,34 +214,38 @@ namespace CyveNia.Tests
         {
             xReport rpt = OpenReport(Template());
             string pdfDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
-            var before = Directory.Exists(pdfDir) ? Directory.GetFiles(pdfDir, "*.pdf") : new string[0];
-
-            var seen = TestEnv.Modal(() => rpt.Print(1), f =>
+            // A second print of the same report gives the same pages.
+            for (int run = 0; run < 2; run++)
             {
-                TestEnv.Field<RadioButton>(f, "Range_radioButton").Checked = true;
-                TestEnv.Field<NumericUpDown>(f, "End_numericUpDown").Value = 3;
-                TestEnv.Field<NumericUpDown>(f, "Start_numericUpDown").Value = 2;
-                TestEnv.Field<Button>(f, "OK_button").PerformClick();
-            });
-            Assert.Equal(new[] { "打印" }, seen);
+                var before = Directory.Exists(pdfDir) ? Directory.GetFiles(pdfDir, "*.pdf") : new string[0];
 
-            // cups-pdf writes the file some time after the job is queued
-            string pdf = null, text = null;
-            for (int i = 0; i < 150 && text == null; i++)
-            {
-                Thread.Sleep(200);
-                pdf = Directory.Exists(pdfDir) ? Directory.GetFiles(pdfDir, "*.pdf").Except(before).FirstOrDefault() : null;
-                if (pdf == null) continue;
-                try
+                var seen = TestEnv.Modal(() => rpt.Print(1), f =>
                 {
-                    string t = Encoding.GetEncoding("ISO-8859-1").GetString(File.ReadAllBytes(pdf));
-                    if (t.TrimEnd().EndsWith("%%EOF")) text = t;
+                    TestEnv.Field<RadioButton>(f, "Range_radioButton").Checked = true;
+                    TestEnv.Field<NumericUpDown>(f, "End_numericUpDown").Value = 3;
+                    TestEnv.Field<NumericUpDown>(f, "Start_numericUpDown").Value = 2;
+                    TestEnv.Field<Button>(f, "OK_button").PerformClick();
+                });
+                Assert.Equal(new[] { "打印" }, seen);
+
+                // cups-pdf writes the file some time after the job is queued
+                string pdf = null, text = null;
+                for (int i = 0; i < 150 && text == null; i++)
+                {
+                    Thread.Sleep(200);
+                    pdf = Directory.Exists(pdfDir) ? Directory.GetFiles(pdfDir, "*.pdf").Except(before).FirstOrDefault() : null;
+                    if (pdf == null) continue;
+                    try
+                    {
+                        string t = Encoding.GetEncoding("ISO-8859-1").GetString(File.ReadAllBytes(pdf));
+                        if (t.TrimEnd().EndsWith("%%EOF")) text = t;
+                    }
+                    catch (IOException) { }
                 }
-                catch (IOException) { }
+                Assert.True(text != null, "no PDF in " + pdfDir);
+                Assert.StartsWith("%PDF", text);
+                Assert.Equal(2, Regex.Matches(text, @"/Type\s*/Page(?!s)").Count);
             }
-            Assert.True(text != null, "no PDF in " + pdfDir);
-            Assert.StartsWith("%PDF", text);
-            Assert.Equal(2, Regex.Matches(text, @"/Type\s*/Page(?!s)").Count);
         }
     }
 }
