@@ -82,6 +82,7 @@ namespace xlsPrint
             theXnm = new XmlNamespaceManager(theXmldoc.NameTable);
             SetXmlns(Xnm);
             XmlNodeList sheetsNode = Root.SelectNodes("mySet:Report", Xnm);
+            XmlNodeList sheets = Root.SelectNodes("root:Worksheet/@ss:Name", Xnm);
             
             if (sheetsNode.Count > 0)
             {//已选择过了
@@ -90,13 +91,12 @@ namespace xlsPrint
                 // renamed sheet is chosen again. A Report node with no reportSheetName child throws
                 // here.
                 theSheetName=sheetsNode[0].SelectSingleNode("mySet:reportSheetName", Xnm).InnerText;
-                foreach (XmlNode wsName in Root.SelectNodes("root:Worksheet/@ss:Name", Xnm))
+                foreach (XmlNode wsName in sheets)
                 {
                     if (wsName.InnerText == theSheetName) { return; }
                 }
             }
             //选表
-            XmlNodeList sheets = Root.SelectNodes("root:Worksheet/@ss:Name", Xnm);
             SelectSheetClass selectSheet = new SelectSheetClass(sheets);
             theSheetName =selectSheet.Show();
             // An empty name means nothing was selected. No Report node is written then, so the
