@@ -22,16 +22,16 @@ namespace GlControl
         /// <summary>
         /// Width left free on the right for the picker's drop-down button.
         /// </summary>
-        private int _tmpWidth=40;
+        private int _dropDownButtonWidth=40;
 
-        public int TmpWidth
+        public int DropDownButtonWidth
         {
-            get { return _tmpWidth; }
-            set { _tmpWidth = value;
+            get { return _dropDownButtonWidth; }
+            set { _dropDownButtonWidth = value;
             // The text box is only resized if at least 10 pixels of it would remain.
-            if (this.Width - TmpWidth > 10)
+            if (this.Width - DropDownButtonWidth > 10)
             {
-                TxtDate.Width = this.Width - TmpWidth;
+                TxtDate.Width = this.Width - DropDownButtonWidth;
             }
             }
 
@@ -45,7 +45,7 @@ namespace GlControl
             set
             {
                 _DateFormat = value;
-                TxtDate.Width = this.Width - TmpWidth;
+                TxtDate.Width = this.Width - DropDownButtonWidth;
 
                 // Only these three formats change the mask; any other format keeps the previous
                 // mask with the new format string.
@@ -102,7 +102,7 @@ namespace GlControl
         {
             TxtDate = new MaskedTextBox();
             TxtDate.Height = this.Height;
-            TxtDate.Width = this.Width - TmpWidth;
+            TxtDate.Width = this.Width - DropDownButtonWidth;
             TxtDate.BorderStyle = System.Windows.Forms.BorderStyle.None;
             TxtDate.Location = new System.Drawing.Point(1, 1);
             TxtDate.Mask = "0000-00-00";           

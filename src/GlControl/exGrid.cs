@@ -41,29 +41,29 @@ namespace GlControl
             {
                 // Take a snapshot of the current list. If another thread replaces the field before
                 // the swap, CompareExchange returns the newer list and the loop retries with it.
-                exGridSortDelegate _exGridSelectDelegate0 = GridSortDelegate;
-                exGridSortDelegate _exGridSelectDelegate1;
+                exGridSortDelegate current = GridSortDelegate;
+                exGridSortDelegate expected;
                 do
                 {
-                    _exGridSelectDelegate1 = _exGridSelectDelegate0;
-                    exGridSortDelegate _exGridSelectDelegate2 = (exGridSortDelegate)Delegate.Combine(_exGridSelectDelegate1, value);
-                    _exGridSelectDelegate0 = Interlocked.CompareExchange(ref GridSortDelegate, _exGridSelectDelegate2, _exGridSelectDelegate1);
+                    expected = current;
+                    exGridSortDelegate updated = (exGridSortDelegate)Delegate.Combine(expected, value);
+                    current = Interlocked.CompareExchange(ref GridSortDelegate, updated, expected);
                 } while
-                    ((_exGridSelectDelegate0 != _exGridSelectDelegate1));
+                    ((current != expected));
             }
             remove
             {
                 // Mirror of add: the handler is removed from a snapshot and swapped in only if the
                 // field is still unchanged.
-                exGridSortDelegate _exGridSelectDelegate0 = GridSortDelegate;
-                exGridSortDelegate _exGridSelectDelegate1;
+                exGridSortDelegate current = GridSortDelegate;
+                exGridSortDelegate expected;
                 do
                 {
-                    _exGridSelectDelegate1 = _exGridSelectDelegate0;
-                    exGridSortDelegate _exGridSelectDelegate2 = (exGridSortDelegate)Delegate.Remove(_exGridSelectDelegate1, value);
-                    _exGridSelectDelegate0 = Interlocked.CompareExchange(ref GridSortDelegate, _exGridSelectDelegate2, _exGridSelectDelegate1);
+                    expected = current;
+                    exGridSortDelegate updated = (exGridSortDelegate)Delegate.Remove(expected, value);
+                    current = Interlocked.CompareExchange(ref GridSortDelegate, updated, expected);
                 } while
-                    ((_exGridSelectDelegate0 != _exGridSelectDelegate1));
+                    ((current != expected));
             }
         }
 
@@ -98,27 +98,27 @@ namespace GlControl
             add
             {
                 // Same lock-free subscribe loop as exGridSort.
-                exGridPasteDataAddRowDelegate _exGridSelectDelegate0 = PasteDataAddRowDelegate;
-                exGridPasteDataAddRowDelegate _exGridSelectDelegate1;
+                exGridPasteDataAddRowDelegate current = PasteDataAddRowDelegate;
+                exGridPasteDataAddRowDelegate expected;
                 do
                 {
-                    _exGridSelectDelegate1 = _exGridSelectDelegate0;
-                    exGridPasteDataAddRowDelegate _exGridSelectDelegate2 = (exGridPasteDataAddRowDelegate)Delegate.Combine(_exGridSelectDelegate1, value);
-                    _exGridSelectDelegate0 = Interlocked.CompareExchange(ref PasteDataAddRowDelegate, _exGridSelectDelegate2, _exGridSelectDelegate1);
+                    expected = current;
+                    exGridPasteDataAddRowDelegate updated = (exGridPasteDataAddRowDelegate)Delegate.Combine(expected, value);
+                    current = Interlocked.CompareExchange(ref PasteDataAddRowDelegate, updated, expected);
                 } while
-                    ((_exGridSelectDelegate0 != _exGridSelectDelegate1));
+                    ((current != expected));
             }
             remove
             {
-                exGridPasteDataAddRowDelegate _exGridSelectDelegate0 = PasteDataAddRowDelegate;
-                exGridPasteDataAddRowDelegate _exGridSelectDelegate1;
+                exGridPasteDataAddRowDelegate current = PasteDataAddRowDelegate;
+                exGridPasteDataAddRowDelegate expected;
                 do
                 {
-                    _exGridSelectDelegate1 = _exGridSelectDelegate0;
-                    exGridPasteDataAddRowDelegate _exGridSelectDelegate2 = (exGridPasteDataAddRowDelegate)Delegate.Remove(_exGridSelectDelegate1, value);
-                    _exGridSelectDelegate0 = Interlocked.CompareExchange(ref PasteDataAddRowDelegate, _exGridSelectDelegate2, _exGridSelectDelegate1);
+                    expected = current;
+                    exGridPasteDataAddRowDelegate updated = (exGridPasteDataAddRowDelegate)Delegate.Remove(expected, value);
+                    current = Interlocked.CompareExchange(ref PasteDataAddRowDelegate, updated, expected);
                 } while
-                    ((_exGridSelectDelegate0 != _exGridSelectDelegate1));
+                    ((current != expected));
             }
         }
         #endregion
@@ -432,8 +432,8 @@ namespace GlControl
         {
             int col = CurrentCell.ColumnIndex;
             // Throws if ExColPros has fewer entries than the grid has columns.
-            GridColumnInputType gt = ExColPros[col].ColumnInputType;
-            if (gt == GridColumnInputType.comboCol)
+            GridColumnInputType inputType = ExColPros[col].ColumnInputType;
+            if (inputType == GridColumnInputType.comboCol)
             {
                 if (gridCombox == null)
                 {
@@ -448,7 +448,7 @@ namespace GlControl
                 }
             }
 
-            switch (gt)
+            switch (inputType)
             {
                 case GridColumnInputType.comboCol:
 
@@ -521,9 +521,9 @@ namespace GlControl
         {
             // Filters keystrokes by column type. Column types other than integer and the three
             // decimal types accept every key.
-            GridColumnInputType columinputtype = ExColPros[CurrentCell.ColumnIndex].ColumnInputType;
+            GridColumnInputType inputType = ExColPros[CurrentCell.ColumnIndex].ColumnInputType;
 
-            if (columinputtype == GridColumnInputType.intCol)
+            if (inputType == GridColumnInputType.intCol)
             {
                 // Char 8 is backspace, which is always allowed so the user can delete text.
                 if ((e.KeyChar >= '0' && e.KeyChar <= '9') || e.KeyChar == (char)8)
@@ -547,9 +547,9 @@ namespace GlControl
                     return;
                 }
             }
-            else if (columinputtype == GridColumnInputType.Single
-                || columinputtype == GridColumnInputType.Double
-                || columinputtype == GridColumnInputType.Decimal)
+            else if (inputType == GridColumnInputType.Single
+                || inputType == GridColumnInputType.Double
+                || inputType == GridColumnInputType.Decimal)
             {
                 if ((e.KeyChar >= '0' && e.KeyChar <= '9') || e.KeyChar == (char)8)
                 {
@@ -853,7 +853,7 @@ namespace GlControl
         /// </summary>
         public int CopyPreviousCell()
         {
-            int rntInt = 0;
+            int writtenCount = 0;
             if (SelectedCells.Count > 0)
             {
                 exAddUndo(SelectedCells);
@@ -865,15 +865,15 @@ namespace GlControl
                 // cell copies an already-filled cell. For example, if row 1 holds "A" and rows 2–4
                 // are selected, all three become "A".
                 whichCells.Sort(new Comparison<Point>(this.CompareRowCol));
-                foreach (Point pp in whichCells)
+                foreach (Point cellPos in whichCells)
                 {
-                    int row = pp.X;
+                    int row = cellPos.X;
 
                     // Row 0 has nothing above it and is skipped.
                     if (row > 0)
                     {
                         int preRow = row - 1;
-                        int col = pp.Y;
+                        int col = cellPos.Y;
                         // Combo columns are filled even when read-only. Other read-only cells are
                         // left alone.
                         if (ExColPros[col].ColumnInputType == GridColumnInputType.comboCol || !this[col, row].ReadOnly)
@@ -882,7 +882,7 @@ namespace GlControl
                             {
                                 DataGridViewCell aCell = this[col, row];
                                 aCell.Value = this[col, preRow].Value;
-                                rntInt++;
+                                writtenCount++;
                             }
                             catch (Exception)
                             {
@@ -892,7 +892,7 @@ namespace GlControl
                     }
                 }
             }
-            return rntInt;
+            return writtenCount;
         }
 
         /// <summary>
@@ -999,7 +999,7 @@ namespace GlControl
         /// </summary>
         public int exDeleteCellsValue()
         {
-            int deledRowCount = 0;
+            int deletedCellCount = 0;
             if (!ReadOnly)
             {
                 exAddUndo(SelectedCells);
@@ -1026,7 +1026,7 @@ namespace GlControl
                         }
                         // Counts every cell processed without an exception, including ones that
                         // were cancelled or left unchanged.
-                        deledRowCount++;
+                        deletedCellCount++;
                     }
                     catch (Exception)
                     {
@@ -1034,7 +1034,7 @@ namespace GlControl
                     }
                 }
             }
-            return deledRowCount;
+            return deletedCellCount;
         }
 
         #endregion
@@ -1104,16 +1104,16 @@ namespace GlControl
         /// </summary>
         private void CopyHeaderRowStripMenuItem_Click(object sender, EventArgs e)
         {
-            string meText = "";
+            string headerLine = "";
             for (int i = 0; i < ColumnCount; i++)
             {
                 DataGridViewColumn col = Columns[i];
-                meText += col.HeaderText;
+                headerLine += col.HeaderText;
                 if (i < ColumnCount - 1)
                 {
-                    meText = meText + '\t';
+                    headerLine = headerLine + '\t';
                 }
-                Clipboard.SetText(meText);
+                Clipboard.SetText(headerLine);
             }
         }
 
@@ -2571,16 +2571,16 @@ namespace GlControl
                 if (count > 0)
                 {
                     undoClass lastCells = undoList[count - 1];
-                    foreach (undoStruct struct1 in lastCells.UndoList)
+                    foreach (undoStruct entry in lastCells.UndoList)
                     {
                         try
                         {
-                            DataGridViewCell aCell = grid1[struct1.ColIndex, struct1.RowIndex];
+                            DataGridViewCell aCell = grid1[entry.ColIndex, entry.RowIndex];
                             // Combo cells are restored even when read-only, matching how fill and
                             // delete treat them.
-                            if (grid1.ExColPros[struct1.ColIndex].ColumnInputType == GridColumnInputType.comboCol || !aCell.ReadOnly)
+                            if (grid1.ExColPros[entry.ColIndex].ColumnInputType == GridColumnInputType.comboCol || !aCell.ReadOnly)
                             {
-                                aCell.Value = struct1.CellValue;
+                                aCell.Value = entry.CellValue;
                             }
                         }
                         catch (Exception)
@@ -2845,7 +2845,7 @@ namespace GlControl
         /// Writes a gb2312-encoded tab-separated text file with an .xls name, covering visible
         /// columns only. Headers go through ReplValue, so every header is cut to 20 characters.
         /// </summary>
-        public void ExportToExcel9999()//导出Excel
+        public void ExportToExcelAsText()//导出Excel
         {
             SaveFileDialog sfd = new SaveFileDialog();
             sfd.DefaultExt = "xls";
@@ -2876,53 +2876,53 @@ namespace GlControl
         }
         private void FillDataToExcel(StreamWriter sw)
         {
-            List<string> ls1 = new List<string>();
+            List<string> visibleColNames = new List<string>();
 
             string strRow = "";
-            string strc;
+            string headerText;
             foreach (DataGridViewColumn col in Columns)
             {
                 if (col.Visible)
                 {
-                    ls1.Add(col.Name);
-                    strc = col.HeaderText;
-                    strc = ReplValue(null, strc);
+                    visibleColNames.Add(col.Name);
+                    headerText = col.HeaderText;
+                    headerText = ReplValue(null, headerText);
                     if (strRow != "")
                     {
-                        strRow = strRow + "\t" + strc;
+                        strRow = strRow + "\t" + headerText;
                     }
                     else
                     {
-                        strRow = strc;
+                        strRow = headerText;
                     }
                 }
             }
             sw.WriteLine(strRow);
 
-            string str;
-            string str1;
+            string line;
+            string cellText;
             foreach (DataGridViewRow row in this.Rows)
             {
-                str = "";
-                foreach (string name in ls1)
+                line = "";
+                foreach (string name in visibleColNames)
                 {
-                    str1 = "";
+                    cellText = "";
                     if (row.Cells[name].Value != null)
                     {
-                        str1 = row.Cells[name].Value.ToString();
+                        cellText = row.Cells[name].Value.ToString();
                     }
                     // Only tabs and line breaks would break the row; the value is kept otherwise.
-                    str1 = str1.Replace("\t", "").Replace("\r\n", "");
-                    if (str != "")
+                    cellText = cellText.Replace("\t", "").Replace("\r\n", "");
+                    if (line != "")
                     {
-                        str = str + "\t" + str1;
+                        line = line + "\t" + cellText;
                     }
                     else
                     {
-                        str = str1;
+                        line = cellText;
                     }
                 }
-                sw.WriteLine(str);
+                sw.WriteLine(line);
             }
         }
         /// <summary>
@@ -3131,9 +3131,9 @@ namespace GlControl
             String inSql = "Insert Into " + ExportTableName + "(";
             OleDbCommand comm = new OleDbCommand();
             comm.Connection = excelConn;
-            foreach (string ta in ColHeaderTexts)
+            foreach (string fieldName in ColHeaderTexts)
             {
-                inSql = inSql + "[" + ta + "],";
+                inSql = inSql + "[" + fieldName + "],";
             }
             inSql = inSql.Remove(inSql.Length - 1, 1);
             inSql = inSql + ") Values (";
@@ -3145,13 +3145,13 @@ namespace GlControl
                 comm.Parameters.Clear();
                 for (int col = 0; col < ColumnCount; col++)
                 {
-                    string dData = "";
+                    string valueSql = "";
                     if (Convert.ToString(this[col, row].Value) == "")
                     {
                         // An empty cell (null, DBNull or "") becomes a SQL null literal and adds no
                         // parameter, which keeps the later placeholders aligned.
-                        dData = "null";
-                        newSql = newSql + dData + ",";
+                        valueSql = "null";
+                        newSql = newSql + valueSql + ",";
                         continue;
                     }
                     if (ExColPros[col].ColumnInputType == GridColumnInputType.TextColumm
@@ -3159,7 +3159,7 @@ namespace GlControl
                         || ExColPros[col].ColumnInputType == GridColumnInputType.hhmmColumn
                         || ExColPros[col].ColumnInputType == GridColumnInputType.yyyymmColumn)
                     {
-                        dData = "?";
+                        valueSql = "?";
                         // Text-like values use the displayed text, so a combo cell exports its
                         // label rather than its key.
                         comm.Parameters.AddWithValue("@p" + col.ToString(), Convert.ToString(this[col, row].FormattedValue));
@@ -3168,26 +3168,26 @@ namespace GlControl
                     {
                         // Numbers are inlined as text. A value that does not parse is written as
                         // 0.
-                        dData = GetIntValue(this[col, row].Value).ToString();
+                        valueSql = GetIntValue(this[col, row].Value).ToString();
                     }
                     else if (ExColPros[col].ColumnInputType == GridColumnInputType.Double
                         || ExColPros[col].ColumnInputType == GridColumnInputType.Decimal || ExColPros[col].ColumnInputType == GridColumnInputType.Single
                         || ExColPros[col].ColumnInputType == GridColumnInputType.PercentCol)
                     {
-                        dData = GetDecimalValue(this[col, row].Value).ToString();
+                        valueSql = GetDecimalValue(this[col, row].Value).ToString();
                     }
                     else if (ExColPros[col].ColumnInputType == GridColumnInputType.DateColumn)
                     {
-                        dData = "?";
+                        valueSql = "?";
                         comm.Parameters.Add("@p" + col.ToString(), OleDbType.Date).Value = this[col, row].Value;
                     }
                     else if (ExColPros[col].ColumnInputType == GridColumnInputType.BoolCol)
                     {
-                        dData = "?";
+                        valueSql = "?";
                         comm.Parameters.Add("@p" + col.ToString(), OleDbType.Boolean).Value = this[col, row].Value;
                     }
 
-                    newSql = newSql + dData + ",";
+                    newSql = newSql + valueSql + ",";
                 }
                 newSql = newSql.Remove(newSql.Length - 1, 1) + ")";
                 comm.CommandText = newSql;
@@ -3306,17 +3306,17 @@ namespace GlControl
         /// <summary>
         /// The selection mode from before the first header click. -1 until captured.
         /// </summary>
-        private int currcentSelectMode = -1;
+        private int savedSelectionMode = -1;
 
         protected override void OnCellMouseDown(DataGridViewCellMouseEventArgs e)
         {
             if (ExCanSelectColumnYn && e.Button != MouseButtons.Right)
             {
-                if (currcentSelectMode == -1)
+                if (savedSelectionMode == -1)
                 {
                     // The original mode is captured once, so later header clicks do not overwrite
                     // it with ColumnHeaderSelect.
-                    currcentSelectMode = (int)SelectionMode;
+                    savedSelectionMode = (int)SelectionMode;
                 }
                 if (e.RowIndex < 0 && e.ColumnIndex > -1)
                 {
@@ -3329,7 +3329,7 @@ namespace GlControl
                 }
                 else
                 {
-                    this.SelectionMode = (DataGridViewSelectionMode)currcentSelectMode;
+                    this.SelectionMode = (DataGridViewSelectionMode)savedSelectionMode;
                 }
             }
             base.OnCellMouseDown(e);
@@ -3357,8 +3357,8 @@ namespace GlControl
             bool retYn = true;
             if (inValue != String.Empty)
             {
-                GridColumnInputType gm = ExColPros[col].ColumnInputType;
-                switch (gm)
+                GridColumnInputType inputType = ExColPros[col].ColumnInputType;
+                switch (inputType)
                 {
                     case GridColumnInputType.intCol:
                         int intValue = 0;
@@ -3417,9 +3417,9 @@ namespace GlControl
                     case GridColumnInputType.comboCol:
                         // Reverse lookup of display text to key. The first matching key is
                         // returned boxed as int, and text with no match fails.
-                        Dictionary<short, string> coml = ExColPros[col].DisplayValues;
+                        Dictionary<short, string> displayValues = ExColPros[col].DisplayValues;
                         IEnumerable<short> list =
-                          from a in coml
+                          from a in displayValues
                           where a.Value == inValue
                           select a.Key;
                         retYn = false;
