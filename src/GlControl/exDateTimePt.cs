@@ -139,8 +139,7 @@ namespace GlControl
             else
             {
                 DateTime tTime;
-                string txt = TxtDate.Text;
-                if (!DateTime.TryParse(txt, out tTime) || tTime > MaxDate)
+                if (!DateTime.TryParse(TxtDate.Text, out tTime) || tTime > MaxDate)
                 {
                     if (Value != MinDate)
                     {

@@ -241,8 +241,7 @@ namespace GlControl
                         {
                             if (!updatedCols[i])
                             {
-                                DataGridViewCell mainHeaderCell = this.Columns[i].HeaderCell;
-                                this.InvalidateCell(mainHeaderCell);
+                                this.InvalidateCell(this.Columns[i].HeaderCell);
                                 updatedCols[i] = true;
                             }
                         }
@@ -505,7 +504,7 @@ namespace GlControl
                 {
                     // Digit keys pick items by position: '1' selects index 0 and '9' selects index
                     // 8, so only the first nine items can be chosen this way. '0' selects nothing.
-                    int selectItem = (int)e.KeyChar - 49;
+                    int selectItem = e.KeyChar - 49;
                     // Guards against a digit beyond the item count.
                     if (gridCombox.Items.Count > selectItem)
                     {
@@ -565,8 +564,7 @@ namespace GlControl
                         e.Handled = false;
                     else if (e.KeyChar == '-')
                     {
-                        DataGridViewTextBoxEditingControl dt1 = sender as DataGridViewTextBoxEditingControl;
-                        if (dt1.Text.Contains("-") || dt1.SelectionStart != 0)
+                        if (dt.Text.Contains("-") || dt.SelectionStart != 0)
                         {
                             e.Handled = true;
                             return;
@@ -880,8 +878,7 @@ namespace GlControl
                         {
                             try
                             {
-                                DataGridViewCell aCell = this[col, row];
-                                aCell.Value = this[col, preRow].Value;
+                                this[col, row].Value = this[col, preRow].Value;
                                 writtenCount++;
                             }
                             catch (Exception)
@@ -1107,8 +1104,7 @@ namespace GlControl
             string headerLine = "";
             for (int i = 0; i < ColumnCount; i++)
             {
-                DataGridViewColumn col = Columns[i];
-                headerLine += col.HeaderText;
+                headerLine += Columns[i].HeaderText;
                 if (i < ColumnCount - 1)
                 {
                     headerLine = headerLine + '\t';
@@ -3053,7 +3049,6 @@ namespace GlControl
             char[] InvalidChars = Path.GetInvalidFileNameChars();
             for (int col = 0; col < ColumnCount; col++)
             {
-                DataGridViewColumn aColumn = Columns[col];
                 string pSql = "";
                 string txt = GetHeaderText(col);
                 txt = ReplValue(InvalidChars, txt);
@@ -3432,11 +3427,9 @@ namespace GlControl
                         }
                         break;
                     case GridColumnInputType.BoolCol:
-                        string uInValue = inValue.ToUpper();
                         // Any text other than "true" (case-insensitive) converts to false and
                         // still succeeds.
-                        bool value_bool = (uInValue == "TRUE") ? true : false;
-                        outValue = value_bool;
+                        outValue = inValue.ToUpper() == "TRUE";
                         break;
 
                     case GridColumnInputType.yyyymmColumn:
