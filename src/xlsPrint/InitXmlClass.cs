@@ -280,24 +280,24 @@ namespace xlsPrint
                    {"0","0","0","1","0","0","0","0","","1"}};
                reportSetNode = initReportNode(myReportNode, NodeNames, "ReportSet");
            }
-           XmlNode reportLbNode = GetMyReportNode(reportSetNode, "ReportLb");
+           XmlNode aNode = GetMyReportNode(reportSetNode, "ReportLb");
            int reportint = 0;
-           int.TryParse(reportLbNode.InnerText,out reportint);
+           int.TryParse(aNode.InnerText,out reportint);
            Printer.PrintSet.ReportSet.ReportLb = (myEnum.MyReportLb)reportint;
-           reportLbNode= GetMyReportNode(reportSetNode, "DataRow");
-           int.TryParse(reportLbNode.InnerText, out Printer.PrintSet.ReportSet.DataRow);
+           aNode= GetMyReportNode(reportSetNode, "DataRow");
+           int.TryParse(aNode.InnerText, out Printer.PrintSet.ReportSet.DataRow);
            // DataRow is forced to at least 1; 0, a negative number or text that does not parse
            // becomes 1.
            Printer.PrintSet.ReportSet.DataRow = Printer.PrintSet.ReportSet.DataRow > 0 ? Printer.PrintSet.ReportSet.DataRow : 1;
-           reportLbNode = GetMyReportNode(reportSetNode, "MaxRow");
-           int.TryParse(reportLbNode.InnerText, out Printer.PrintSet.ReportSet.MaxRow);
-           reportLbNode = GetMyReportNode(reportSetNode, "MinRow");
-           int.TryParse(reportLbNode.InnerText, out Printer.PrintSet.ReportSet.MinRow);
-           reportLbNode = GetMyReportNode(reportSetNode, "PageSumRow");
-           int.TryParse(reportLbNode.InnerText, out Printer.PrintSet.ReportSet.PageSumRow);
-           reportLbNode = GetMyReportNode(reportSetNode, "AllSumRow");
-           int.TryParse(reportLbNode.InnerText, out Printer.PrintSet.ReportSet.AllSumRow);
-           reportLbNode = GetMyReportNode(reportSetNode, "FormCaption");
+           aNode = GetMyReportNode(reportSetNode, "MaxRow");
+           int.TryParse(aNode.InnerText, out Printer.PrintSet.ReportSet.MaxRow);
+           aNode = GetMyReportNode(reportSetNode, "MinRow");
+           int.TryParse(aNode.InnerText, out Printer.PrintSet.ReportSet.MinRow);
+           aNode = GetMyReportNode(reportSetNode, "PageSumRow");
+           int.TryParse(aNode.InnerText, out Printer.PrintSet.ReportSet.PageSumRow);
+           aNode = GetMyReportNode(reportSetNode, "AllSumRow");
+           int.TryParse(aNode.InnerText, out Printer.PrintSet.ReportSet.AllSumRow);
+           aNode = GetMyReportNode(reportSetNode, "FormCaption");
         }
         /// <summary>
         /// The new defaults are saved to the file right away. The node is then selected again
@@ -336,9 +336,9 @@ namespace xlsPrint
                                         {"0","10","10"}};
                 myReportSplitSet = initReportNode(myReport, NodeNames, "Split");
             }
-            int aa = 0;
-            int.TryParse(GetMyReportNode(myReportSplitSet, "PageSplit").InnerText, out aa);
-            Printer.PrintSet.PageSplit.PageSplit = (myEnum.PageSplitType)aa;
+            int pageSplit = 0;
+            int.TryParse(GetMyReportNode(myReportSplitSet, "PageSplit").InnerText, out pageSplit);
+            Printer.PrintSet.PageSplit.PageSplit = (myEnum.PageSplitType)pageSplit;
             int.TryParse (GetMyReportNode(myReportSplitSet, "hSplitSpacing").InnerText, out Printer.PrintSet.PageSplit.hSplitSpacing);
             int.TryParse (GetMyReportNode(myReportSplitSet, "vSplitSpacing").InnerText, out Printer.PrintSet.PageSplit.vSplitSpacing);
         }

@@ -190,18 +190,18 @@ namespace xlsPrint{
         private void Print_ToolStripButton_Click(object sender, System.EventArgs e)
         {
 
-            PrintForm pdf = new PrintForm();
-            pdf.AllPageYn = false;
+            PrintForm printForm = new PrintForm();
+            printForm.AllPageYn = false;
             // The dialog starts with only the shown page selected. The user may widen the range.
-            pdf.StartPage = CurrentPage;
-            pdf.EndPage =  CurrentPage;
-            pdf.PageCount = xlsRpt.PageCount; ;
-            pdf.ShowDialog();
-            if (pdf.OkYn)
+            printForm.StartPage = CurrentPage;
+            printForm.EndPage =  CurrentPage;
+            printForm.PageCount = xlsRpt.PageCount; ;
+            printForm.ShowDialog();
+            if (printForm.OkYn)
             {
-                xlsRpt.Print("个人信息表", pdf.AllPageYn,pdf.StartPage,pdf.EndPage);
+                xlsRpt.Print("个人信息表", printForm.AllPageYn,printForm.StartPage,printForm.EndPage);
             }
-            pdf.Dispose();
+            printForm.Dispose();
         }
 
         private void Page_ToolStripComboBox_SelectedIndexChanged(object sender, System.EventArgs e)

@@ -255,8 +255,8 @@ namespace xlsPrint
         /// </summary>
         private void PageSplit()
         {
-            int SpaceWidth = Convert.ToInt32((oSheet.GridWidth + Printer.TempN) * Printer.PrintSet.PrintSizeBl);
-            int SpaceHeight = Convert.ToInt32((oSheet.GridHeight + Printer.TempN) * Printer.PrintSet.PrintSizeBl);
+            int SpaceWidth = Convert.ToInt32((oSheet.GridWidth + Printer.GridPadding) * Printer.PrintSet.PrintSizeBl);
+            int SpaceHeight = Convert.ToInt32((oSheet.GridHeight + Printer.GridPadding) * Printer.PrintSet.PrintSizeBl);
 
             Rectangle PageClip = GetClip(1.0f);
 
@@ -407,9 +407,9 @@ namespace xlsPrint
             {
                 // The same spacing as PageSplit, now also multiplied by sizeBl for the target
                 // device.
-                int SpaceWidth = Convert.ToInt32((oSheet.GridWidth + Printer.TempN)
+                int SpaceWidth = Convert.ToInt32((oSheet.GridWidth + Printer.GridPadding)
                                  * Printer.PrintSet.PrintSizeBl * sizeBl);
-                int SpaceHeight = Convert.ToInt32((oSheet.GridHeight + Printer.TempN)
+                int SpaceHeight = Convert.ToInt32((oSheet.GridHeight + Printer.GridPadding)
                                   * Printer.PrintSet.PrintSizeBl * sizeBl);
 
                 int hSplitSpacing = Convert.ToInt32(UserFunction.mmToPiexls(Printer.PrintSet.PageSplit.hSplitSpacing)
@@ -734,20 +734,20 @@ namespace xlsPrint
 
         /// <summary>
         /// In this method Alignment sets the y position and LineAlignment sets the x position. A
-        /// measurement taken in the first switch is reused in the second, tracked by YN.
+        /// measurement taken in the first switch is reused in the second, tracked by measured.
         /// </summary>
         private PointF GetStringPoint(Cell theCell,Graphics MainGhs, Font ft)
         {
             SizeF sz=new SizeF();
             float x = theCell.cellRect.X + 1;
             float y=theCell.cellRect.Y+1;
-            bool YN = false;
+            bool measured = false;
 
             switch (theCell.Style.Alignment.StrFormat.Alignment)
             {
                 case StringAlignment.Center:
                     sz = MainGhs.MeasureString(theCell.Text, ft);
-                    YN = true;
+                    measured = true;
                     // Centering only applies when the text is shorter than the cell. Otherwise the
                     // text stays at the top inset of 1.
                     if (theCell.cellRect.Height > sz.Height)
@@ -774,7 +774,7 @@ namespace xlsPrint
             switch (theCell.Style.Alignment.StrFormat.LineAlignment)
             {
                 case StringAlignment.Center:
-                    if (!YN)
+                    if (!measured)
                     {
                         sz = MainGhs.MeasureString(theCell.Text, ft);
                     }
@@ -787,7 +787,7 @@ namespace xlsPrint
                     x = theCell.cellRect.X + 1;
                     break;
                 case StringAlignment.Far:
-                    if (!YN)
+                    if (!measured)
                     {
                         sz = MainGhs.MeasureString(theCell.Text, ft);
                     }
@@ -937,17 +937,17 @@ namespace xlsPrint
                     Cell theCell = originalSheet.Cells(r, c);
 
                     string[] fds;
-                    bool fgYN = true;
+                    bool scanDataFields = true;
                     if (Printer.PrintSet.ReportSet.ReportLb == MyReportLb.OneTableMultiRecord
                         && Printer.PrintSet.ReportSet.DataRow != c)
                     {
                         //一对多打印时，如果不是数据列则标记不符合要求
-                        fgYN = false;
+                        scanDataFields = false;
                     }
 
                     // Every cell is also scanned for brace placeholders, whether or not it held
                     // data fields.
-                    if (fgYN)
+                    if (scanDataFields)
                     {
                         fds = UserFunction.regMatchs(theCell.Text, expField);
                         if (fds != null)

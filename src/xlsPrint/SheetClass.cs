@@ -426,29 +426,29 @@ namespace xlsPrint
 		/// </summary>
 		private int GetMergeCell(XmlNode theNode, int row, int col, Cell theCell)
 		{
-			int k = 0;
-			int h = 0;
-			int.TryParse(XmlFuncClass.GetNodeText(theNode.Attributes["ss:MergeAcross"]), out k);
-			int.TryParse(XmlFuncClass.GetNodeText(theNode.Attributes["ss:MergeDown"]), out h);
-			if (k + h > 0)
+			int mergeAcross = 0;
+			int mergeDown = 0;
+			int.TryParse(XmlFuncClass.GetNodeText(theNode.Attributes["ss:MergeAcross"]), out mergeAcross);
+			int.TryParse(XmlFuncClass.GetNodeText(theNode.Attributes["ss:MergeDown"]), out mergeDown);
+			if (mergeAcross + mergeDown > 0)
 			{
 				MergeClass theM = theCell.Merge;
-				theM.MergeAcross = k;
-				theM.MergeDown = h;
+				theM.MergeAcross = mergeAcross;
+				theM.MergeDown = mergeDown;
 				theM.Merge = MergeType.MergeYes_Main;
-				for (int i = row; i <= row + h; i++)
+				for (int i = row; i <= row + mergeDown; i++)
 				{
-					for (int j = col; j <= col + k; j++)
+					for (int j = col; j <= col + mergeAcross; j++)
 					{
 						// The single & evaluates both sides. With bools the result is the same as
 						// &&.
 						if (i == row & j == col) { continue; }
-						Cell theCell1 = Cells(i, j);
-						theCell1.Merge.Merge = MergeType.MergeYes_other;
+						Cell coveredCell = Cells(i, j);
+						coveredCell.Merge.Merge = MergeType.MergeYes_other;
 					}
 				}
 			}
-			return k;
+			return mergeAcross;
 		}
 
 		/// <summary>
@@ -694,10 +694,10 @@ namespace xlsPrint
 		/// 设置行高(专用于页脚于底端对齐)
 		/// </summary>
 		/// <param name="row"></param>
-		public void SetRowHeight(int row, int n)
+		public void SetRowHeight(int row, int height)
 		{
 			row--;
-			this.myCommon.theRowHeights[row] = n;
+			this.myCommon.theRowHeights[row] = height;
 		}
 
 		/// <summary>
@@ -789,16 +789,16 @@ namespace xlsPrint
 				HeaderFooterValue theValue = new HeaderFooterValue();
 				// A font block is &"name,style" with 1 to 40 characters between the quotes. Only
 				// the first match is used for the font.
-				string mathStr = @"&""[^""&]{1,40}""";
-				System.Text.RegularExpressions.Regex r = new System.Text.RegularExpressions.Regex(mathStr);
+				string pattern = @"&""[^""&]{1,40}""";
+				System.Text.RegularExpressions.Regex r = new System.Text.RegularExpressions.Regex(pattern);
 				string[] resultFT = UserFunction.regMatchs(text, r);
 				string fontName = "";
 				if (resultFT != null) fontName = resultFT[0];
 
 				// A size code is & followed by one or two digits. A missing or zero size uses the
 				// default font size.
-				mathStr = @"&[\d]{1,2}";
-				r = new System.Text.RegularExpressions.Regex(mathStr);
+				pattern = @"&[\d]{1,2}";
+				r = new System.Text.RegularExpressions.Regex(pattern);
 				string[] szs = UserFunction.regMatchs(text, r);
 				int sz = 0;
 				if (szs != null)
@@ -1057,7 +1057,7 @@ namespace xlsPrint
 		{
 			if (fmt != "")
 			{
-				bool CDoubleFormat = false;
+				bool knownFormat = false;
 				// Only the section before the first ';' (the positive-number part) is kept.
 				fmt = fmt.Split(';')[0];
 				// A format containing "￥" in quotes becomes the .NET currency format; the check
@@ -1065,36 +1065,36 @@ namespace xlsPrint
 				if (fmt.IndexOf("\"￥\"") > 0)
 				{
 					fmt = "C";
-					CDoubleFormat = true;
+					knownFormat = true;
 				}
 
 				switch (fmt)
 				{
 					case "Percent":
 						fmt = "P";
-						CDoubleFormat = true;
+						knownFormat = true;
 						break;
 					case "Scientific":
 						fmt = "E";
-						CDoubleFormat = true;
+						knownFormat = true;
 						break;
 					case "@":
 						fmt = "";
-						CDoubleFormat = true;
+						knownFormat = true;
 						break;
 					case "Short Date":
 						fmt = "d";
-						CDoubleFormat = true;
+						knownFormat = true;
 						break;
 					case "Long Date":
 						fmt = "D";
-						CDoubleFormat = true;
+						knownFormat = true;
 						break;
 				}
 				// Other custom formats are turned toward .NET syntax: padding codes and quotes are
 				// removed, and the months m and mm become M and MM. As in Excel, an m after h or
 				// before s stays m, which means minutes in .NET too.
-				if (!CDoubleFormat)
+				if (!knownFormat)
 				{
 					fmt = fmt.Replace("_ ", "");
 					fmt = fmt.Replace("_)", "");

@@ -95,7 +95,7 @@ namespace xlsPrint
         /// <summary>
         /// 获取可打印范围
         /// </summary>
-		public static Rectangle GetClip1111()
+		public static Rectangle GetPrintClip()
         {
             // Margins and page bounds share the same hundredths-of-an-inch unit, so the scale is
             // 1.

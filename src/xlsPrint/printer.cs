@@ -11,7 +11,7 @@ namespace xlsPrint
         public static Margins Margins;
 
         public static myStruct.PrintSetData PrintSet;
-        public static int TempN = 2;
+        public static int GridPadding = 2;
 
         /// <summary>
         /// Every paper size of the given kind is assigned in turn with no break, so the last match

@@ -232,8 +232,8 @@ namespace xlsPrint
             // OpenXml must run before preview, print or page setup, since those use the PrintXls
             // object created here; on failure it stays unset and false is returned.
             originalSheet = new SheetClass();
-            bool flag = originalSheet.OpenXml(FileName);
-            if (flag)
+            bool opened = originalSheet.OpenXml(FileName);
+            if (opened)
             {
                 rpt = new PrintXls(originalSheet);
                 rpt.Dview = theDview;
@@ -248,7 +248,7 @@ namespace xlsPrint
                 rpt.SetPages();
                 rpt.BeforePrintPage += rpt_BeforePrintPage;
             }
-            return flag;
+            return opened;
         }
 
         /// <summary>
@@ -273,16 +273,16 @@ namespace xlsPrint
             // an empty view or grid gets its own message.
             if (rpt != null && originalSheet.RowsCount > 0)
             {
-                bool flag = false;
+                bool noRecords = false;
                 if (Dview != null && Dview.Count == 0)
                 {
-                    flag = true;
+                    noRecords = true;
                 }
                 else if (Grid != null && Grid.RowCount == 0)
                 {
-                    flag = true;
+                    noRecords = true;
                 }
-                if (!flag)
+                if (!noRecords)
                 {
                     PrintPreviewForm frm = new PrintPreviewForm(rpt, page);
                     frm.ShowDialog();
