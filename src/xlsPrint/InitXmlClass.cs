@@ -379,11 +379,10 @@ namespace xlsPrint
             XmlNode xPrint = GetOrCreateNode("x", "Print", xstOptions);
             // The ValidPrinterInfo element is only ensured to exist; nothing is ever written into
             // it.
-            XmlNode xpmInfo = GetOrCreateNode("x", "ValidPrinterInfo", xPrint);//默认创建了容器..一般empty
+            GetOrCreateNode("x", "ValidPrinterInfo", xPrint);//默认创建了容器..一般empty
 
             XmlNode xpCtrl = GetOrCreateNode("x", "PaperSizeIndex", xPrint);
-            int PaperIndex = (int)Printer.pd.DefaultPageSettings.PaperSize.Kind;
-            xpCtrl.InnerText = PaperIndex.ToString();//保存纸张大小
+            xpCtrl.InnerText = ((int)Printer.pd.DefaultPageSettings.PaperSize.Kind).ToString();//保存纸张大小
             xpCtrl = GetOrCreateNode("x", "Scale", xPrint);
             float scale = Printer.PrintSet.PrintSizeBl * 100F;
             // Scale goes back to the file as a percentage, the reverse of the division on load:
@@ -391,7 +390,7 @@ namespace xlsPrint
             xpCtrl.InnerText = scale.ToString();//保存显示比例
             if (Printer.PrintSet.DisplayZero == false)
             { 
-                XmlNode xdisNo = GetOrCreateNode("x", "DoNotDisplayZeros", xstOptions); }
+                GetOrCreateNode("x", "DoNotDisplayZeros", xstOptions); }
             else
             {
                 XmlNode xdisZero = xstOptions.SelectSingleNode("x:DoNotDisplayZeros", Xnm);
@@ -446,8 +445,7 @@ namespace xlsPrint
             XmlNode reportSetNode = GetMyReportNode(myReport, "ReportSet");
 
             XmlNode aNode = GetMyReportNode(reportSetNode, "ReportLb");
-            int tempint=(int)Printer.PrintSet.ReportSet.ReportLb;
-            aNode.InnerText = tempint.ToString();
+            aNode.InnerText = ((int)Printer.PrintSet.ReportSet.ReportLb).ToString();
             aNode = GetMyReportNode(reportSetNode, "DataRow");
             aNode.InnerText = Printer.PrintSet.ReportSet.DataRow.ToString();
             aNode = GetMyReportNode(reportSetNode, "MaxRow");

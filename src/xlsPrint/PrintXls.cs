@@ -183,8 +183,7 @@ namespace xlsPrint
                 int Count=(SplitHPageCount + 1) * (SplitVPageCount + 1);
                 // Example: 7 copies with 2 across and 1 down gives 7 / 2 = 3.5, which rounds up to
                 // 4 sheets.
-                double pc = (double)PageCount / Count;
-                PageCount = (int)Math.Ceiling(pc);
+                PageCount = (int)Math.Ceiling((double)PageCount / Count);
                 PageCount = PageCount > 0 ? PageCount : 1;
             }
         }
@@ -217,11 +216,10 @@ namespace xlsPrint
 
                 // The sum row is collapsed to height 0 on every page but the last. Its space can
                 // therefore hold data rows, and its height is added back to the free height.
-                int TempHeight = PageClip.Height - GridHeight + SumRowHeight;
-                double ppr = (double)TempHeight / DataRowHeight;
+                int FreeHeight = PageClip.Height - GridHeight + SumRowHeight;
                 // The +1 counts the data row already inside GridHeight. Example: clip 1000, grid
                 // 400, row 50 gives floor(600 / 50) + 1 = 13 rows per page.
-                _PageRowCount = (int)Math.Floor(ppr) + 1;
+                _PageRowCount = (int)Math.Floor((double)FreeHeight / DataRowHeight) + 1;
                 PageCountX = (int)Math.Ceiling((double)RowCount / PageRowCount);
 
                 // Rows left for the last page, which is the only page that shows the sum row.
@@ -237,9 +235,8 @@ namespace xlsPrint
             else
             {
                 // Without a sum row, all height beyond the template is free for extra data rows.
-                int TempHeight = PageClip.Height - GridHeight;
-                double ppr = (double)TempHeight / DataRowHeight;
-                _PageRowCount = (int)Math.Floor(ppr) + 1;
+                int FreeHeight = PageClip.Height - GridHeight;
+                _PageRowCount = (int)Math.Floor((double)FreeHeight / DataRowHeight) + 1;
                 PageCountX = (int)Math.Ceiling((double)RowCount / _PageRowCount);
             }
 
@@ -294,7 +291,7 @@ namespace xlsPrint
         private void SplitHorizontal(Rectangle PageClip, int GridHeight, int hSpace, int vSpace, int GridWidth)
         {
             int sCount = 0;
-            int sSpace = Convert.ToInt32(GridWidth + hSpace);
+            int sSpace = GridWidth + hSpace;
             int temp = sSpace;
             // Each step checks whether one more full copy fits past the current offset.
             while (temp + GridWidth < PageClip.Width)
@@ -315,7 +312,7 @@ namespace xlsPrint
             //单记录分页表格放在底部
             if (Printer.PrintSet.ReportSet.ReportLb == MyReportLb.SingleRecord)
             {
-                int sSpace = Convert.ToInt32(GridHeight + vSpace);
+                int sSpace = GridHeight + vSpace;
                 int temp = sSpace;
                 while (temp + GridHeight < PageClip.Height)
                 {
@@ -417,8 +414,8 @@ namespace xlsPrint
                 int vSplitSpacing = Convert.ToInt32(UserFunction.mmToPiexls(Printer.PrintSet.PageSplit.vSplitSpacing)
                                     * Printer.PrintSet.PrintSizeBl * sizeBl);
 
-                int vPrintSpace = Convert.ToInt32(SpaceHeight + vSplitSpacing);
-                int hPrintSpace = Convert.ToInt32(SpaceWidth + hSplitSpacing);
+                int vPrintSpace = SpaceHeight + vSplitSpacing;
+                int hPrintSpace = SpaceWidth + hSplitSpacing;
 
                 int sy = 0;
                 // The first copy number on this sheet. Example: sheet 2 with 2 across and 1 down
@@ -484,8 +481,7 @@ namespace xlsPrint
             int Width = (int)Math.Round(Printer.Bounds.Width * ViewSizeBl, 0) - RightX - LeftX;
             int Height = (int)Math.Round(Printer.Bounds.Height * ViewSizeBl, 0) - BottomX - TopX;
 
-            Rectangle Rect = new Rectangle(LeftX, TopX, Width, Height);
-            return Rect;
+            return new Rectangle(LeftX, TopX, Width, Height);
         }
 
         int StartPage;
@@ -512,10 +508,9 @@ namespace xlsPrint
                 EndPage = this.PageCount;
             }
 
-            int pp = EndPage - StartPage + 1;
             // The job name is set to the number of sheets in the range. Example: pages 3 to 5
             // gives "3".
-            Printer.pd.DocumentName = Convert.ToString(pp);
+            Printer.pd.DocumentName = Convert.ToString(EndPage - StartPage + 1);
 
             Printer.pd.PrintPage -= new PrintPageEventHandler(pd_PrintPage);
             Printer.pd.PrintPage += new PrintPageEventHandler(pd_PrintPage);
@@ -848,8 +843,7 @@ namespace xlsPrint
                 }
             }
 
-            RectangleF Rect = new RectangleF(X, Y, Width, Height);
-            return Rect;
+            return new RectangleF(X, Y, Width, Height);
         }
 
         /// <summary>
@@ -859,13 +853,12 @@ namespace xlsPrint
         private void DrawBorders(Graphics MainGhs)
         {
             // Lines are gathered from the filled clone, so any inserted rows get their borders.
-            TableLines tls = new TableLines(currentSheet);
-            Dictionary<string, LineStruct> lns = tls.GetLines();
+            Dictionary<string, LineStruct> lns = new TableLines(currentSheet).GetLines();
 
             foreach (LineStruct Line in lns.Values)
             {
                 Pen p = new Pen(Line.LineColor);
-                p.Width = (float)Line.width;
+                p.Width = Line.width;
                 p.DashStyle = Line.style;
                 MainGhs.DrawLine(p, Line.x1, Line.y1, Line.x2, Line.y2);
                 p.Dispose();
@@ -952,16 +945,14 @@ namespace xlsPrint
                         fds = UserFunction.regMatchs(theCell.Text, expField);
                         if (fds != null)
                         {
-                            CellDataField cField=new CellDataField(r, c, fds);
-                            GridDataFields.Add(cField);
+                            GridDataFields.Add(new CellDataField(r, c, fds));
                         }
                     }
 
                     fds = UserFunction.regMatchs(theCell.Text, expOther);
                     if (fds != null)
                     {
-                        CellDataOtherFds cdOthers = new CellDataOtherFds(r,c,fds);
-                        GridOtherFields.Add(cdOthers);
+                        GridOtherFields.Add(new CellDataOtherFds(r,c,fds));
                     }
                 }
             }
@@ -1303,8 +1294,7 @@ namespace xlsPrint
                     {
                         // Sum keys are stored without brackets and matched as "[key]" in the sum
                         // row.
-                        string txt="["+key+"]";
-                        theCell.Text = theCell.Text.Replace(txt, SumFieldValues[key]);
+                        theCell.Text = theCell.Text.Replace("["+key+"]", SumFieldValues[key]);
                     }
                 }
             }

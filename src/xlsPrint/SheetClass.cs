@@ -1113,10 +1113,9 @@ namespace xlsPrint
 				string theLS = XmlFuncClass.GetNodeText(aNode.Attributes["ss:LineStyle"]);
 				int theW=0;
 				int.TryParse(XmlFuncClass.GetNodeText(aNode.Attributes["ss:Weight"]), out theW);
-				DashStyle theDS = GetLineStyle(theLS,ref theW);
 				Border theBdr;
-				theBdr.Style = theDS;
-				theBdr.Width = (int)theW;
+				theBdr.Style = GetLineStyle(theLS,ref theW);
+				theBdr.Width = theW;
 				theBdr.yn = true;
 				if (aNode.Attributes["ss:Color"] != null)
 				{
@@ -1126,8 +1125,7 @@ namespace xlsPrint
 				{
 					theBdr.BorderColor = Color.Black;
 				}
-				string strPosition = XmlFuncClass.GetNodeText(aNode.Attributes["ss:Position"]);
-				switch (strPosition)
+				switch (XmlFuncClass.GetNodeText(aNode.Attributes["ss:Position"]))
 				{
 					case ("Top"):
 						Style.Borders.Top = theBdr;

@@ -34,7 +34,7 @@ namespace xlsPrint
 
         public static float mmToInches(float mm)
         {
-            return (float)(mm / 25.4f);
+            return mm / 25.4f;
         }
 
 		/// <summary>
@@ -45,7 +45,7 @@ namespace xlsPrint
 		{
 			// The result is in hundredths of an inch, the unit of System.Drawing.Printing margins:
 			// 10 mm gives 100/2.54 ≈ 393.7, which becomes 394.
-			return (int)Math.Round((double)(mm * 10f / 2.54f), 0);
+			return (int)Math.Round(mm * 10f / 2.54f, 0);
 		}
 
 		/// <summary>
@@ -57,8 +57,7 @@ namespace xlsPrint
 		{
 			float x = mm / 25.4f;//毫米转英寸
             // 10 mm becomes 0.3937 in, times 96 is 37.8, which rounds to 38 px.
-            int l = (int)Math.Round((float)(x * InchesToPiexls), MidpointRounding.AwayFromZero);
-			return l;
+            return (int)Math.Round(x * InchesToPiexls, MidpointRounding.AwayFromZero);
 		}
 
 
@@ -87,8 +86,7 @@ namespace xlsPrint
 			MatchCollection theMC1 = regX.Matches(s);
 			if (theMC1.Count > 0)
 			{
-				string theStrs= theMC1[0].Value;
-				return theStrs;
+				return theMC1[0].Value;
 			}
 			return null;
 		}
@@ -113,8 +111,7 @@ namespace xlsPrint
 
 			// The rectangle is the page bounds with all four margins taken off. Left/top and
 			// right/bottom use different rounding modes.
-			Rectangle theClip = new Rectangle(x , y, w, h);
-			return theClip;
+			return new Rectangle(x , y, w, h);
         }
 
         }
