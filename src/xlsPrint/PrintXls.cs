@@ -8,6 +8,7 @@ using System.Drawing.Printing;
 using System.Text.RegularExpressions;
 
 using xlsPrint.myClass;
+using xlsPrint.myConst;
 using xlsPrint.myEnum;
 using xlsPrint.myStruct;
 namespace xlsPrint
@@ -917,8 +918,8 @@ namespace xlsPrint
         {
             // A data placeholder is 1 to 30 word or CJK characters in square brackets. Text
             // placeholders use braces.
-            Regex expField = new Regex(@"\[[\w\u4e00-\u9fa5]{1,30}\]");
-            Regex expOther = new Regex(@"\{[\w\u4e00-\u9fa5]{1,30}\}");
+            Regex expField = new Regex(ConstReport.PatternField);
+            Regex expOther = new Regex(ConstReport.PatternFieldB);
 
             GridDataFields = new List<CellDataField>();
             GridOtherFields = new List<CellDataOtherFds>();
@@ -973,12 +974,12 @@ namespace xlsPrint
                 return;
             }
 
-            Regex expCell = new Regex(@"\[[\w\u4e00-\u9fa5]{1,30}\]");
+            Regex expCell = new Regex(ConstReport.PatternField);
             if (Printer.PrintSet.ReportSet.ReportLb == MyReportLb.SingleMulti)
             {
                 // In SingleMulti, child placeholders carry a one-digit prefix and a dot, for
                 // example "[1.qty]".
-                expCell = new Regex(@"\[\d\.[\w\u4e00-\u9fa5]{1,30}\]");
+                expCell = new Regex(ConstReport.PatternFieldChild);
             }
 
             for (int c = 1; c <= originalSheet.ColsCount; c++)
@@ -999,8 +1000,8 @@ namespace xlsPrint
         {
             // Page number and page total placeholders are refreshed before any text replacement.
             // ReplaceTextDict must not be null.
-            ReplaceTextDict["{页码}"] = Convert.ToString(page);
-            ReplaceTextDict["{总页数}"] = Convert.ToString(CopyCount);
+            ReplaceTextDict[PrintPage.page] = Convert.ToString(page);
+            ReplaceTextDict[PrintPage.pageCount] = Convert.ToString(CopyCount);
 
             switch (Printer.PrintSet.ReportSet.ReportLb)
             {
@@ -1212,7 +1213,7 @@ namespace xlsPrint
                             CellTxt = CellTxt.Replace(ds, GridRow.Cells[fdName].FormattedValue.ToString());
                         }
                     }
-                    else if (txt == "行号")
+                    else if (txt == PrintPage.xh)
                     {
                         CellTxt = CellTxt.Replace("[" + txt + "]", rowIndex.ToString());
                     }
@@ -1253,7 +1254,7 @@ namespace xlsPrint
                             CellTxt = CellTxt.Replace(ds, "");
                         }
                     }
-                    else if (txt == "行号")
+                    else if (txt == PrintPage.xh)
                     {
                         CellTxt = CellTxt.Replace(ds, rowIndex.ToString());
                     }
@@ -1302,7 +1303,7 @@ namespace xlsPrint
 
         private void AllCellTextReplace()
         {
-           Regex expOther = new Regex(@"\{[\w\u4e00-\u9fa5]{1,30}\}");
+           Regex expOther = new Regex(ConstReport.PatternFieldB);
            for (int i = 1; i <= sheet.RowsCount; i++)
             {
                 for (int j = 1; j <= sheet.ColsCount; j++)

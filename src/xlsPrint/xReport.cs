@@ -214,7 +214,7 @@ namespace xlsPrint
         /// </summary>
         private void FillReplaceTextDict()
         {
-            string[] vals = { "{页码}", "{总页数}" };
+            string[] vals = { myConst.PrintPage.page, myConst.PrintPage.pageCount };
             foreach (string v in vals)
             {
                 _replaceTextDict.Add(v, v);
