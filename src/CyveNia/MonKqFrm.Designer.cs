@@ -324,8 +324,8 @@ namespace CyveNia
             this.Name = "MonKqFrm";
             this.Text = "月度考勤表";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MonKqFrm_FormClosing);
-            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.Mon_ResultFrm_FormClosed);
-            this.Load += new System.EventHandler(this.ResultFrm_Load);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.MonKqFrm_FormClosed);
+            this.Load += new System.EventHandler(this.MonKqFrm_Load);
             this.Main_statusStrip.ResumeLayout(false);
             this.Main_statusStrip.PerformLayout();
             this.toolStrip1.ResumeLayout(false);

@@ -37,14 +37,14 @@ namespace CyveNia
         {
             this.InitializeComponent();
         }
-        private void ResultFrm_Load(object sender, EventArgs e)
+        private void MonKqFrm_Load(object sender, EventArgs e)
         {
             this.init();
         }
         private void init()
         {
             this.Icon = Resources._3333;
-            KqClass.FillDwCombox((ComboBox)this.Dw_toolStripComboBox.ComboBox);
+            KqClass.FillDwCombox(this.Dw_toolStripComboBox.ComboBox);
             this.FillNyCombox();
             this.FillKqLbCombox();
             this.Show_comboBox.SelectedIndex = 0;
@@ -75,17 +75,17 @@ namespace CyveNia
             if (this.ShowIndex == 0)
             {
                 for (int index = 0; index < colList1.Length; ++index)
-                    FunctionsClass.AddCol(colList1[index], headList1[index], widthList1[index], inputTypeList1[index], (List<string>)this.GridFields, this.exGrid1);
+                    FunctionsClass.AddCol(colList1[index], headList1[index], widthList1[index], inputTypeList1[index], this.GridFields, this.exGrid1);
             }
             else if (this.ShowIndex == 1)
             {
                 for (int index = 0; index < colList2.Length; ++index)
-                    FunctionsClass.AddCol(colList2[index], headList2[index], widthList2[index], inputTypeList2[index], (List<string>)this.GridFields, this.exGrid1);
+                    FunctionsClass.AddCol(colList2[index], headList2[index], widthList2[index], inputTypeList2[index], this.GridFields, this.exGrid1);
             }
             else
             {
                 for (int index = 0; index < colList3.Length; ++index)
-                    FunctionsClass.AddCol(colList3[index], headList3[index], widthList3[index], inputTypeList3[index], (List<string>)this.GridFields, this.exGrid1);
+                    FunctionsClass.AddCol(colList3[index], headList3[index], widthList3[index], inputTypeList3[index], this.GridFields, this.exGrid1);
             }
             if (this.ShowIndex < 2)
             {
@@ -95,18 +95,18 @@ namespace CyveNia
                 // virtual-mode handlers use.
                 for (int index = 1; index <= this.MaxDays; ++index)
                 {
-                    DataGridViewColumn gridViewColumn = (DataGridViewColumn)null;
+                    DataGridViewColumn gridViewColumn = null;
                     exGrid.exColPropertyClass exColPropertyClass = new exGrid.exColPropertyClass();
                     if (this.ShowIndex == 0)
                     {
-                        gridViewColumn = (DataGridViewColumn)new DataGridViewComboBoxColumn();
+                        gridViewColumn = new DataGridViewComboBoxColumn();
                         exColPropertyClass.ColumnInputType = GridColumnInputType.comboCol;
                         DataClass.SetComboCol((DataGridViewComboBoxColumn)gridViewColumn, exColPropertyClass, kqXiangMuDict);
                         gridViewColumn.DataPropertyName = "dayLb" + index.ToString();
                     }
                     else
                     {
-                        gridViewColumn = (DataGridViewColumn)new DataGridViewTextBoxColumn();
+                        gridViewColumn = new DataGridViewTextBoxColumn();
                         gridViewColumn.DataPropertyName = "dayTimes" + index.ToString();
                         exColPropertyClass.ColumnInputType = GridColumnInputType.Decimal;
                         exColPropertyClass.ColMaxLength = 8;
@@ -138,9 +138,9 @@ namespace CyveNia
                 foreach (KeyValuePair<short, KqXiangMuStruct> keyValuePair in kqInit.KqXiangMuDict)
                 {
                     string colName = "kq" + keyValuePair.Key.ToString();
-                    FunctionsClass.AddCol(colName, keyValuePair.Value.kqName, 40, GridColumnInputType.intCol, (List<string>)this.GridFields, this.exGrid1);
+                    FunctionsClass.AddCol(colName, keyValuePair.Value.kqName, 40, GridColumnInputType.intCol, this.GridFields, this.exGrid1);
                 }
-                FunctionsClass.AddCol("kq0", "空白", 40, GridColumnInputType.intCol, (List<string>)this.GridFields, this.exGrid1);
+                FunctionsClass.AddCol("kq0", "空白", 40, GridColumnInputType.intCol, this.GridFields, this.exGrid1);
             }
             this.exGrid1.ResumeLayout();
         }
@@ -148,55 +148,55 @@ namespace CyveNia
         {
             Dictionary<short, string> xiangMuDict = DataClass.GetKqXiangMuDict();
             BindingSource bindingSource = new BindingSource();
-            bindingSource.DataSource = (object)xiangMuDict;
+            bindingSource.DataSource = xiangMuDict;
             ComboBox comboBox = this.KqLb_ToolStripComboBox.ComboBox;
-            comboBox.DataSource = (object)bindingSource;
+            comboBox.DataSource = bindingSource;
             comboBox.ValueMember = "Key";
             comboBox.DisplayMember = "Value";
         }
         private void MakeCqTimeSum()
         {
-            foreach (DataRowView dv in this.dv)
-                this.MakeOneCqTime(dv);
+            foreach (DataRowView drv in this.dv)
+                this.MakeOneCqTime(drv);
         }
         private void MakeOneCqTime(DataRowView drv)
         {
-            int num1 = 0;
+            int cqTime = 0;
             for (int index = 1; index <= 31; ++index)
             {
-                string str = "dayTimes" + index.ToString();
-                decimal num2 = DataClass.GetDecimalValue(drv[str]);
+                string fldName = "dayTimes" + index.ToString();
+                decimal times = DataClass.GetDecimalValue(drv[fldName]);
                 // Minutes are rounded to tenths of an hour and then back to minutes, so the total
                 // matches the hours shown in the grid. For example, 95 minutes becomes 1.583, then
                 // 1.6 hours, then 96 minutes.
-                decimal num3 = Math.Round(num2 / 60M, 1, MidpointRounding.AwayFromZero);
-                decimal num4 = Math.Round(num3 * 60M, 0, MidpointRounding.AwayFromZero);
-                num1 += (int)DataClass.GetIntValue((object)num4);
+                decimal hours = Math.Round(times / 60M, 1, MidpointRounding.AwayFromZero);
+                decimal minutes = Math.Round(hours * 60M, 0, MidpointRounding.AwayFromZero);
+                cqTime += DataClass.GetIntValue(minutes);
             }
-            drv["cqTimeSum"] = (object)num1;
+            drv["cqTimeSum"] = cqTime;
         }
         private void MakeAllCqDays()
         {
-            foreach (DataRowView dv in this.dv)
-                this.MakeOneCqDays(dv);
+            foreach (DataRowView drv in this.dv)
+                this.MakeOneCqDays(drv);
         }
         private void MakeOneCqDays(DataRowView drv)
         {
-            int num1 = 0;
+            int cqDays = 0;
             for (int index = 1; index <= 31; ++index)
             {
-                string str = "dayLb" + index.ToString();
-                short shortValue = DataClass.GetShortValue(drv[str]);
+                string fldName = "dayLb" + index.ToString();
+                short kqlb = DataClass.GetShortValue(drv[fldName]);
                 KqXiangMuStruct kqXiangMuStruct;
-                if (kqInit.KqXiangMuDict.TryGetValue(shortValue, out kqXiangMuStruct) && (int)kqXiangMuStruct.cqLb == 1)
-                    ++num1;
+                if (kqInit.KqXiangMuDict.TryGetValue(kqlb, out kqXiangMuStruct) && kqXiangMuStruct.cqLb == 1)
+                    ++cqDays;
             }
-            drv["cqDays"] = (object)num1;
+            drv["cqDays"] = cqDays;
         }
         private void ReportAllCq()
         {
-            foreach (DataRowView dv in this.dv)
-                this.ReportOneCq(dv);
+            foreach (DataRowView drv in this.dv)
+                this.ReportOneCq(drv);
             // The counts now match the day types, so the next switch to the summary view can skip
             // recounting.
             this.KqlbChangeYn = false;
@@ -205,27 +205,25 @@ namespace CyveNia
         {
             foreach (KeyValuePair<short, KqXiangMuStruct> keyValuePair in kqInit.KqXiangMuDict)
             {
-                string column1 = "kq" + keyValuePair.Key.ToString();
+                string colName = "kq" + keyValuePair.Key.ToString();
                 // Existing counts are reset first, so repeated calls recount instead of adding on
                 // top of old totals.
-                if (drv[column1] != DBNull.Value)
-                    drv[column1] = (object)0;
+                if (drv[colName] != DBNull.Value)
+                    drv[colName] = 0;
             }
             if (drv["kq0"] != DBNull.Value)
-                drv["kq0"] = (object)0;
+                drv["kq0"] = 0;
             for (int index = 1; index <= this.MaxDays; ++index)
             {
-                string column1 = "dayLb" + index.ToString();
-                short shortValue1 = DataClass.GetShortValue(drv[column1]);
+                string fldName = "dayLb" + index.ToString();
+                short kqlb = DataClass.GetShortValue(drv[fldName]);
                 // Each day adds one to the column named after its type code, so a day with code 0
                 // is counted in kq0, the blank column. A code no longer among the types has no
                 // column and is not counted.
-                string column2 = "kq" + shortValue1.ToString();
-                if (!this.MonKq_tb.Columns.Contains(column2))
+                string colName = "kq" + kqlb.ToString();
+                if (!this.MonKq_tb.Columns.Contains(colName))
                     continue;
-                int intValue = DataClass.GetIntValue(drv[column2]);
-                int num = intValue + 1;
-                drv[column2] = (object)num;
+                drv[colName] = DataClass.GetIntValue(drv[colName]) + 1;
             }
         }
         private void FillNyCombox()
@@ -233,14 +231,14 @@ namespace CyveNia
             this.nyLst = new List<string>();
             string strSql = "Select theYear,theMon From MonKq Group By theYear,theMon Order By theYear,theMon";
             DataTable dataTable = DbHelp.FillTable(strSql);
-            foreach (DataRowView defaultView in dataTable.DefaultView)
+            foreach (DataRowView drv in dataTable.DefaultView)
             {
-                int intValue = DataClass.GetIntValue(defaultView["theMon"]);
+                int theMon = DataClass.GetIntValue(drv["theMon"]);
                 // The month is zero-padded to two digits so every entry is exactly six characters,
                 // which LoadData relies on when it cuts the text.
-                this.nyLst.Add(defaultView["theYear"].ToString() + intValue.ToString("D2"));
+                this.nyLst.Add(drv["theYear"].ToString() + theMon.ToString("D2"));
             }
-            this.NyComboBox.Items.AddRange((object[])this.nyLst.ToArray());
+            this.NyComboBox.Items.AddRange(this.nyLst.ToArray());
             if (this.NyComboBox.Items.Count <= 0)
                 return;
             this.NyComboBox.SelectedIndex = 0;
@@ -286,8 +284,8 @@ namespace CyveNia
             if (this.Dw_toolStripComboBox.ComboBox.SelectedIndex > 0)
             {
                 // Department filtering uses dwId, which is one of the joined columns.
-                int num = (int)DataClass.GetIntValue(this.Dw_toolStripComboBox.ComboBox.SelectedValue);
-                this.dv.RowFilter = "dwId=" + num.ToString();
+                int dwId = DataClass.GetIntValue(this.Dw_toolStripComboBox.ComboBox.SelectedValue);
+                this.dv.RowFilter = "dwId=" + dwId.ToString();
             }
             else
                 this.dv.RowFilter = "";
@@ -297,8 +295,7 @@ namespace CyveNia
         private void LoadMonData()
         {
             string strSql = "Select d.dwName As dw ,k.* From (Select w.kqbh As bh,w.xm,w.dwId,m.* From MonKq As m Inner Join workers As w On m.workerId=w.id Where theYear={0} And theMon={1}) As k Left Join dwInfo As d On (k.dwId=d.id) Order By k.dwId,k.xm";
-            string str = string.Format(strSql, (object)this.currentYear, (object)this.currentMonth);
-            this.MonKq_tb = DbHelp.FillTable(str);
+            this.MonKq_tb = DbHelp.FillTable(string.Format(strSql, this.currentYear, this.currentMonth));
             this.dv = this.MonKq_tb.DefaultView;
             if (this.FieldDict == null)
             {
@@ -309,36 +306,33 @@ namespace CyveNia
                 for (int index = 4; index < this.MonKq_tb.Columns.Count; ++index)
                     this.FieldDict.Add(this.MonKq_tb.Columns[index].ColumnName);
             }
-            DataColumn column1 = (DataColumn)null;
             // The per-type count columns exist only in memory and are rebuilt each time a month is
             // loaded.
             foreach (KeyValuePair<short, KqXiangMuStruct> keyValuePair in kqInit.KqXiangMuDict)
             {
-                column1 = new DataColumn("kq" + keyValuePair.Key.ToString(), typeof(int));
-                this.MonKq_tb.Columns.Add(column1);
+                this.MonKq_tb.Columns.Add(new DataColumn("kq" + keyValuePair.Key.ToString(), typeof(int)));
             }
-            DataColumn column2 = new DataColumn("kq0", typeof(int));
-            this.MonKq_tb.Columns.Add(column2);
+            this.MonKq_tb.Columns.Add(new DataColumn("kq0", typeof(int)));
             this.ReportAllCq();
         }
         private void SetSelectCellsKqLb()
         {
             if (this.KqLb_ToolStripComboBox.SelectedIndex <= -1 || this.exGrid1.GetCellCount(DataGridViewElementStates.Selected) <= 0)
                 return;
-            short shortValue = DataClass.GetShortValue(this.KqLb_ToolStripComboBox.ComboBox.SelectedValue);
+            short kqlb = DataClass.GetShortValue(this.KqLb_ToolStripComboBox.ComboBox.SelectedValue);
             foreach (DataGridViewCell selectedCell in this.exGrid1.SelectedCells)
             {
                 // Only empty cells in the day columns are filled, so types already entered are
                 // never overwritten.
-                if (selectedCell.ColumnIndex >= 3 && DataClass.GetShortValue(selectedCell.Value) == (short)0)
-                    selectedCell.Value = (object)shortValue;
+                if (selectedCell.ColumnIndex >= DayStartCol && DataClass.GetShortValue(selectedCell.Value) == 0)
+                    selectedCell.Value = kqlb;
             }
         }
         private void SaveData()
         {
             // Clearing the current cell ends any pending edit, so its value is pushed into the
             // table before saving.
-            this.exGrid1.CurrentCell = (DataGridViewCell)null;
+            this.exGrid1.CurrentCell = null;
             DataClass.SaveData(this.MonKq_tb, "MonKq", "id", this.FieldDict);
             this.exGrid1.RowCount = this.dv.Count;
             this.exGrid1.Refresh();
@@ -375,7 +369,7 @@ namespace CyveNia
             this.SumStopYn = true;
             // No sum is made while the current cell is in a fixed column. In the type view the
             // days start after column 3 (cqDays), and in the other views they start at column 3.
-            if ((this.ShowIndex != 0 || this.exGrid1.CurrentCellAddress.X <= 3) && ((this.ShowIndex != 1 || this.exGrid1.CurrentCellAddress.X < 3) && (this.ShowIndex != 2 || this.exGrid1.CurrentCellAddress.X <= 2)))
+            if ((this.ShowIndex != 0 || this.exGrid1.CurrentCellAddress.X <= DayStartCol) && ((this.ShowIndex != 1 || this.exGrid1.CurrentCellAddress.X < DayStartCol) && (this.ShowIndex != 2 || this.exGrid1.CurrentCellAddress.X <= DayStartCol - 1)))
                 return;
             // Large selections of more than 50 cells are summed later on the timer, so the grid
             // stays responsive while the user is still selecting.
@@ -389,9 +383,9 @@ namespace CyveNia
         }
         private void CalcCellsKqDay(bool otherThreadYn)
         {
-            bool flag = true;
-            decimal num1 = 0M;
-            Dictionary<short, IntStringClass> dictionary = new Dictionary<short, IntStringClass>();
+            bool calcYn = true;
+            decimal sumVal = 0M;
+            Dictionary<short, IntStringClass> tjInfo = new Dictionary<short, IntStringClass>();
             try
             {
                 foreach (DataGridViewCell dataGridViewCell in this.exGrid1.SelectedCells)
@@ -401,14 +395,14 @@ namespace CyveNia
                     // A newer selection change has made this delayed sum obsolete.
                     if (this.SumStopYn && otherThreadYn)
                     {
-                        flag = false;
+                        calcYn = false;
                         break;
                     }
                     // A selection that reaches into the name or department columns is not summed
                     // at all.
-                    if (this.ShowIndex == 0 && columnIndex <= 3 || this.ShowIndex == 1 && columnIndex < 3)
+                    if (this.ShowIndex == 0 && columnIndex <= DayStartCol || this.ShowIndex == 1 && columnIndex < DayStartCol)
                     {
-                        flag = false;
+                        calcYn = false;
                         break;
                     }
                     if (this.ShowIndex == 0)
@@ -416,61 +410,61 @@ namespace CyveNia
                         short dayLb = 0;
                         if (this.dv[rowIndex][this.GridFields[columnIndex]] != DBNull.Value)
                             dayLb = Convert.ToInt16(this.dv[rowIndex][this.GridFields[columnIndex]]);
-                        if (!dictionary.ContainsKey(dayLb))
+                        if (!tjInfo.ContainsKey(dayLb))
                         {
                             // A type's first occurrence counts as 1. A code missing from
                             // KqXiangMuDict is labelled with the default name, and code 0 is
                             // labelled as blank.
-                            IntStringClass intStringClass = new IntStringClass(1, "其他");
-                            if (dayLb == (short)0)
+                            IntStringClass iss = new IntStringClass(1, "其他");
+                            if (dayLb == 0)
                             {
-                                intStringClass.Value = "空白";
+                                iss.Value = "空白";
                             }
                             else
                             {
                                 KqXiangMuStruct kqXiangMuStruct;
                                 if (kqInit.KqXiangMuDict.TryGetValue(dayLb, out kqXiangMuStruct))
-                                    intStringClass.Value = kqXiangMuStruct.kqName;
+                                    iss.Value = kqXiangMuStruct.kqName;
                             }
-                            dictionary.Add(dayLb, intStringClass);
+                            tjInfo.Add(dayLb, iss);
                         }
                         else
-                            ++dictionary[dayLb].Code;
+                            ++tjInfo[dayLb].Code;
                     }
                     else if (this.ShowIndex >= 1)
-                        num1 += DataClass.GetDecimalValue(dataGridViewCell.Value);
+                        sumVal += DataClass.GetDecimalValue(dataGridViewCell.Value);
                 }
             }
             catch
             {
-                flag = false;
+                calcYn = false;
             }
-            if (flag)
+            if (calcYn)
             {
                 string txt = "";
                 if (this.ShowIndex == 0)
                 {
                     txt = "出勤情况：";
-                    List<short> list = Enumerable.ToList<short>((IEnumerable<short>)dictionary.Keys);
+                    List<short> list = tjInfo.Keys.ToList();
                     // Known types are listed in code order, and the blank count is appended last.
                     list.Sort();
-                    foreach (short num2 in list)
+                    foreach (short kqlb in list)
                     {
-                        if (num2 > (short)0)
-                            txt = txt + dictionary[num2].Value + ":" + dictionary[num2].Code.ToString() + " 天,";
+                        if (kqlb > 0)
+                            txt = txt + tjInfo[kqlb].Value + ":" + tjInfo[kqlb].Code.ToString() + " 天,";
                     }
-                    if (list.Count > 0 && list[0] == (short)0)
-                        txt = txt + dictionary[(short)0].Value + ":" + dictionary[(short)0].Code.ToString() + " 天,";
+                    if (list.Count > 0 && list[0] == 0)
+                        txt = txt + tjInfo[0].Value + ":" + tjInfo[0].Code.ToString() + " 天,";
                     // This removes the trailing comma after the last entry.
                     txt = txt.Substring(0, txt.Length - 1);
                 }
                 else if (this.ShowIndex == 1)
                 {
-                    txt = "共出勤: " + num1.ToString() + " 小时";
+                    txt = "共出勤: " + sumVal.ToString() + " 小时";
                 }
                 else if (this.ShowIndex == 2)
                 {
-                    txt = "共计: " + num1.ToString() + " 天";
+                    txt = "共计: " + sumVal.ToString() + " 天";
                 }
                 if (otherThreadYn)
                 {
@@ -494,42 +488,42 @@ namespace CyveNia
                 return;
             if (this.ShowIndex == 0)
             {
-                e.Value = (object)this.dv[e.RowIndex][this.GridFields[e.ColumnIndex]];
+                e.Value = this.dv[e.RowIndex][this.GridFields[e.ColumnIndex]];
             }
             else if (this.ShowIndex == 1)
             {
-                if (e.ColumnIndex >= 3 && this.dv[e.RowIndex][this.GridFields[e.ColumnIndex]] != DBNull.Value)
+                if (e.ColumnIndex >= DayStartCol && this.dv[e.RowIndex][this.GridFields[e.ColumnIndex]] != DBNull.Value)
                 {
-                    decimal num1 = DataClass.GetDecimalValue(this.dv[e.RowIndex][this.GridFields[e.ColumnIndex]]);
+                    decimal times = DataClass.GetDecimalValue(this.dv[e.RowIndex][this.GridFields[e.ColumnIndex]]);
                     // Stored minutes are shown as hours with one decimal, so 90 becomes 1.5. A
                     // value that rounds to zero or less leaves the cell blank.
-                    decimal num2 = Math.Round(num1 / 60M, 1, MidpointRounding.AwayFromZero);
-                    if (num2 > 0M)
+                    decimal hours = Math.Round(times / 60M, 1, MidpointRounding.AwayFromZero);
+                    if (hours > 0M)
                     {
-                        e.Value = (object)num2;
+                        e.Value = hours;
                         return;
                     }
                 }
                 else
                 {
-                    e.Value = (object)this.dv[e.RowIndex][this.GridFields[e.ColumnIndex]];
+                    e.Value = this.dv[e.RowIndex][this.GridFields[e.ColumnIndex]];
                     return;
                 }
             }
             else
-                e.Value = (object)this.dv[e.RowIndex][this.GridFields[e.ColumnIndex]];
+                e.Value = this.dv[e.RowIndex][this.GridFields[e.ColumnIndex]];
         }
         private void exGrid1_CellValuePushed(object sender, DataGridViewCellValueEventArgs e)
         {
-            if (e.ColumnIndex < 3)
+            if (e.ColumnIndex < DayStartCol)
                 return;
             if (this.ShowIndex == 0)
             {
                 // Changing a day type updates that row's attendance days and marks the summary
                 // counts as stale.
-                this.dv[e.RowIndex][this.GridFields[e.ColumnIndex]] = (object)DataClass.GetIntValue(e.Value);
+                this.dv[e.RowIndex][this.GridFields[e.ColumnIndex]] = DataClass.GetIntValue(e.Value);
                 this.MakeOneCqDays(this.dv[e.RowIndex]);
-                this.exGrid1.InvalidateCell((DataGridViewCell)this.exGrid1["cqDays", e.RowIndex]);
+                this.exGrid1.InvalidateCell(this.exGrid1["cqDays", e.RowIndex]);
                 this.KqlbChangeYn = true;
                 this.DataChangeYn = true;
             }
@@ -537,19 +531,19 @@ namespace CyveNia
             {
                 if (this.ShowIndex != 1)
                     return;
-                decimal num1 = DataClass.GetDecimalValue(e.Value);
+                decimal hours = DataClass.GetDecimalValue(e.Value);
                 // Hours typed by the user are stored as whole minutes. For example, 1.5 is stored
                 // as 90 and 0.25 is stored as 15.
-                decimal num2 = Math.Round(num1 * 60M, 0, MidpointRounding.AwayFromZero);
-                this.dv[e.RowIndex][this.GridFields[e.ColumnIndex]] = (object)DataClass.GetDecimalValue((object)num2);
+                decimal times = Math.Round(hours * 60M, 0, MidpointRounding.AwayFromZero);
+                this.dv[e.RowIndex][this.GridFields[e.ColumnIndex]] = DataClass.GetDecimalValue(times);
                 this.MakeOneCqTime(this.dv[e.RowIndex]);
-                this.exGrid1.InvalidateCell((DataGridViewCell)this.exGrid1["cqTimeSum", e.RowIndex]);
+                this.exGrid1.InvalidateCell(this.exGrid1["cqTimeSum", e.RowIndex]);
                 this.DataChangeYn = true;
             }
         }
         private void exGrid1_DataError(object sender, DataGridViewDataErrorEventArgs e)
         {
-            Console.WriteLine("colIndex:{0},ex:{1}", (object)e.ColumnIndex, (object)e.Exception.Message);
+            Console.WriteLine("colIndex:{0},ex:{1}", e.ColumnIndex, e.Exception.Message);
             e.Cancel = true;
         }
         private void Show_comboBox_SelectedIndexChanged(object sender, EventArgs e)
@@ -568,15 +562,15 @@ namespace CyveNia
         }
         private void exGrid1_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
-            if (this.ShowIndex != 0 || e.ColumnIndex <= 3 || this.dv[e.RowIndex][this.GridFields[e.ColumnIndex]] == DBNull.Value)
+            if (this.ShowIndex != 0 || e.ColumnIndex <= DayStartCol || this.dv[e.RowIndex][this.GridFields[e.ColumnIndex]] == DBNull.Value)
                 return;
-            short num = Convert.ToInt16(this.dv[e.RowIndex][this.GridFields[e.ColumnIndex]]);
-            if (num == (short)0)
+            short kqlb = Convert.ToInt16(this.dv[e.RowIndex][this.GridFields[e.ColumnIndex]]);
+            if (kqlb == 0)
                 return;
             KqXiangMuStruct kqXiangMuStruct;
             // A colour of zero means no colour has been set for the type, so the default colour is
             // kept, as it is for a code no longer among the types.
-            if (kqInit.KqXiangMuDict.TryGetValue(num, out kqXiangMuStruct) && kqXiangMuStruct.kqColor != Color.FromArgb(0))
+            if (kqInit.KqXiangMuDict.TryGetValue(kqlb, out kqXiangMuStruct) && kqXiangMuStruct.kqColor != Color.FromArgb(0))
             {
                 e.CellStyle.ForeColor = kqXiangMuStruct.kqColor;
                 e.FormattingApplied = true;
@@ -590,7 +584,7 @@ namespace CyveNia
         {
             this.DwFilterData();
         }
-        private void Mon_ResultFrm_FormClosed(object sender, FormClosedEventArgs e)
+        private void MonKqFrm_FormClosed(object sender, FormClosedEventArgs e)
         {
             this.MonKq_tb.Dispose();
             this.SumTimer.Close();
