@@ -203,7 +203,7 @@ namespace CyveNia
             "考勤汇总"});
             Show_comboBox.Name = "Show_comboBox";
             Show_comboBox.Size = new System.Drawing.Size(80, 25);
-            Show_comboBox.SelectedIndexChanged += new EventHandler(Show_comboBox_SelectedIndexChanged_1);
+            Show_comboBox.SelectedIndexChanged += new EventHandler(Show_comboBox_SelectedIndexChanged);
             // 
             // WriteSelectCells_ToolStripButton
             // 
@@ -349,7 +349,7 @@ namespace CyveNia
             this.Name = "Mon_ResultFrm";
             this.Text = "月度考勤表";
             this.FormClosed += new FormClosedEventHandler(Mon_ResultFrm_FormClosed);
-            this.Load += new EventHandler(ResultFrm_Load);
+            this.Load += new EventHandler(Mon_ResultFrm_Load);
             Main_statusStrip.ResumeLayout(false);
             Main_statusStrip.PerformLayout();
             toolStrip1.ResumeLayout(false);
@@ -366,7 +366,7 @@ namespace CyveNia
             InitializeComponent();
         }
 
-        private void ResultFrm_Load(object sender, EventArgs e)
+        private void Mon_ResultFrm_Load(object sender, EventArgs e)
         {
             init();
         }
@@ -542,7 +542,7 @@ namespace CyveNia
             // Keeps holidays whose start month is at or before this month and whose end month is
             // at or after it. Only the month numbers are compared, within the year passed to
             // GetHdlst.
-            List<xmlData.HolidayData> hdLst_legal = hdLst.Where<xmlData.HolidayData>(a => a.HolidayStartDate.Month <= theMon && a.HolidayEndDate.Month >= theMon).ToList<xmlData.HolidayData>();
+            List<xmlData.HolidayData> hdLst_month = hdLst.Where<xmlData.HolidayData>(a => a.HolidayStartDate.Month <= theMon && a.HolidayEndDate.Month >= theMon).ToList<xmlData.HolidayData>();
             int days = DateTime.DaysInMonth(theYear, theMon);
 
             DataTable hldTable = GetHolidayData(theYear, theMon);
@@ -559,13 +559,13 @@ namespace CyveNia
                         days = DateTime.DaysInMonth(theYear, theMon);
                         hldTable = GetHolidayData(theYear, theMon);
                         hdLst = KqClass.GetHdlst(theYear);
-                        hdLst_legal = hdLst.Where<xmlData.HolidayData>(a => a.HolidayStartDate.Month <= theMon && a.HolidayEndDate.Month >= theMon).ToList<xmlData.HolidayData>();
+                        hdLst_month = hdLst.Where<xmlData.HolidayData>(a => a.HolidayStartDate.Month <= theMon && a.HolidayEndDate.Month >= theMon).ToList<xmlData.HolidayData>();
                     }
                 }
                 // Narrows the leave records to this employee. SetDayLb reads them through
                 // hldTable.DefaultView.
                 hldTable.DefaultView.RowFilter = "kqbh='" + bh.Replace("'", "''") + "'";
-                SetDayLb(ref drv, days, theYear, theMon, hdLst_legal, hldTable);
+                SetDayLb(ref drv, days, theYear, theMon, hdLst_month, hldTable);
             }
         }
 
@@ -587,16 +587,16 @@ namespace CyveNia
         /// </summary>
         private void FillDwCombox()
         {
-            HashSet<string> dwHast = new HashSet<string>();
+            HashSet<string> dwSet = new HashSet<string>();
             foreach (DataRowView drv in dv)
             {
                 string dw = drv["dw"].ToString();
-                if (!dwHast.Contains(dw))
+                if (!dwSet.Contains(dw))
                 {
-                    dwHast.Add(dw);
+                    dwSet.Add(dw);
                 }
             }
-            List<string> dwLst = dwHast.ToList<string>();
+            List<string> dwLst = dwSet.ToList<string>();
             dwLst.Sort();
             dwLst.Insert(0, "所有部门");
             Dw_toolStripComboBox.ComboBox.Items.AddRange(dwLst.ToArray());
@@ -695,8 +695,7 @@ namespace CyveNia
         {
             string sql = "Select w.kqbh,h.XiuJiaLb,h.StartDate,h.EndDate From HolidayLedger As h Inner Join workers As w On h.workerId=w.id Where Year(StartDate)*100+Month(StartDate)<={0}*100+{1} And Year(EndDate)*100+Month(EndDate)>={0}*100+{1}";
             sql = string.Format(sql, theYear, theMon);
-            DataTable tb = DbHelp.FillTable(sql);
-            return tb;
+            return DbHelp.FillTable(sql);
         }
 
         /// <summary>
@@ -756,7 +755,7 @@ namespace CyveNia
                         string ny = maxYear.ToString() + maxMon.ToString("D2");
                         if (!nyLst.Contains(ny))
                         {
-                            nyLst.Add(maxYear.ToString() + maxMon.ToString("D2"));
+                            nyLst.Add(ny);
                         }
                     }
                 }
@@ -1027,13 +1026,13 @@ namespace CyveNia
                     }
 
                 }
-                DataView dv = new DataView(this.MonKq_tb);   // AsDataView is not supported on Mono
+                DataView monthDv = new DataView(this.MonKq_tb);   // AsDataView is not supported on Mono
                 // With a single month loaded, no filter is needed because every row belongs to it.
                 if (this.nyLst.Count > 1)
                 {
-                    dv.RowFilter = "theYear=" + theYear.ToString() + " And theMon=" + theMon.ToString();
+                    monthDv.RowFilter = "theYear=" + theYear.ToString() + " And theMon=" + theMon.ToString();
                 }
-                StartSave(dv, WorkerBhDict, ref MaxId, ref count, BhIdDict);
+                StartSave(monthDv, WorkerBhDict, ref MaxId, ref count, BhIdDict);
             }
             Count_toolStripStatusLabel.Text = "共保存了 " + count.ToString() + " 条记录.";
         }
@@ -1314,7 +1313,7 @@ namespace CyveNia
                     {
                         // Stored minutes are shown as hours to one decimal place, and zero is left
                         // blank. For example, 90 shows as 1.5.
-                        if (e.ColumnIndex >= 3 && dv[e.RowIndex][GridFields[e.ColumnIndex]] != DBNull.Value)
+                        if (e.ColumnIndex >= DayStartCol && dv[e.RowIndex][GridFields[e.ColumnIndex]] != DBNull.Value)
                         {
                             decimal times = DataClass.GetDecimalValue(dv[e.RowIndex][GridFields[e.ColumnIndex]]);
                             times = Math.Round((times / 60), 1, MidpointRounding.AwayFromZero);
@@ -1341,7 +1340,7 @@ namespace CyveNia
         /// </summary>
         private void exGrid1_CellValuePushed(object sender, DataGridViewCellValueEventArgs e)
         {
-            if (e.ColumnIndex >= 3)
+            if (e.ColumnIndex >= DayStartCol)
             {
                 if (ShowIndex == 0)
                 {
@@ -1372,7 +1371,7 @@ namespace CyveNia
             e.Cancel = true;
         }
 
-        private void Show_comboBox_SelectedIndexChanged_1(object sender, EventArgs e)
+        private void Show_comboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
             // Clearing the row count first stops virtual-mode requests against the old columns
             // while the view changes.
