@@ -83,7 +83,7 @@ namespace CyveNia
             // after the previous day has been processed with its own shift.
             BanCiStruct bc = DefaultBc;//默认班次
             bool NoWorkTimeYn = (bc.NoWorkingTimeLst != null && bc.NoWorkingTimeLst.Count > 0);
-            int dt = 0;
+            int rq = 0;
             string bh = "";
             List<KqOriginalDataClass> oneDayData_List = new List<KqOriginalDataClass>();
             int count = OriginalDataLst.Count;
@@ -97,7 +97,7 @@ namespace CyveNia
                 {
                     IsNextDayData = true;
                 }
-                else if (data.rq != dt && bc.CrossDayYn == false)
+                else if (data.rq != rq && bc.CrossDayYn == false)
                 {
                     IsNextDayData = true;
                 }
@@ -143,7 +143,7 @@ namespace CyveNia
                 // Updated after the comparison so the next record is compared with this one, not
                 // with the first record of the group.
                 bh = data.bh;
-                dt = data.rq;
+                rq = data.rq;
                 if (IsNextDayData)
                 {
                     // On the first record the list is still empty, so there is no previous day to
@@ -561,7 +561,7 @@ namespace CyveNia
                     int t1 = (int)nRow["OutDateA"];
                     if (bc.EndTimeA.MinuteValue - t1 > MinMinute)
                     {
-                        bool Step2Yn = true;
+                        bool outDateAYn = true;
                         if (i < count - 1)
                         {
                             int t2 = HourMinuteStruct.GetDateTimeValue(DayKqLst[i + 1].kqDate);
@@ -570,10 +570,10 @@ namespace CyveNia
                             // the clock-out.
                             if (t2 - MinMinute > bc.StartTimeB.MinuteValue)
                             {
-                                Step2Yn = false;
+                                outDateAYn = false;
                             }
                         }
-                        if(Step2Yn)
+                        if(outDateAYn)
                         {
                             nRow["OutDateA"] = dt;
                             zt = 2;
@@ -589,7 +589,7 @@ namespace CyveNia
             {
                 if (zt == 1)
                 {
-                    bool Step2Yn = true;
+                    bool outDateAYn = true;
                     if (i < count - 1)
                     {
                         int t2 = HourMinuteStruct.GetDateTimeValue(DayKqLst[i + 1].kqDate);
@@ -598,10 +598,10 @@ namespace CyveNia
                         // EndTimeA.
                         if ((t2 - MinMinute > bc.StartTimeB.MinuteValue)&&(dt-bc.EndTimeA.MinuteValue> bc.StartTimeB.MinuteValue - dt))
                         {
-                            Step2Yn = false;
+                            outDateAYn = false;
                         }
                     }
-                    if (Step2Yn)
+                    if (outDateAYn)
                     {
                         nRow["OutDateA"] = dt;
                         zt = 2;
@@ -696,8 +696,8 @@ namespace CyveNia
             // A per-date schedule entry overrides the employee's fixed shift.
             if(bhDateBanciYn)
             {
-                string NextBhKey = KqClass.GetKqbhDateKey(bh, rq);
-                if(bhDateBanciDict.TryGetValue(NextBhKey,out t1))
+                string bhDateKey = KqClass.GetKqbhDateKey(bh, rq);
+                if(bhDateBanciDict.TryGetValue(bhDateKey,out t1))
                 {
                     bcId = t1;
                 }

@@ -74,11 +74,11 @@ namespace CyveNia
 
             List<string> years = new List<string>();
             years.Add("所有年度");
-            int ii;
+            int theYear;
             foreach (DataRowView tmpdrv in tb.DefaultView)
             {
-                ii = DataClass.GetIntValue(tmpdrv["theYear"]);
-                years.Add(ii.ToString());
+                theYear = DataClass.GetIntValue(tmpdrv["theYear"]);
+                years.Add(theYear.ToString());
             }
             YearComboBox.Items.AddRange(years.ToArray());
             YearComboBox.SelectedIndex = 0;
@@ -231,9 +231,9 @@ namespace CyveNia
                     // Stored values are minutes and are shown as hours to one decimal, rounded
                     // half away from zero. For example 510 minutes gives 8.5, and 45 minutes gives
                     // 0.8.
-                    theVal = Math.Round(theVal / (decimal)60, 1, MidpointRounding.AwayFromZero);
+                    theVal = Math.Round(theVal / 60M, 1, MidpointRounding.AwayFromZero);
                     // Zero or negative results leave the cell empty rather than showing 0.
-                    if (theVal > (decimal)0)
+                    if (theVal > 0M)
                     {
                         e.Value = theVal;
                     }
@@ -307,7 +307,7 @@ namespace CyveNia
         private void CalcCellsKqDay(bool otherThreadYn)
         {
             bool runYn = true;
-            decimal totvalue = (decimal)0;
+            decimal totvalue = 0M;
             Dictionary<short, IntStringClass> kqValues = new Dictionary<short, IntStringClass>();
             int rIndex, cIndex;
             short kqValue;
