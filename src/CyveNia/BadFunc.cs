@@ -119,8 +119,8 @@ namespace CyveNia
             double[] qinarr = new double[] { 5.15, 5.37, 5.59, 4.82, 5.02, 5.26, 5.48, 4.7, 4.92, 5.135, 5.36, 4.6, 4.81, 5.04, 5.26 };
             int year2 = year % 100;
             //得到整数年
-            int index = (int)(year2 * 0.2422 + qinarr[(year / 100 - 17)] - year2 / 4);
-            return index;
+            int day = (int)(year2 * 0.2422 + qinarr[(year / 100 - 17)] - year2 / 4);
+            return day;
         }
 
         /// <summary>

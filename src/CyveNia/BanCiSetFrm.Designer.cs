@@ -141,8 +141,8 @@ namespace CyveNia
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "班次设置";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.BanCiSetFrm_FormClosing);
-            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.SetFrm_FormClosed);
-            this.Load += new System.EventHandler(this.SetFrm_Load);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.BanCiSetFrm_FormClosed);
+            this.Load += new System.EventHandler(this.BanCiSetFrm_Load);
             this.ToolStrip1.ResumeLayout(false);
             this.ToolStrip1.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.exGrid1)).EndInit();

@@ -23,7 +23,7 @@ namespace CyveNia
         #endregion
 
 
-        private void SetFrm_Load(object sender, EventArgs e)
+        private void BanCiSetFrm_Load(object sender, EventArgs e)
         {
             init();
         }
@@ -33,7 +33,7 @@ namespace CyveNia
         private void init()
         {
             this.Icon = Properties.Resources._3333;
-            ShowGridClass ab = new ShowGridClass();
+            ShowGridClass showGrid = new ShowGridClass();
             // The grid layout file name is made into a full path under the layout folder before
             // the grid is built from it.
             GridViewFile = kqInit.GridViewPath + GridViewFile;
@@ -53,7 +53,7 @@ namespace CyveNia
 
             exGrid1.AutoGenerateColumns = false;
 
-            ab.FillGridFromReport(GridViewFile, ref exGrid1, tbl, TypeLst, true);
+            showGrid.FillGridFromReport(GridViewFile, ref exGrid1, tbl, TypeLst, true);
 
             FieldColLst = DataClass.GetFieldColDict(tbl, exGrid1);
 
@@ -170,16 +170,16 @@ namespace CyveNia
             {
                 DateTime DT1 = (DateTime)drv[StartField];
                 DateTime DT2 = (DateTime)drv[EndField];
-                int breakHours = DataClass.GetIntValue(drv[BreakField]);
+                int breakMinutes = DataClass.GetIntValue(drv[BreakField]);
                 if (HourMinuteStruct.GetDateTimeValue(DT2) >= HourMinuteStruct.GetDateTimeValue(DT1))
                 {
-                    n = HourMinuteStruct.GetDateTimeValue(DT2) - HourMinuteStruct.GetDateTimeValue(DT1) - breakHours;
+                    n = HourMinuteStruct.GetDateTimeValue(DT2) - HourMinuteStruct.GetDateTimeValue(DT1) - breakMinutes;
                 }
                 else
                 {
                     // End before start is taken as crossing midnight: 22:00 to 06:00 with 30 break
                     // minutes gives (6+24)*60 - 22*60 - 30 = 450 minutes.
-                    n = ((DT2.Hour + 24) * 60 + DT2.Minute) - (DT1.Hour * 60 + DT1.Minute) - breakHours;
+                    n = ((DT2.Hour + 24) * 60 + DT2.Minute) - (DT1.Hour * 60 + DT1.Minute) - breakMinutes;
                 }
             }
             return n;
@@ -352,7 +352,7 @@ namespace CyveNia
             DataClass.DeleteRows(tbl, exGrid1, null);
         }
 
-        private void SetFrm_FormClosed(object sender, FormClosedEventArgs e)
+        private void BanCiSetFrm_FormClosed(object sender, FormClosedEventArgs e)
         {
             tbl.Dispose();
         }

@@ -40,7 +40,7 @@ namespace CyveNia
             kqInit.CloseConn();
             try
             {
-                string dbFile = kqInit.DataPath + "bak.mdb";
+                string bakFile = kqInit.DataPath + "bak.mdb";
                 string oldFile = kqInit.DataPath + "kq.mdb";
                 string tmpNewFile = kqInit.DataPath + "temp.mdb";
                 if ( File.Exists(tmpNewFile) )                
@@ -51,8 +51,8 @@ namespace CyveNia
                         // The order matters: the old backup is dropped, then the live file becomes
                         // bak.mdb, then the compacted temp file takes the live name. If a Move
                         // fails part way, the catch reports it and kq.mdb may be missing.
-                        File.Delete(dbFile);
-                        File.Move(oldFile, dbFile);
+                        File.Delete(bakFile);
+                        File.Move(oldFile, bakFile);
                         File.Move(tmpNewFile, oldFile);
                         MessageBox.Show("数据库压缩完毕！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }

@@ -107,10 +107,10 @@ namespace CyveNia
         }
         bool CheckData()
         {
-            Dictionary<string, string> thiscol = new Dictionary<string, string>();
-            thiscol.Add("kqName", "考勤名称");
-            thiscol.Add("kqCode", "考勤编码");
-            thiscol.Add("ShowTxt", "考勤符号");
+            Dictionary<string, string> repeatFields = new Dictionary<string, string>();
+            repeatFields.Add("kqName", "考勤名称");
+            repeatFields.Add("kqCode", "考勤编码");
+            repeatFields.Add("ShowTxt", "考勤符号");
             for (int i = 0; i < dv.Count; i++)
             {
                 // Codes that read as 0 become DBNull, so the repeat/null check treats them as
@@ -118,7 +118,7 @@ namespace CyveNia
                 if (DataClass.GetIntValue(dv[i]["kqCode"]) == 0)
                     dv[i]["kqCode"] = DBNull.Value;
             }
-            bool b = DataClass.CheckRepeatNull(dv, new string[] { "kqName", "kqCode", "ShowTxt","cqLb" }, thiscol);
+            bool b = DataClass.CheckRepeatNull(dv, new string[] { "kqName", "kqCode", "ShowTxt","cqLb" }, repeatFields);
             return b;
         }
         void SaveData()

@@ -147,7 +147,7 @@ namespace CyveNia
 				exGrid.exColPropertyClass exp = new exGrid.exColPropertyClass();
 				// Columns 1 to 3 are text. Column 0 is the department combo, and every day column
 				// is a shift combo backed by bcDict.
-				if (col > 0 && col < 4)
+				if (col > 0 && col < baseColCount)
 				{
 					exp.ColumnInputType = GridColumnInputType.TextColumm;
 				}
@@ -212,7 +212,7 @@ namespace CyveNia
             MaxId = DataClass.GetMaxId("id", "kqPaiBan");
             // The save field list is built from the current tbl columns, so it must be rebuilt
             // after each load.
-            GetFiledDict();
+            GetFieldDict();
 
         }
 
@@ -326,7 +326,7 @@ namespace CyveNia
         }
 
         HashSet<string> FieldDict;
-        void GetFiledDict()
+        void GetFieldDict()
         {
             FieldDict = new HashSet<string>();
             // These come from the joined workers table and are not kqPaiBan fields, so they are

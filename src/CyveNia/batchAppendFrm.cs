@@ -184,8 +184,8 @@ namespace CyveNia
                     errLst.Add(dwName);
                 }
             }
-            bool v1 = errLst.Count == 0;
-            if (!v1)
+            bool yn = errLst.Count == 0;
+            if (!yn)
             {
                 errListForm errFrm = new errListForm();
                 errFrm.ShowErrTxt(errLst);
@@ -194,12 +194,12 @@ namespace CyveNia
                 {
                     SaveDwData(errLst);
                     GetDwData();
-                    v1 = true;
+                    yn = true;
                 }
                 errFrm.Dispose();
 
             }
-            return v1;
+            return yn;
         }
         void SaveDwData(List<string> dwLst)
         {
@@ -225,10 +225,10 @@ namespace CyveNia
         }
         bool CheckData()
         {
-            Dictionary<string, string> nullDict = new Dictionary<string, string>();
-            nullDict.Add("kqBh", "考勤工号");
-            bool v1 = DataClass.CheckRepeatNull(dv, new string[] { "xm", "kqBh", "dwName" }, nullDict);
-            if (v1)
+            Dictionary<string, string> repeatFields = new Dictionary<string, string>();
+            repeatFields.Add("kqBh", "考勤工号");
+            bool yn = DataClass.CheckRepeatNull(dv, new string[] { "xm", "kqBh", "dwName" }, repeatFields);
+            if (yn)
             {
                 List<string> errLst = new List<string>();
                 // Only added or edited rows are checked against attendance numbers already in the
@@ -243,9 +243,9 @@ namespace CyveNia
                         errLst.Add("系统中已存在此考勤工号：" + kqBh + ",姓名：" + AllKqBhDict[kqBh]);
                     }
                 }
-                v1 = FunctionsClass.ShowErrForm(errLst);
+                yn = FunctionsClass.ShowErrForm(errLst);
             }
-            return v1;
+            return yn;
         }
         void FillAllKqBhDict()
         {

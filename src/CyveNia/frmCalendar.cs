@@ -339,9 +339,9 @@ namespace CyveNia
                     s = "闰" + s;
                 s = s + nDayCN[dayNum - 1];
 
-                MonDayStruct str = new MonDayStruct(mon, day);
+                MonDayStruct key = new MonDayStruct(mon, day);
                 string holidayName = "";
-                if (HdNamesDict.TryGetValue(str, out holidayName))
+                if (HdNamesDict.TryGetValue(key, out holidayName))
                 {
                     s = s + " " + holidayName;
                 }
@@ -369,9 +369,9 @@ namespace CyveNia
         //统计选定的日期
         private void CountInfo()
         {
-            int holidayDays = 0;
-            int emptyDays = 0;
+            int restDays = 0;
             int workDays = 0;
+            int legalHolidayDays = 0;
             foreach (DataGridViewCell cell in this.calendarGrid.SelectedCells)
             {
                 if (cell.Value != null)
@@ -381,25 +381,22 @@ namespace CyveNia
                     int i = WorkLbDict[new MonDayStruct(cell.RowIndex, cell.ColumnIndex)];
                     if (i == 0)
                     {
-                        // The variable names do not match what they count. emptyDays counts type 0
-                        // (workdays), holidayDays type 1 (rest days) and workDays type 2 (legal
-                        // holidays). The format string labels them in that order.
-                        emptyDays++;
+                        workDays++;
                     }
                     else if (i == 1)
                     {
-                        holidayDays++;
+                        restDays++;
                     }
                     else
                     {
-                        workDays++;
+                        legalHolidayDays++;
                     }
                 }
             }
             string s = "共选择:{0} 天, 其中：工作日: {1}, 公休天数: {2}, 法定假日天数: {3}";
             // For example, one plain Monday-to-Sunday week with no holidays gives a total of 7: 5
             // workdays, 2 rest days and 0 legal holidays.
-            s = string.Format(s, emptyDays + holidayDays + workDays, emptyDays, holidayDays, workDays);
+            s = string.Format(s, workDays + restDays + legalHolidayDays, workDays, restDays, legalHolidayDays);
             this.toolStripStatusLabel_Count.Text = s;
         }
         //绘制左侧月表头

@@ -43,12 +43,12 @@ namespace CyveNia
          public string xm;
          public string kqbh;
          public int dwId;
-         public workerDataStruct(int _id, string _xm, string _kqbh,int _dwCode)
+         public workerDataStruct(int _id, string _xm, string _kqbh,int _dwId)
          {
             this.id = _id;
             this.xm = _xm;
             this.kqbh = _kqbh;
-            this.dwId = _dwCode;
+            this.dwId = _dwId;
          }
       }
       private struct HldDateStruct {
@@ -344,7 +344,7 @@ namespace CyveNia
       }
       private void initGrid()
       {
-         ShowGridClass pClass = new ShowGridClass();
+         ShowGridClass showGrid = new ShowGridClass();
          GridViewFile = kqInit.GridViewPath + GridViewFile;
          tbl = DbHelp.FillSchemaTable("Select w.xm,w.dwId,w.kqBh,h.* From HolidayLedger As h Inner Join workers As w On h.workerId=w.id Where 1<>1");
          dv = tbl.DefaultView;
@@ -353,13 +353,13 @@ namespace CyveNia
          // 部门
          Dictionary<short, string> dict = new Dictionary<short, string>();
          KqClass.FillDwDict(dict, null); 
-         pClass.SpecialComboxCols = new Dictionary<string, Dictionary<short, string>>();
-         pClass.SpecialComboxCols.Add("dwid", dict);
+         showGrid.SpecialComboxCols = new Dictionary<string, Dictionary<short, string>>();
+         showGrid.SpecialComboxCols.Add("dwid", dict);
          // 请假类别
-         pClass.SpecialComboxCols.Add("xiujialb", DataClass.GetQingJiaDict());
+         showGrid.SpecialComboxCols.Add("xiujialb", DataClass.GetQingJiaDict());
          dict = new Dictionary<short, string>();
          //
-         pClass.FillGridFromReport(GridViewFile, ref exGrid1, tbl, null, true);
+         showGrid.FillGridFromReport(GridViewFile, ref exGrid1, tbl, null, true);
          FieldColLst = DataClass.GetFieldColDict(tbl, exGrid1);
          //
          exGrid1.Columns["xm"].ReadOnly = true;
@@ -492,7 +492,7 @@ namespace CyveNia
           Dictionary<string, int> dictKqbh = new Dictionary<string, int>();
           List<string> errLst = new List<string>();
           //
-          int I; string strKqbh;
+          int I; string prevKqbh;
           DataRowView dr;
           DateTime dtStart, dtEnd;
           for (I = 0; I < dv.Count; I++)
@@ -528,26 +528,26 @@ namespace CyveNia
           {
              // Rows are ordered by kqbh and then start date, so each employee's leaves are
              // adjacent. A start on or before the previous end for the same kqbh is an overlap;
-             // for example, 3-1..3-5 followed by 3-5..3-6 is rejected. EndDate is reset per row,
+             // for example, 3-1..3-5 followed by 3-5..3-6 is rejected. prevEndDate is reset per row,
              // so only consecutive pairs are compared.
              var DateRows = tbl.Select("", "kqbh asc,startdate asc");
-             strKqbh = "";
-             DateTime EndDate= FunctionsClass.MinDate ;
+             prevKqbh = "";
+             DateTime prevEndDate= FunctionsClass.MinDate ;
              for (I = 0; I < DateRows.Length; I++)
              {
                    var d = DateRows[I];
-                   string tempKqbh = d["kqbh"].ToString();
-                   if (tempKqbh == strKqbh)
+                   string kqbh = d["kqbh"].ToString();
+                   if (kqbh == prevKqbh)
                    {
                       DateTime dtS = (DateTime)d["StartDate"];
-                      if (dtS <= EndDate)
+                      if (dtS <= prevEndDate)
                       {
                          string err = "姓名：" + d["xm"].ToString() + "休假日期：" + dtS.ToString("yyyy-MM-dd") + " 应大于上一次休假日期";
                          errLst.Add(err);
                        }
                    }
-                   EndDate = (DateTime)d["EndDate"];
-                   strKqbh = tempKqbh;          
+                   prevEndDate = (DateTime)d["EndDate"];
+                   prevKqbh = kqbh;          
              }
           }
           //

@@ -54,18 +54,18 @@ namespace CyveNia
             //取列数
             for (int i = 0; i < exGrid1.ColumnCount; i++)
             {
-                GlControl.exGrid.exColPropertyClass TempCol = new GlControl.exGrid.exColPropertyClass();
+                GlControl.exGrid.exColPropertyClass exColPro = new GlControl.exGrid.exColPropertyClass();
                 // FieldColLst is indexed by grid column, so it must hold one entry per column in
                 // grid order; exColPros are added in that same order.
                 if (tbl.Columns[FieldColLst[i]].DataType == typeof(string))
                 {
-                    TempCol.ColumnInputType = GlControl.GridColumnInputType.TextColumm;
-                    TempCol.ColMaxLength = tbl.Columns[FieldColLst[i]].MaxLength;
+                    exColPro.ColumnInputType = GlControl.GridColumnInputType.TextColumm;
+                    exColPro.ColMaxLength = tbl.Columns[FieldColLst[i]].MaxLength;
                 }
                 else if (tbl.Columns[FieldColLst[i]].DataType == typeof(Int16))
                 {
                     Dictionary<Int16, string> TempDict = new Dictionary<Int16, string>();
-                    TempCol.ColumnInputType = GlControl.GridColumnInputType.comboCol;
+                    exColPro.ColumnInputType = GlControl.GridColumnInputType.comboCol;
                     if (FieldColLst[i] == "banCi")
                     {
                         KqClass.FillBanciDict(TempDict, true);
@@ -75,10 +75,10 @@ namespace CyveNia
                         KqClass.FillDwDict(TempDict, null);
                     }
 
-                    DataClass.SetComboCol((DataGridViewComboBoxColumn)exGrid1.Columns[i], TempCol, TempDict);
+                    DataClass.SetComboCol((DataGridViewComboBoxColumn)exGrid1.Columns[i], exColPro, TempDict);
                 }
 
-                exGrid1.ExColPros.Add(TempCol);
+                exGrid1.ExColPros.Add(exColPro);
             }
 
             exGrid1.RowCount = dv.Count;
@@ -98,8 +98,8 @@ namespace CyveNia
                 // department.
                 if (Dw_toolStripComboBox.ComboBox.SelectedIndex > 0)
                 {
-                    int wkint = DataClass.GetIntValue(Dw_toolStripComboBox.ComboBox.SelectedValue);
-                    strCom = "Select * From workers Where dwId=" + wkint.ToString() + " Order By xm";
+                    int dwId = DataClass.GetIntValue(Dw_toolStripComboBox.ComboBox.SelectedValue);
+                    strCom = "Select * From workers Where dwId=" + dwId.ToString() + " Order By xm";
                 }
 
                 // RowCount is zeroed before tbl and dv are replaced, so the virtual grid asks for
@@ -123,10 +123,10 @@ namespace CyveNia
             //若选定部门
             if (Dw_toolStripComboBox.ComboBox.SelectedIndex > 0)
             {
-                int wkint = DataClass.GetIntValue(Dw_toolStripComboBox.ComboBox.SelectedValue);
+                int dwId = DataClass.GetIntValue(Dw_toolStripComboBox.ComboBox.SelectedValue);
                 // Only other departments' numbers are loaded; numbers inside the shown department
                 // are checked against dv by CheckRepeatNull.
-                string strCom = "Select kqBh,xm From workers Where dwId <>" + wkint.ToString();
+                string strCom = "Select kqBh,xm From workers Where dwId <>" + dwId.ToString();
                 DataTable kqtbl = DbHelp.FillTable(strCom);
                 foreach (DataRowView dr in kqtbl.DefaultView)
                 {
@@ -141,9 +141,9 @@ namespace CyveNia
         /// <returns></returns>
         bool CheckData()
         {
-            Dictionary<string, string> NullColDic = new Dictionary<string, string>();
-            NullColDic.Add("kqBh", "考勤工号");
-            bool RetYN = DataClass.CheckRepeatNull(dv, new string[] { "xm", "kqBh" }, NullColDic);
+            Dictionary<string, string> repeatFields = new Dictionary<string, string>();
+            repeatFields.Add("kqBh", "考勤工号");
+            bool RetYN = DataClass.CheckRepeatNull(dv, new string[] { "xm", "kqBh" }, repeatFields);
 
             if (RetYN)
             {
@@ -152,13 +152,13 @@ namespace CyveNia
                 // Only added and modified rows are checked, so numbers already stored are not
                 // reported again.
                 DataRow[] drlst = tbl.Select(null, null, DataViewRowState.Added | DataViewRowState.ModifiedCurrent);
-                string xm;
+                string kqBh;
                 foreach (DataRow dr in drlst)
                 {
-                    xm = dr["kqBh"].ToString();
-                    if (AllKqBhDict.ContainsKey(xm))
+                    kqBh = dr["kqBh"].ToString();
+                    if (AllKqBhDict.ContainsKey(kqBh))
                     {
-                        kqBhLst.Add("系统中已存在此考勤工号：" + xm + ",姓名：" + AllKqBhDict[xm]);
+                        kqBhLst.Add("系统中已存在此考勤工号：" + kqBh + ",姓名：" + AllKqBhDict[kqBh]);
                     }
                 }
 

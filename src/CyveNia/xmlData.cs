@@ -210,11 +210,11 @@ namespace CyveNia
             // Each year is stored under its own element, for example year_2024. Returns null
             // rather than an empty list when that year was never saved.
             string xmlEl1 = "year_" + theYear.ToString();
-            XElement sheets = grid.Element(xmlEl1);
-            if (sheets != null)
+            XElement yearData = grid.Element(xmlEl1);
+            if (yearData != null)
             {
                 List<HolidayData> retLst = new List<HolidayData>();
-                foreach (XElement x1 in sheets.Elements())
+                foreach (XElement x1 in yearData.Elements())
                 {
                     HolidayData dtd = new HolidayData();
 
@@ -406,12 +406,12 @@ namespace CyveNia
             foreach (HdNamesData hnd in DataLst)
             {
                 XElement x1 = new XElement("row");
-                int nyYn = hnd.NongLiYn == true ? 1 : 0;
+                int nongLiYn = hnd.NongLiYn == true ? 1 : 0;
                 x1.Add(
                     new XElement("Name", hnd.Name),
                     new XElement("Mon", hnd.Mon),
                     new XElement("Day", hnd.Day),
-                    new XElement("NongLiYn", nyYn)
+                    new XElement("NongLiYn", nongLiYn)
                 );
                 hndXml.Add(x1);
             }
