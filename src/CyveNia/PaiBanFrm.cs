@@ -232,31 +232,31 @@ namespace CyveNia
             if (CurrentDwId != 0)
                 strSql += "And dwId=" + CurrentDwId;
             strSql += " Order By dwId,xm";
-            DataTable dataTable1 = DbHelp.FillTable(strSql);
-            foreach (DataRowView dataRowView in dataTable1.DefaultView)
+            DataTable workerTb = DbHelp.FillTable(strSql);
+            foreach (DataRowView workerDrv in workerTb.DefaultView)
             {
 
-                var workerId = DataClass.GetIntValue(dataRowView["id"]);
+                var workerId = DataClass.GetIntValue(workerDrv["id"]);
                 if (!idDict.Contains(workerId))
                 {
-                    var dataRow = tbl.NewRow();
+                    var newRow = tbl.NewRow();
                     MaxId++;
-                    dataRow["id"] = MaxId;
-                    dataRow["workerId"] = workerId;
-                    dataRow["xm"] = dataRowView["xm"];
-                    dataRow["kqBh"] = dataRowView["kqBh"];
-                    dataRow["banCi"] = dataRowView["banCi"];
-                    int bc = DataClass.GetIntValue(dataRowView["banCi"]);
+                    newRow["id"] = MaxId;
+                    newRow["workerId"] = workerId;
+                    newRow["xm"] = workerDrv["xm"];
+                    newRow["kqBh"] = workerDrv["kqBh"];
+                    newRow["banCi"] = workerDrv["banCi"];
+                    int bc = DataClass.GetIntValue(workerDrv["banCi"]);
                     // A worker with no own shift takes the default shift of their department.
                     if (bc == 0)
                     {
-                        int dw = DataClass.GetIntValue(dataRowView["dwId"]);
-                        dataRow["banCi"] = DwBcDict[dw];
+                        int dw = DataClass.GetIntValue(workerDrv["dwId"]);
+                        newRow["banCi"] = DwBcDict[dw];
                     }
-                    dataRow["dwId"] = dataRowView["dwId"];
-                    dataRow["theYear"] = currentYear;
-                    dataRow["theMon"] = currentMonth;
-                    tbl.Rows.Add(dataRow);
+                    newRow["dwId"] = workerDrv["dwId"];
+                    newRow["theYear"] = currentYear;
+                    newRow["theMon"] = currentMonth;
+                    tbl.Rows.Add(newRow);
                     idDict.Add(workerId);
                     DataChangeYn = true;
                 }

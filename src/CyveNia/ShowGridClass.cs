@@ -26,7 +26,7 @@ namespace CyveNia
         {
             DataGridViewColumn col = null;
             Type colType = tb.Columns[colName].DataType;
-            exGrid.exColPropertyClass t = new exGrid.exColPropertyClass();
+            exGrid.exColPropertyClass exColPro = new exGrid.exColPropertyClass();
             if (colType == typeof(DateTime))
             {
                 col = new exDateColumn("yyyy-MM-dd");
@@ -35,44 +35,44 @@ namespace CyveNia
                 {
                     if (specialCols[colName] == GridColumnInputType.yyyymmColumn)
                     {
-                        t.ColumnInputType = GridColumnInputType.yyyymmColumn;
+                        exColPro.ColumnInputType = GridColumnInputType.yyyymmColumn;
                         col = new exDateColumn("yyyy-MM");
                     }
                     else if (specialCols[colName] == GridColumnInputType.hhmmColumn)
                     {
-                        t.ColumnInputType = GridColumnInputType.hhmmColumn;
+                        exColPro.ColumnInputType = GridColumnInputType.hhmmColumn;
                         col = new exDateColumn("HH:mm");
                     }
                 }
             }
             else if (colType == typeof(Single))
             {
-                t.ColumnInputType = GridColumnInputType.Single;
-                t.ColMaxLength = 12;
+                exColPro.ColumnInputType = GridColumnInputType.Single;
+                exColPro.ColMaxLength = 12;
                 col = new DataGridViewTextBoxColumn();
             }
             else if (colType == typeof(Double))
             {
-                t.ColumnInputType = GridColumnInputType.Double;
-                t.ColMaxLength = 15;
+                exColPro.ColumnInputType = GridColumnInputType.Double;
+                exColPro.ColMaxLength = 15;
                 col = new DataGridViewTextBoxColumn();
             }
             else if (colType == typeof(decimal))
             {
-                t.ColumnInputType = GridColumnInputType.Decimal;
-                t.ColMaxLength = 15;
+                exColPro.ColumnInputType = GridColumnInputType.Decimal;
+                exColPro.ColMaxLength = 15;
                 col = new DataGridViewTextBoxColumn();
             }
             else if (colType == typeof(Int32))
             {
-                t.ColMaxLength = 12;
-                t.ColumnInputType = GridColumnInputType.intCol;
+                exColPro.ColMaxLength = 12;
+                exColPro.ColumnInputType = GridColumnInputType.intCol;
                 col = new DataGridViewTextBoxColumn();
             }
             else if (colType == typeof(byte))
             {
-                t.ColMaxLength = 3;
-                t.ColumnInputType = GridColumnInputType.intCol;
+                exColPro.ColMaxLength = 3;
+                exColPro.ColumnInputType = GridColumnInputType.intCol;
                 col = new DataGridViewTextBoxColumn();
             }
             else if (colType == typeof(Int16))
@@ -86,10 +86,10 @@ namespace CyveNia
                     // nothing to choose.
                     if (DisplayValues.Count > 0)
                     {
-                        t.ColumnInputType = GridColumnInputType.comboCol;                       
-                        t.DisplayValues = DisplayValues;
+                        exColPro.ColumnInputType = GridColumnInputType.comboCol;                       
+                        exColPro.DisplayValues = DisplayValues;
                         BindingSource s = new BindingSource();
-                        s.DataSource = t.DisplayValues;
+                        s.DataSource = exColPro.DisplayValues;
                         col = new DataGridViewComboBoxColumn
                         {
                             DataSource = s,
@@ -100,22 +100,22 @@ namespace CyveNia
                     }
                     else
                     {
-                        t.ColMaxLength = 5;
-                        t.ColumnInputType = GridColumnInputType.intCol;
+                        exColPro.ColMaxLength = 5;
+                        exColPro.ColumnInputType = GridColumnInputType.intCol;
                         col = new DataGridViewTextBoxColumn();
                         col.ReadOnly = true;
                     }
                 }
                 else
                 {
-                    t.ColMaxLength = 12;
-                    t.ColumnInputType = GridColumnInputType.intCol;
+                    exColPro.ColMaxLength = 12;
+                    exColPro.ColumnInputType = GridColumnInputType.intCol;
                     col = new DataGridViewTextBoxColumn();
                 }
             }
             else if (colType == typeof(Boolean))
             {
-                t.ColumnInputType = GridColumnInputType.BoolCol;
+                exColPro.ColumnInputType = GridColumnInputType.BoolCol;
                 col = new DataGridViewCheckBoxColumn();
             }
             // ==============特殊字段默认显示                   
@@ -124,17 +124,17 @@ namespace CyveNia
             {
                 if (specialCols[colName] == GridColumnInputType.yyyymmColumn)
                 {
-                    t.ColumnInputType = GridColumnInputType.yyyymmColumn;
+                    exColPro.ColumnInputType = GridColumnInputType.yyyymmColumn;
                     col = new DataGridViewTextBoxColumn();
                 }
             }
             else if (colType == typeof(string))
             {
-                t.ColumnInputType = GridColumnInputType.TextColumm;
-                t.ColMaxLength = tb.Columns[colName].MaxLength;
+                exColPro.ColumnInputType = GridColumnInputType.TextColumm;
+                exColPro.ColMaxLength = tb.Columns[colName].MaxLength;
                 col = new DataGridViewTextBoxColumn();
             }
-            exGrid1.ExColPros.Add(t);
+            exGrid1.ExColPros.Add(exColPro);
             if (col != null)
                 col.SortMode = DataGridViewColumnSortMode.NotSortable;
             return col;
@@ -156,13 +156,13 @@ namespace CyveNia
         public bool FillGridFromReport(string GridViewFile, ref exGrid exGrid1, DataTable tb, 
                     Dictionary<string, GridColumnInputType> specialCols, bool GridViewYn = true)
         {
-            SheetClass t = new SheetClass();
-            t.LoadXlsToPrint = false;
-            t.OpenXml(GridViewFile);           
+            SheetClass rpt = new SheetClass();
+            rpt.LoadXlsToPrint = false;
+            rpt.OpenXml(GridViewFile);           
             // 清空显示字段
             exGrid1.Columns.Clear();
             exGrid1.ExColPros.Clear();
-            if (t.RowsCount > 1)
+            if (rpt.RowsCount > 1)
             {
                 // 取现有的字段
                 Dictionary<string, string> existFields = new Dictionary<string, string>();
@@ -175,9 +175,9 @@ namespace CyveNia
                     existFields.Add(cl.ColumnName.ToLower(), cl.ColumnName);
                 } 
                 // 取显示报表的字段和列名,分析出属于exGrid的报表定义格式
-                for (int i = 1; i <= t.ColsCount; i++)
+                for (int i = 1; i <= rpt.ColsCount; i++)
                 {
-                    string name = GetFieldName(t.Cells(t.RowsCount, i).Text);
+                    string name = GetFieldName(rpt.Cells(rpt.RowsCount, i).Text);
                     DataGridViewColumn col = null;                   
                     if (name!= null && existFields.ContainsKey(name))
                         col = MakeGridColumn(tb, ref exGrid1, name, specialCols);
@@ -195,7 +195,7 @@ namespace CyveNia
                     exGrid1.Columns.Add(col);
                 }
                 exGrid1.DataSource = null;
-                SetGridHeaders(ref exGrid1, t);
+                SetGridHeaders(ref exGrid1, rpt);
                 return true;
             }
             return false;
@@ -235,25 +235,24 @@ namespace CyveNia
             }
             //设置默认字体，转入DataGridCellStyle中
             // 表格默认字体
-            DataGridViewCellStyle t = exGrid1.DefaultCellStyle;
-            MyCellStyle s = rpt.DefaultStyle;
-            SetCellStyle(ref t, ref s);
+            DataGridViewCellStyle cellStyle = exGrid1.DefaultCellStyle;
+            MyCellStyle xlsStyle = rpt.DefaultStyle;
+            SetCellStyle(ref cellStyle, ref xlsStyle);
             // 各列默认字体
             for (int i = 1; i <= rpt.ColsCount; i++)
             {
-                Cell col = rpt.Cells(rpt.RowsCount,i);
-                DataGridViewColumn gVol = exGrid1.Columns[i - 1];
-                t = gVol.DefaultCellStyle;
-                s = col.Style;
-                SetCellStyle(ref t, ref s);
+                Cell fieldCell = rpt.Cells(rpt.RowsCount,i);
+                DataGridViewColumn gridCol = exGrid1.Columns[i - 1];
+                cellStyle = gridCol.DefaultCellStyle;
+                xlsStyle = fieldCell.Style;
+                SetCellStyle(ref cellStyle, ref xlsStyle);
             }
             for (int i = 0; i < exGrid1.ColumnCount; i++)
                 exGrid1.Columns[i].Width = Convert.ToInt32(rpt.ColWidths(i + 1));
         }
         private void SetCellStyle(ref DataGridViewCellStyle CellStyle, ref MyCellStyle xlsStyle)
         {
-            Font t = new Font(xlsStyle.CellFont.FontName, (float)xlsStyle.CellFont.FontSize, xlsStyle.CellFont.Style);
-            CellStyle.Font = t;
+            CellStyle.Font = new Font(xlsStyle.CellFont.FontName, xlsStyle.CellFont.FontSize, xlsStyle.CellFont.Style);
             CellStyle.ForeColor = xlsStyle.CellFont.ForeColor;
             CellStyle.Format = xlsStyle.NumberFormat;
             // This is the default used when the sheet gives no alignment.
@@ -284,8 +283,7 @@ namespace CyveNia
                 // Middle ×2... giving, for example, a vertical flag of 0x10 with horizontal Center
                 // (1) × 2 = 0x20, MiddleCenter. Alignment Near (0) is mapped to 1 so the product
                 // is not 0.
-                int k = i * j;
-                CellStyle.Alignment = (DataGridViewContentAlignment)k;
+                CellStyle.Alignment = (DataGridViewContentAlignment)(i * j);
             }
         }
     }
