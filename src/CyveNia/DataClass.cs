@@ -46,8 +46,7 @@ namespace CyveNia
             // names. An empty table yields DBNull, which GetIntValue turns into 0.
             string sql = "Select Max({0}) As maxId From {1}";
             sql = string.Format(sql, IdName, TableName);
-            int maxId = DataClass.GetIntValue(DataClass.ExecuteScalar(sql));
-            return maxId;
+            return DataClass.GetIntValue(DataClass.ExecuteScalar(sql));
         }
         /// <summary>
         ///  表格中新增N行数据
@@ -369,7 +368,6 @@ namespace CyveNia
             DataTable tbl = DbHelp.FillTable(sql);
             foreach (DataRowView row in tbl.DefaultView)
             {
-                Int16 kqCode = Convert.ToInt16(row["kqCode"]);
                 KqXiangMuStruct info = new KqXiangMuStruct();
                 info.kqCode = Convert.ToInt16(row["kqCode"]);
                 info.kqName = row["kqName"].ToString();

@@ -16,7 +16,6 @@ namespace CyveNia
             adapter.FillSchema(tbl, SchemaType.Mapped);
             adapter.Fill(tbl);
             adapter.Dispose();
-            adapter = null;
             return tbl;
         }
         public static void FillTableData(string sql, DataTable tbl)
@@ -24,7 +23,6 @@ namespace CyveNia
             OleDbDataAdapter adapter = new OleDbDataAdapter(sql, kqInit.conn);
             adapter.Fill(tbl);
             adapter.Dispose();
-            adapter = null;
         }
         // ==========通过sql语句取得表结构
         public static DataTable FillSchemaTable(string sql)
@@ -35,7 +33,6 @@ namespace CyveNia
             // 取出表结构
             adapter.FillSchema(tbl, SchemaType.Mapped);
             adapter.Dispose();
-            adapter = null;
             return tbl;
         }
         public static object ExecuteScalar(string sql, OleDbConnection conn)

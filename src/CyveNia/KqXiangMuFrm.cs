@@ -118,8 +118,7 @@ namespace CyveNia
                 if (DataClass.GetIntValue(dv[i]["kqCode"]) == 0)
                     dv[i]["kqCode"] = DBNull.Value;
             }
-            bool b = DataClass.CheckRepeatNull(dv, new string[] { "kqName", "kqCode", "ShowTxt","cqLb" }, repeatFields);
-            return b;
+            return DataClass.CheckRepeatNull(dv, new string[] { "kqName", "kqCode", "ShowTxt","cqLb" }, repeatFields);
         }
         void SaveData()
         {

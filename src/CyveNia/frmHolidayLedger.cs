@@ -357,7 +357,6 @@ namespace CyveNia
          showGrid.SpecialComboxCols.Add("dwid", dict);
          // 请假类别
          showGrid.SpecialComboxCols.Add("xiujialb", DataClass.GetQingJiaDict());
-         dict = new Dictionary<short, string>();
          //
          showGrid.FillGridFromReport(GridViewFile, ref exGrid1, tbl, null, true);
          FieldColLst = DataClass.GetFieldColDict(tbl, exGrid1);
@@ -489,7 +488,6 @@ namespace CyveNia
 
       bool CheckData()
       {
-          Dictionary<string, int> dictKqbh = new Dictionary<string, int>();
           List<string> errLst = new List<string>();
           //
           int I; string prevKqbh;
@@ -680,7 +678,6 @@ namespace CyveNia
          {
             foreach (DataGridViewCell dgvCell in exGrid1.SelectedCells)
             {
-               int iRow = dgvCell.RowIndex;
                int iCol = dgvCell.ColumnIndex;
          if (SumStopYn)
             {
