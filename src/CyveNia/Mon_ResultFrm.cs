@@ -542,7 +542,7 @@ namespace CyveNia
             // Keeps holidays whose start month is at or before this month and whose end month is
             // at or after it. Only the month numbers are compared, within the year passed to
             // GetHdlst.
-            List<xmlData.HolidayData> hdLst_month = hdLst.Where<xmlData.HolidayData>(a => a.HolidayStartDate.Month <= theMon && a.HolidayEndDate.Month >= theMon).ToList<xmlData.HolidayData>();
+            List<xmlData.HolidayData> hdLst_month = hdLst.Where(a => a.HolidayStartDate.Month <= theMon && a.HolidayEndDate.Month >= theMon).ToList();
             int days = DateTime.DaysInMonth(theYear, theMon);
 
             DataTable hldTable = GetHolidayData(theYear, theMon);
@@ -559,7 +559,7 @@ namespace CyveNia
                         days = DateTime.DaysInMonth(theYear, theMon);
                         hldTable = GetHolidayData(theYear, theMon);
                         hdLst = KqClass.GetHdlst(theYear);
-                        hdLst_month = hdLst.Where<xmlData.HolidayData>(a => a.HolidayStartDate.Month <= theMon && a.HolidayEndDate.Month >= theMon).ToList<xmlData.HolidayData>();
+                        hdLst_month = hdLst.Where(a => a.HolidayStartDate.Month <= theMon && a.HolidayEndDate.Month >= theMon).ToList();
                     }
                 }
                 // Narrows the leave records to this employee. SetDayLb reads them through
@@ -596,7 +596,7 @@ namespace CyveNia
                     dwSet.Add(dw);
                 }
             }
-            List<string> dwLst = dwSet.ToList<string>();
+            List<string> dwLst = dwSet.ToList();
             dwLst.Sort();
             dwLst.Insert(0, "所有部门");
             Dw_toolStripComboBox.ComboBox.Items.AddRange(dwLst.ToArray());
@@ -1245,7 +1245,7 @@ namespace CyveNia
                 if (ShowIndex == 0)
                 {
                     txt = "出勤情况：";
-                    List<short> lst = tjInfo.Keys.ToList<short>();
+                    List<short> lst = tjInfo.Keys.ToList();
                     lst.Sort();
                     foreach (short kqlb in lst)
                     {

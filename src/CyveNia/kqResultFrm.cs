@@ -61,11 +61,11 @@ namespace CyveNia
                 // other column stays read-only.
                 if (fields[i] == "kqlb")
                 {
-                    DataGridViewComboBoxColumn c1 = new DataGridViewComboBoxColumn();
-                    col = c1;
+                    DataGridViewComboBoxColumn comboCol = new DataGridViewComboBoxColumn();
+                    col = comboCol;
                     ecp.ColumnInputType = GridColumnInputType.comboCol;
                     Dictionary<Int16, string> dict = DataClass.GetKqXiangMuDict();
-                    DataClass.SetComboCol(c1, ecp, dict);
+                    DataClass.SetComboCol(comboCol, ecp, dict);
                     col.ReadOnly = false;
                 }
                 else if (fields[i] == "memo")
